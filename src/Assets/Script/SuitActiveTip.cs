@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SuitActiveTip : MonoBehaviour
+{
+    public Text info;
+    public void initInfo(string desc)
+    {
+        info.text = desc;
+    }
+}

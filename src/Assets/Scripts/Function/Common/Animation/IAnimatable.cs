@@ -1,0 +1,9 @@
+using DragonBones;
+
+
+namespace DragonBones.Animation{
+public interface IAnimatable{
+			void AdvanceTime (float passedTime);
+		}
+
+}

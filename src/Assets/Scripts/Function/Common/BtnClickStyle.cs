@@ -1,0 +1,8 @@
+///按钮样式枚举
+
+public enum BtnClickStyle
+{
+	Bigger,
+	ChangeImg,
+	AddBg
+}

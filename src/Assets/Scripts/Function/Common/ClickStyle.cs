@@ -1,0 +1,10 @@
+/// <summary>
+/// Click style.
+/// </summary>
+public enum ClickStyle
+{
+	Bigger,
+	ChangeImg,
+	AddBg,
+	none
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class GUIButtonEvent : UIBehaviour {
+
+	public bool isTouch;
+	
+	public TouchState touchState = TouchState.none;
+	
+	public ClickStyle style;
+
+	void Start (){
+		GameTriggerListener.Get(gameObject).onDown = new EventTriggerListener.VoidDelegate(OnButtonDown);
+		GameTriggerListener.Get(gameObject).onEnter = new EventTriggerListener.VoidDelegate(OnButtonEnter);
+		
+		GameTriggerListener.Get(gameObject).onExit = new EventTriggerListener.VoidDelegate(OnButtonExit);
+		GameTriggerListener.Get(gameObject).onUp = new EventTriggerListener.VoidDelegate(OnButtonUp);
+		
+		GameTriggerListener.Get(gameObject).onClick = new EventTriggerListener.VoidDelegate(OnButtonClick);
+	}
+
+	private void OnButtonDown(GameObject btn){
+		isTouch = true;
+		touchState = TouchState.Down;
+		if(style == ClickStyle.bounce){//按钮点击缩放效果
+			gameObject.GetComponent<RectTransform>().localScale = new Vector3(1.2f,1.2f,1f);
+		}
+
+	}
+	
+	private void OnButtonClick(GameObject btn){
+		touchState = TouchState.Click;
+	}
+
+	private void OnButtonEnter(GameObject btn){
+		isTouch = true;
+		touchState = TouchState.Enter;
+		if(style == ClickStyle.bounce){//按钮点击缩放效果
+			gameObject.GetComponent<RectTransform>().localScale = new Vector3(1.2f,1.2f,1f);
+		}
+	}
+	
+	private void OnButtonUp(GameObject btn){
+		isTouch = false;
+		touchState = TouchState.Up;
+		if(style == ClickStyle.bounce){//按钮点击缩放效果
+			gameObject.GetComponent<RectTransform>().localScale = new Vector3(1f,1f,1f);
+		}
+	}
+	
+	private void OnButtonExit(GameObject btn){
+		isTouch = false;
+		touchState = TouchState.Exit;
+		if(style == ClickStyle.bounce){//按钮点击缩放效果
+			gameObject.GetComponent<RectTransform>().localScale = new Vector3(1f,1f,1f);
+		}
+	}
+}
