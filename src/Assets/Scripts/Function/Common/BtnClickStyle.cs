@@ -4,5 +4,6 @@ public enum BtnClickStyle
 {
 	Bigger,
 	ChangeImg,
-	AddBg
+	AddBg,
+	Default
 }

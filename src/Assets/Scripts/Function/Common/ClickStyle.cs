@@ -6,5 +6,6 @@ public enum ClickStyle
 	Bigger,
 	ChangeImg,
 	AddBg,
-	none
+	none,
+	bounce
 }

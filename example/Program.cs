@@ -1,0 +1,186 @@
+// The example host: it plays the Unity player's part and no more. It reads one command a line from a
+// file (see README.md) and drives the Unity stand-in's player loop and scenes.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public static class Host
+{
+    // 场景表: 每个场景的根物体和它们的组件
+    private static readonly Dictionary<string, string[][]> scenes = new Dictionary<string, string[][]>
+    {
+        { "LoadScene", new[] { new[] { "GameLoadManager", "GameLoadManager" } } },
+        { "MovieScene", new[] { new[] { "MovieManager", "MovieManager" } } },
+        { "RoleScene", new[] { new[] { "RoleManager", "RoleManager" } } },
+        { "MapScene", new[] { new[] { "MapPrefabPoolManager", "MapPrefabPoolManager" }, new[] { "MapManager", "MapManager" }, new[] { "MapTopInfo", "MapTopInfo" } } },
+        { "GameScene", new[] { new[] { "GamePrefabPoolManager", "GamePrefabPoolManager" }, new[] { "MapPrefabPoolManager", "MapPrefabPoolManager" },
+            new[] { "GameGUILayer" }, new[] { "GameLayer" }, new[] { "GameSceneManager", "GameSceneManager" } } },
+        { "ResultScene", new[] { new[] { "ResultLoadManager", "ResultLoadManager" }, new[] { "MapPrefabPoolManager", "MapPrefabPoolManager" } } },
+    };
+
+    /// <summary>Starts a fresh game world whose scenes come from the host's table.</summary>
+    public static void Start()
+    {
+        Engine.Reset();
+        Engine.SceneBuilder = BuildScene;
+    }
+
+    private static void BuildScene(string name)
+    {
+        if (!scenes.TryGetValue(name, out string[][] roots)) throw new ArgumentException("no scene " + name);
+        Root("Main Camera", "MainCamera", typeof(Camera));
+        Root("GameManager", null, Find("GameManager"), Find("GamePayImpl"));
+        foreach (string pool in new[] { "MapPool", "GamePool" })
+            if (GameObject.Find(pool) == null) UnityEngine.Object.DontDestroyOnLoad(Root(pool, null, Find("SpawnPool")));
+        foreach (string[] r in roots)
+            Root(r[0], r[0] == "GameGUILayer" || r[0] == "GameLayer" ? r[0] : null, r.Skip(1).Select(Find).ToArray());
+    }
+
+    private static GameObject Root(string name, string tag, params Type[] components)
+    {
+        GameObject g = Engine.Placeholder(name, false);
+        if (tag != null) g.tag = tag;
+        foreach (Type t in components) g.AddComponent(t);
+        return g;
+    }
+
+    private static Type Find(string name)
+    {
+        Type t = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(x => x.Name == name)
+            ?? typeof(Camera).Assembly.GetTypes().FirstOrDefault(x => x.Name == name);
+        if (t == null) throw new ArgumentException("no component " + name);
+        return t;
+    }
+
+    public static void Run(IEnumerable<string> lines)
+    {
+        foreach (string raw in lines)
+        {
+            string line = raw.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            Execute(line);
+        }
+    }
+
+    public static void Execute(string line)
+    {
+        string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        switch (w[0])
+        {
+            case "load": Engine.LoadScene(w[1]); break;
+            case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Engine.Frame(); break;
+            case "wait": Engine.Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+            case "click": Click(w[1], w.Skip(2).ToArray()); break;
+            case "press": Pointer(w[1], true); break;
+            case "release": Pointer(w[1], false); break;
+            case "tap": Tap(w.Length > 2 ? new Vector3(F(w[1]), F(w[2]), 0) : Named(w[1]).transform.position); break;
+            case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); break;
+            case "add": Root(w[1], null, Find(w[1])); break;
+            case "prefs": Prefs(w.Skip(1).ToArray()); break;
+            case "screen": Screen(); break;
+            default: throw new ArgumentException("unknown command " + w[0]);
+        }
+    }
+
+    private static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    private static GameObject Named(string name)
+    {
+        GameObject g = GameObject.Find(name);
+        if (g == null) throw new ArgumentException("no active object " + name);
+        return g;
+    }
+
+    // 按钮的 onClick: Component.Method [参数]; Component[i] 选第 i 个活动的实例
+    private static void Click(string target, string[] args)
+    {
+        int dot = target.LastIndexOf('.');
+        string comp = target.Substring(0, dot), method = target.Substring(dot + 1);
+        int index = 0;
+        if (comp.EndsWith("]"))
+        {
+            index = int.Parse(comp.Substring(comp.IndexOf('[') + 1).TrimEnd(']'));
+            comp = comp.Substring(0, comp.IndexOf('['));
+        }
+        UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(Find(comp));
+        if (found.Length <= index) throw new ArgumentException("no active " + comp);
+        MethodInfo m = found[index].GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .First(x => x.Name == method && x.GetParameters().Length == args.Length);
+        object[] values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        try { m.Invoke(found[index], values); }
+        catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+    }
+
+    private static void Pointer(string name, bool down)
+    {
+        GameObject g = Named(name);
+        PointerEventData data = new PointerEventData { position = g.transform.position, pointerPress = g };
+        foreach (Component c in g.GetComponents<Component>())
+        {
+            if (down)
+            {
+                (c as IPointerEnterHandler)?.OnPointerEnter(data);
+                (c as IPointerDownHandler)?.OnPointerDown(data);
+            }
+            else
+            {
+                (c as IPointerUpHandler)?.OnPointerUp(data);
+                (c as IPointerClickHandler)?.OnPointerClick(data);
+                (c as IPointerExitHandler)?.OnPointerExit(data);
+            }
+        }
+    }
+
+    // 鼠标在一个世界坐标点按下, 下一帧抬起
+    private static void Tap(Vector3 at)
+    {
+        Input.PressMouse(at);
+        Engine.Frame();
+        Input.ReleaseMouse(at);
+        Engine.Frame();
+    }
+
+    private static void Prefs(string[] keys)
+    {
+        foreach (KeyValuePair<string, object> p in PlayerPrefs.All())
+            if (keys.Length == 0 || keys.Contains(p.Key)) Console.WriteLine("  " + p.Key + " = " + p.Value);
+    }
+
+    private static void Screen()
+    {
+        foreach (GameObject g in Engine.SceneObjects().Where(x => x.transform.parent == null)) Print(g, 1);
+    }
+
+    private static void Print(GameObject g, int depth)
+    {
+        if (!g.activeInHierarchy) return;
+        List<string> parts = new List<string>();
+        foreach (Component c in g.GetComponents<Component>())
+        {
+            if (c is UnityEngine.UI.Text t && t.text != "") parts.Add("\"" + t.text.Replace("\n", "\\n") + "\"");
+            else if (c is UnityEngine.UI.Image i && i.sprite != null && i.sprite.name != g.name) parts.Add("image " + i.sprite.name);
+            else if (c is SpriteRenderer s && s.sprite != null && s.sprite.name != g.name) parts.Add("sprite " + s.sprite.name);
+            else if (c.GetType().Namespace == null) parts.Add(c.GetType().Name);
+        }
+        if (parts.Count > 0 || depth == 1) Console.WriteLine(new string(' ', depth * 2) + g.name + " " + string.Join(" ", parts));
+        foreach (Transform child in g.transform) Print(child.gameObject, depth + 1);
+    }
+
+    public static int Main(string[] args)
+    {
+        if (args.Length != 1)
+        {
+            Console.Error.WriteLine("usage: dotnet run --project example -- FILE");
+            return 2;
+        }
+        Start();
+        Run(File.ReadAllLines(args[0]));
+        return 0;
+    }
+}

@@ -1,0 +1,108 @@
+// Unity engine stand-in: renderers, particles, legacy animation, audio (recorded, no sound device),
+// the camera (screen points pass through) and 2D raycasts (the deepest active object whose 1x1 box
+// holds the point).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material material = new Material();
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+    }
+
+    public class SpriteRenderer : Renderer, IPlaceholderArt
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX;
+        void IPlaceholderArt.FillArt() { if (sprite == null) sprite = new Sprite { name = gameObject.name }; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool loop = true;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+    public class Animation : Behaviour
+    {
+        public WrapMode wrapMode;
+        public bool isPlaying { get; private set; }
+        public bool Play() { isPlaying = true; return true; }
+        public bool Play(string name) { isPlaying = true; return true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class AudioClip : Object { }
+
+    public class AudioSource : Behaviour
+    {
+        /// <summary>Every clip that was played, in order: what a test or the host reads.</summary>
+        public static readonly List<string> played = new List<string>();
+        public AudioClip clip;
+        public bool loop;
+        public bool mute;
+        public float volume = 1f;
+        public bool isPlaying { get; private set; }
+        public void Play() { if (clip != null) { played.Add(clip.name); isPlaying = true; } }
+        public void PlayOneShot(AudioClip c) { if (c != null) played.Add(c.name); }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5f;
+        public Rect rect = new Rect(0, 0, 1, 1);
+        public static Camera main
+        {
+            get
+            {
+                GameObject g = GameObject.FindGameObjectWithTag("MainCamera") ?? GameObject.Find("Main Camera");
+                return g == null ? null : g.GetComponent<Camera>();
+            }
+        }
+        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
+        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
+    }
+
+    public class Collider2D : Behaviour { }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider;
+        public Transform transform;
+        public Vector2 point;
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    public static class Physics2D
+    {
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, Mathf.Infinity, -1); }
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, -1); }
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
+            GameObject best = null;
+            int bestDepth = -1;
+            foreach (GameObject g in Engine.SceneObjects())
+            {
+                if (!g.activeInHierarchy || (layerMask != -1 && ((1 << g.layer) & layerMask) == 0)) continue;
+                Vector3 p = g.transform.position;
+                if (System.Math.Abs(p.x - origin.x) > 0.5f || System.Math.Abs(p.y - origin.y) > 0.5f) continue;
+                int depth = 0;
+                for (Transform t = g.transform.parent; t != null; t = t.parent) depth++;
+                if (depth >= bestDepth) { best = g; bestDepth = depth; }
+            }
+            if (best == null) return new RaycastHit2D();
+            Collider2D c = best.GetComponents<Collider2D>().FirstOrDefault() ?? new Collider2D { gameObject = best };
+            return new RaycastHit2D { collider = c, transform = best.transform, point = origin };
+        }
+    }
+}

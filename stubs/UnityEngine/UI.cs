@@ -1,0 +1,57 @@
+// Unity engine stand-in: the uGUI members the scripts use (Text, Image, Button, InputField) and the
+// EventSystems pointer interfaces, which the host calls on a press.
+using UnityEngine;
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+
+    public class BaseEventData { }
+
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position;
+        public GameObject pointerPress;
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UnityEngine.EventSystems.UIBehaviour
+    {
+        public Color color = Color.white;
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Image : Graphic, IPlaceholderArt
+    {
+        public Sprite sprite;
+        public float fillAmount = 1f;
+        void IPlaceholderArt.FillArt() { if (sprite == null) sprite = new Sprite { name = gameObject.name }; }
+    }
+
+    public class Selectable : UnityEngine.EventSystems.UIBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable { }
+
+    public class InputField : Selectable
+    {
+        public string text = "";
+    }
+}
