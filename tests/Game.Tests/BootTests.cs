@@ -1,0 +1,26 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class BootTests
+{
+    [Fact]
+    public void FirstBootWritesTheSaveAndLoadsTheMap_SecondBootKeepsIt()
+    {
+        Host.Start();
+        Host.Run(new[] { "load LoadScene", "frames 2" });
+        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.Equal(1, PlayerPrefs.GetInt("AngleRank"));
+        Assert.Equal(5, PlayerPrefs.GetInt("AngelManual"));
+        Assert.Equal(1, PlayerPrefs.GetInt("OpenLevelId"));
+        Assert.NotEqual("", PlayerPrefs.GetString("AngleName"));
+        Assert.True(PlayerPrefs.GetInt("BaseHealth") > 0);
+        Assert.True(GameManager.getPayInstance() is GamePayImpl);
+
+        PlayerPrefs.SetInt("AngleRank", 7);
+        Host.Run(new[] { "load LoadScene", "frames 2" });
+        Assert.Equal(7, PlayerPrefs.GetInt("AngleRank"));
+        Assert.Equal("MapScene", Application.loadedLevelName);
+    }
+}
