@@ -480,6 +480,8 @@ namespace UnityEngine
         internal static void FillPlaceholder(Component c)
         {
             GameObject owner = c.gameObject;
+            if (c is IPlaceholderArt art) art.FillArt();
+            if (IsEngineType(c.GetType())) return;
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (f.GetValue(c) != null) continue;
@@ -498,7 +500,6 @@ namespace UnityEngine
                     f.SetValue(c, l);
                 }
             }
-            if (c is IPlaceholderArt art) art.FillArt();
         }
 
         private static Object Blank(Type t, string name, GameObject owner)

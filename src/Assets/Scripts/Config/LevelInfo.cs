@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 /// <summary>
 /// 关卡配置（Config/Levels），1..200 为地图关卡，1000 为金币关卡
-/// DropIds/DropPos 为场景里摆放的道具及其位置（以屏为单位），没有时不写
+/// DropIds/DropPos 为场景里摆放的道具及其位置（以屏为单位），没有时写 0
 /// </summary>
 public class LevelInfo
 {
@@ -15,6 +15,6 @@ public class LevelInfo
     [XmlAttribute] public int FightValue { get; set; }      //推荐战斗力
     [XmlAttribute] public int RewardGold { get; set; }
     [XmlAttribute] public int DropConfigureId { get; set; } //通关掉落，0 为无
-    [XmlAttribute] public int[] DropIds { get; set; } = new int[0];
-    [XmlAttribute] public float[] DropPos { get; set; } = new float[0];
+    [XmlAttribute] public int[] DropIds { get; set; }
+    [XmlAttribute] public float[] DropPos { get; set; }
 }
