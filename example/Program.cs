@@ -23,6 +23,13 @@ public static class Host
         { "ResultScene", new[] { new[] { "ResultLoadManager", "ResultLoadManager" }, new[] { "MapPrefabPoolManager", "MapPrefabPoolManager" } } },
     };
 
+    // 预制体上挂的组件: 代码实例化后不再取用, 只靠它自己的 Start 运行
+    private static readonly Dictionary<string, string> prefabs = new Dictionary<string, string>
+    {
+        { "Prefab/ViewPrefab/ResultManager", "ResultManager" },
+        { "Prefab/Pool/arrow_down", "ArrowDown" },
+    };
+
     /// <summary>Starts a fresh game world whose scenes come from the host's table.</summary>
     public static void Start()
     {
@@ -37,6 +44,7 @@ public static class Host
         Root("GameManager", null, Find("GameManager"), Find("GamePayImpl"));
         foreach (string pool in new[] { "MapPool", "GamePool" })
             if (GameObject.Find(pool) == null) UnityEngine.Object.DontDestroyOnLoad(Root(pool, null, Find("SpawnPool")));
+        foreach (KeyValuePair<string, string> p in prefabs) Resources.Load<GameObject>(p.Key).GetComponent(Find(p.Value));
         foreach (string[] r in roots)
             Root(r[0], r[0] == "GameGUILayer" || r[0] == "GameLayer" ? r[0] : null, r.Skip(1).Select(Find).ToArray());
     }
@@ -121,6 +129,8 @@ public static class Host
     {
         GameObject g = Named(name);
         PointerEventData data = new PointerEventData { position = g.transform.position, pointerPress = g };
+        // 精灵按钮 (带碰撞体) 收到的鼠标消息
+        foreach (string message in down ? new[] { "OnMouseEnter", "OnMouseDown" } : new[] { "OnMouseUpAsButton", "OnMouseExit" }) g.SendMessage(message);
         foreach (Component c in g.GetComponents<Component>())
         {
             if (down)

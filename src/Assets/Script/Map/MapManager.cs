@@ -812,7 +812,7 @@ public class MapManager : MonoBehaviour
         tip.transform.parent = guiLayer.transform;
         tip.GetComponent<RectTransform>().localPosition = Vector3.zero;
         tip.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-        tip.GetComponent<RewardTipManager>().initInfo(props);
+        tip.GetComponent<RewardTipManager>().initInfo(showProps.ToArray());
     }
     public void showResultTip(string[] tips)
     {

@@ -21,7 +21,7 @@ public class FailTip : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("OpenLevelId") >= 9)
         {
-            if (PlayerPrefs.HasKey("showFailTip"))
+            if (!PlayerPrefs.HasKey("showFailTip"))
             {
                 StartCoroutine(showHealthTip());
             }

@@ -5,5 +5,5 @@ public enum BtnClickStyle
 	Bigger,
 	ChangeImg,
 	AddBg,
-	Default
+	Default = Bigger
 }
