@@ -39,6 +39,8 @@ public static class Host
             if (GameObject.Find(pool) == null) UnityEngine.Object.DontDestroyOnLoad(Root(pool, null, Find("SpawnPool")));
         foreach (string[] r in roots)
             Root(r[0], r[0] == "GameGUILayer" || r[0] == "GameLayer" ? r[0] : null, r.Skip(1).Select(Find).ToArray());
+        // Inspector 引用: 地图的顶部栏就是场景里的 MapTopInfo
+        if (name == "MapScene") GameObject.Find("MapManager").GetComponent<MapManager>().topObj = GameObject.Find("MapTopInfo");
     }
 
     private static GameObject Root(string name, string tag, params Type[] components)
@@ -80,6 +82,7 @@ public static class Host
             case "press": Pointer(w[1], true); break;
             case "release": Pointer(w[1], false); break;
             case "tap": Tap(w.Length > 2 ? new Vector3(F(w[1]), F(w[2]), 0) : Named(w[1]).transform.position); break;
+            case "drag": Drag(F(w[1]), int.Parse(w[2])); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); break;
             case "add": Root(w[1], null, Find(w[1])); break;
             case "prefs": Prefs(w.Skip(1).ToArray()); break;
@@ -144,6 +147,16 @@ public static class Host
         Engine.Frame();
         Input.ReleaseMouse(at);
         Engine.Frame();
+    }
+
+    // 一根手指横向滑动: 每帧移动 DX 像素, 共 N 帧, 下一帧抬起
+    private static void Drag(float dx, int frames)
+    {
+        for (int i = 0; i <= frames; i++)
+        {
+            Input.AddTouch(new Touch { phase = i < frames ? TouchPhase.Moved : TouchPhase.Ended, deltaPosition = new Vector2(dx, 0), deltaTime = Engine.FrameTime });
+            Engine.Frame();
+        }
     }
 
     private static void Prefs(string[] keys)

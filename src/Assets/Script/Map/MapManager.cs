@@ -160,7 +160,7 @@ public class MapManager : MonoBehaviour
                 loadBaffle.color = new Color(1, 1, 1, 0);
                 loadBaffle.gameObject.SetActive(false);
             }
-            int[] monsters = ReadConfigureInfo.ReadLevelInfo(PlayerPrefs.GetInt("OpenLevelId")).MonsterIds;
+            int[] monsters = ReadConfigureInfo.ReadLevelInfo(Mathf.Min(PlayerPrefs.GetInt("OpenLevelId"), 200)).MonsterIds;
             for (int m = 0; m < monsters.Length; m++)
             {
                 GlobalManager.getNpcFactory(ReadConfigureInfo.ReadNpcInfo(monsters[m]).ResPath);
