@@ -135,6 +135,16 @@ public class MapTests
         Host.Run(new[] { "tap level_7", "click EnterManager.BtnStartClick", "frames 2" });
         Assert.Equal(1, PlayerPrefs.GetInt("GoldLevelTimes"));
         Assert.Equal(3, PlayerPrefs.GetInt("AngelManual"));
+
+        // 付费成功 (只有测试自己调用): 给 3 次, 立即用掉一次进入金币关卡
+        PlayerPrefs.SetInt("GoldLevelTimes", 0);
+        Return("FailScene");
+        Host.Run(new[] { "tap level_7" });
+        Find<GamePayImpl>().paySuccess("3;3;3");
+        Host.Run(new[] { "frames 2" });
+        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.Equal(2, PlayerPrefs.GetInt("GoldLevelTimes"));
+        Assert.Equal(1, PlayerPrefs.GetInt("IsGoldLevel"));
     }
 
     [Fact]
@@ -248,6 +258,12 @@ public class MapTests
         Host.Run(new[] { "frames 1" });
         Assert.NotNull(Find<FightUpTip>());
         Assert.True(RoleView.showWingBtn);
+
+        // 失败回来: FailTip 选的去处
+        PlayerPrefs.SetInt("action_type", 1);
+        Return("FailScene");
+        Assert.NotNull(Find<Lotterydiamond>());
+        Assert.Equal(0, PlayerPrefs.GetInt("action_type"));
     }
 
     [Fact]
