@@ -49,6 +49,8 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray()) g.destroyed = true;
+            // Their components too: in Unity a destroyed object's components are null (else an old SpawnPool stays registered).
+            foreach (GameObject g in objects.ToArray()) foreach (Component c in g.components) c.destroyed = true;
             objects.Clear(); kept.Clear(); coroutines.Clear(); destroyQueue.Clear(); nextFrame.Clear();
             pendingScene = null;
             PlayerPrefs.DeleteAll();

@@ -18,6 +18,11 @@ public class LotteryItem : MonoBehaviour {
             icon_light.SetActive(true);
             tag.SetActive(true);
         }
+        else
+        {
+            icon_light.SetActive(false);
+            tag.SetActive(false);
+        }
         prop=info;
         icon.sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/"+info.IconPath).sprite;
 		quality.sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/quality_"+info.Quality).sprite;

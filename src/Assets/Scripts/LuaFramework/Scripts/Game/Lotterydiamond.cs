@@ -449,6 +449,7 @@ public class Lotterydiamond : MonoBehaviour
             MapPrefabPoolManager.Instance.spawnPool.Despawn(itemObjs[i].transform);
 
         }
+        itemObjs = null;
 
         showResult = false;
         
