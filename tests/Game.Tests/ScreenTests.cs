@@ -220,6 +220,7 @@ public class ScreenTests
     [Fact]
     public void ConfigReadersGiveTheRowOfAnIdAndTheAngelSkillsInIdOrder()
     {
+        Host.Start();
         Assert.Equal(1, ReadConfigureInfo.getPropInfo(314201).SuitId);
         Assert.Equal(2, ReadConfigureInfo.getPropInfo(314201).DecorationID);
         Assert.Null(ReadConfigureInfo.getPropInfo(1));

@@ -13,7 +13,6 @@ public class BackpackItem : MonoBehaviour
     public GameObject icon_light;   //套装光效
     public GameObject canUp;        //比身上穿戴的更好，可替换标记
 
-    private PropInfo propInfo;
     private int seq;                //在背包列表中的编号
     private GridViewManager gridMgr;
 
@@ -55,7 +54,6 @@ public class BackpackItem : MonoBehaviour
     /// </summary>
     public void updateInfo(PropInfo info)
     {
-        propInfo = info;
         if (info.Type == 0)
         {
             icon.sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/" + info.IconPath + "_" + info.Quality).sprite;

@@ -17,17 +17,15 @@ public class RewardPropTip : MonoBehaviour
     private RewardTipManager rewardTipMgr;
     private PropInfo propInfo;
     private PropInfo wearOne;
-    private int mode;               //0该部位未穿戴 1比身上的好 2比身上的好但身上的属于已激活套装
     private bool onClick = false;
 
     /// <summary>
-    /// 初始化信息
+    /// 初始化信息, mode: 0该部位未穿戴 1比身上的好 2比身上的好但身上的属于已激活套装
     /// </summary>
     public void initInfo(RewardTipManager rewardTipMgr, PropInfo info, int mode)
     {
         this.rewardTipMgr = rewardTipMgr;
         this.propInfo = info;
-        this.mode = mode;
         onClick = false;
         wearOne = null;
         for (int i = 0; i < GamePropManager.Instance.WearDecorationIds.Length; i++)
