@@ -18,9 +18,28 @@ public static class Host
         { "MovieScene", new[] { new[] { "MovieManager", "MovieManager" } } },
         { "RoleScene", new[] { new[] { "RoleManager", "RoleManager" } } },
         { "MapScene", new[] { new[] { "MapPrefabPoolManager", "MapPrefabPoolManager" }, new[] { "MapManager", "MapManager" }, new[] { "MapTopInfo", "MapTopInfo" } } },
-        { "GameScene", new[] { new[] { "GamePrefabPoolManager", "GamePrefabPoolManager" }, new[] { "MapPrefabPoolManager", "MapPrefabPoolManager" },
+        { "GameScene", new[] { new[] { "GamePool", "SpawnPool" }, new[] { "GamePrefabPoolManager", "GamePrefabPoolManager" }, new[] { "MapPrefabPoolManager", "MapPrefabPoolManager" },
             new[] { "GameGUILayer" }, new[] { "GameLayer" }, new[] { "GameSceneManager", "GameSceneManager" } } },
         { "ResultScene", new[] { new[] { "ResultLoadManager", "ResultLoadManager" }, new[] { "MapPrefabPoolManager", "MapPrefabPoolManager" } } },
+    };
+
+    // 场景物体在编辑器里连好的引用: 组件, 字段, 场景里的物体
+    private static readonly Dictionary<string, string[][]> links = new Dictionary<string, string[][]>
+    {
+        { "GameScene", new[] { new[] { "GameSceneManager", "cam", "Main Camera" } } },
+    };
+
+    // 预制体在编辑器里设好的: 路径, 标签, 挂好的脚本(代码不会去取的那些)或 "脚本.数组字段=长度"
+    private static readonly string[][] prefabs =
+    {
+        new[] { "Prefab/ResidentPrefab/GameButtons", null, "GameButtonController.countDowns=4", "GameButtonController.skill_masks=4" },
+        new[] { "Prefab/ControlPrefab/NPCPrefab", "NPC" },
+        new[] { "Prefab/ControlPrefab/BOSSPrefab", "BOSS" },
+        new[] { "Prefab/Pool/GameGuide", null, "GameGuide" },
+        new[] { "Prefab/ResidentPrefab/Combo", null, "ComboController" },
+        new[] { "Prefab/GoNextWave", null, "GoNextWaveTip" },
+        new[] { "Prefab/Pool/ShanBiPre", null, "ShanbiController" },
+        new[] { "Prefab/Pool/GamePefect", null, "GamePefect" },
     };
 
     /// <summary>Starts a fresh game world whose scenes come from the host's table.</summary>
@@ -28,6 +47,21 @@ public static class Host
     {
         Engine.Reset();
         Engine.SceneBuilder = BuildScene;
+        foreach (string[] p in prefabs)
+        {
+            GameObject prefab = Resources.Load<GameObject>(p[0]);
+            if (p[1] != null) prefab.tag = p[1];
+            foreach (string c in p.Skip(2))
+            {
+                string[] w = c.Split('.', '=');
+                Component script = prefab.GetComponent(Find(w[0]));
+                if (w.Length < 3) continue;
+                FieldInfo f = script.GetType().GetField(w[1]);
+                Array all = (Array)f.GetValue(script), kept = Array.CreateInstance(all.GetType().GetElementType(), int.Parse(w[2]));
+                Array.Copy(all, kept, kept.Length);
+                f.SetValue(script, kept);
+            }
+        }
     }
 
     private static void BuildScene(string name)
@@ -35,10 +69,17 @@ public static class Host
         if (!scenes.TryGetValue(name, out string[][] roots)) throw new ArgumentException("no scene " + name);
         Root("Main Camera", "MainCamera", typeof(Camera));
         Root("GameManager", null, Find("GameManager"), Find("GamePayImpl"));
-        foreach (string pool in new[] { "MapPool", "GamePool" })
-            if (GameObject.Find(pool) == null) UnityEngine.Object.DontDestroyOnLoad(Root(pool, null, Find("SpawnPool")));
+        if (GameObject.Find("MapPool") == null) UnityEngine.Object.DontDestroyOnLoad(Root("MapPool", null, Find("SpawnPool")));
         foreach (string[] r in roots)
             Root(r[0], r[0] == "GameGUILayer" || r[0] == "GameLayer" ? r[0] : null, r.Skip(1).Select(Find).ToArray());
+        if (links.TryGetValue(name, out string[][] wires))
+            foreach (string[] w in wires)
+            {
+                Component owner = Named(w[0]).GetComponent(Find(w[0]));
+                FieldInfo f = owner.GetType().GetField(w[1]);
+                GameObject target = Named(w[2]);
+                f.SetValue(owner, f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
+            }
     }
 
     private static GameObject Root(string name, string tag, params Type[] components)

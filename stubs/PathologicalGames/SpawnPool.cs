@@ -1,6 +1,6 @@
 // Stands in for PathologicalGames SpawnPool: a pool of reusable prefab instances, registered in
-// PoolManager.Pools under its GameObject's name. It lives across scene loads (DontDestroyOnLoad);
-// a second pool of the same name, as a reloaded scene would bring, removes itself and the first one stays.
+// PoolManager.Pools under its GameObject's name. A pool kept across scene loads (DontDestroyOnLoad, as the
+// host does for MapPool) stays; a second pool of the same name, as a reloaded scene would bring, removes itself.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,7 +22,6 @@ namespace PathologicalGames
                 return;
             }
             PoolManager.Pools[name] = this;
-            DontDestroyOnLoad(gameObject);
         }
 
         private void OnDestroy()

@@ -48,7 +48,11 @@ namespace UnityEngine
         /// <summary>Clears the whole world: objects, prefs, time, input. For a fresh game in one process.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray()) g.destroyed = true;
+            foreach (GameObject g in objects.ToArray())
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
             objects.Clear(); kept.Clear(); coroutines.Clear(); destroyQueue.Clear(); nextFrame.Clear();
             pendingScene = null;
             PlayerPrefs.DeleteAll();

@@ -589,7 +589,7 @@ public class BossController : MonoBehaviour
         {
             if (totleHealth % 7 > 3)
             {
-                totleHealth = (totleHealth / 7) * 8;
+                totleHealth = (totleHealth / 7 + 1) * 7;
             }
             else
             {

@@ -345,13 +345,14 @@ public class GameButtonController : UIBehaviour
             if (time1 >= 1)
             {
                 time1 = 0;
+                countDown--;
                 for (int i = 0; i < countDowns.Length - 1;i++ )
                 {
                     if (openState[i])
                     {
                         if (countDown < 1)
                             countDown = 1;
-                        countDowns[i].text = countDown-- + "S";}
+                        countDowns[i].text = countDown + "S";}
                 }
             }
             yield return 0;
