@@ -42,6 +42,47 @@ public class FightTests
         Assert.NotNull(GameObject.Find("r_stand"));
     }
 
+    // 天使当前播放的骨骼动画(动作)名
+    private static string Action()
+    {
+        return (string)typeof(AngleManager).GetField("currentArmature", Own).GetValue(Singleton<GameSceneManager>.Instance.angleManager);
+    }
+
+    [Fact]
+    public void Job19_PadWalksAndTurnsTheHero_AttackChainsTheCombo_SkillSpendsEnergyAndCoolsDown()
+    {
+        GameSceneManager scene = Fight(1, "Sidestep=10000");
+        Host.Run(new[] { "press btn_forward", "frames 15" });
+        Assert.Equal("r_walk", Action());
+        Host.Run(new[] { "frames 15", "release btn_forward", "frames 2" });
+        Assert.True(AngleManager.anglePosition.x > 1.5f);
+        Assert.Equal("r_stand", Action());
+        Host.Run(new[] { "press btn_back", "frames 10" });
+        Assert.Equal("l_walk", Action());
+        Assert.False(AngleManager.faceRight);
+        Host.Run(new[] { "release btn_back", "press btn_forward", "frames 2", "release btn_forward", "frames 2" });
+
+        System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string> { Action() };
+        Host.Run(new[] { "press btn_attack" });
+        for (int i = 0; i < 90; i++)
+        {
+            Host.Run(new[] { "frames 1" });
+            if (seen.LastOrDefault() != Action()) seen.Add(Action());
+        }
+        Host.Run(new[] { "release btn_attack", "frames 30" });
+        Assert.Equal(new[] { "r_stand", "r_attack1", "r_attack2", "r_attack3", "r_attack4", "r_attack5", "r_attack6" }, seen.Take(7));
+        Assert.Equal("r_stand", Action());
+
+        Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1" });
+        Assert.Equal("r_skill1", Action());
+        Assert.Equal(80, scene.angleManager.energy);
+        Assert.Equal("80/100", TextOf("blueInfo"));
+        Assert.Equal("2S", Object.FindObjectOfType<GameButtonController>().countDowns[0].text);
+        Host.Run(new[] { "wait 2.2" });
+        Assert.Equal("", Object.FindObjectOfType<GameButtonController>().countDowns[0].text);
+        Assert.Equal("r_stand", Action());
+    }
+
     [Fact]
     public void OpenSkillButtonsCountTheCooldownDownTogetherOncePerSecond()
     {
