@@ -13,6 +13,7 @@ public class FightTests
     {
         Host.Start();
         Random.InitState(7);
+        MapTopInfo.onTipState = false;
         Host.Run(new[] { "load LoadScene", "frames 60" });
         foreach (string key in before) PlayerPrefs.SetInt(key.Split('=')[0], int.Parse(key.Split('=')[1]));
         Host.Run(new[] { "add EnterManager", "click EnterManager.initInfo " + level, "click EnterManager.BtnStartClick", "wait 7", "click GameGuide.ObButttonClick" });
@@ -81,6 +82,222 @@ public class FightTests
         Host.Run(new[] { "wait 2.2" });
         Assert.Equal("", Object.FindObjectOfType<GameButtonController>().countDowns[0].text);
         Assert.Equal("r_stand", Action());
+    }
+
+    // 一帧一帧地跑, 直到 done
+    private static void Until(System.Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++) Host.Run(new[] { "frames 1" });
+    }
+
+    private static bool BossOn()
+    {
+        BossController boss = Object.FindObjectOfType<BossController>();
+        return boss != null && (bool)typeof(BossController).GetField("isActive", Own).GetValue(boss);
+    }
+
+    // 一个玩家: 转向最近的怪物, 近了就按住攻击, 远了就走过去; 每一步后 stop 说停就停
+    private static void Play(int steps, System.Func<bool> stop)
+    {
+        for (int i = 0; i < steps && GameSceneManager.gameState == GameState.Playing && !stop(); i++)
+        {
+            float x = AngleManager.anglePosition.x;
+            System.Collections.Generic.List<float> foes = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).Select(n => n.npcPosition.x).ToList();
+            if (BossOn()) foes.Add(Object.FindObjectOfType<BossController>().npcPosition.x);
+            float near = foes.OrderBy(f => Mathf.Abs(f - x)).DefaultIfEmpty(float.MaxValue).First();
+            string pad = near > x ? "btn_forward" : "btn_back";
+            if (Mathf.Abs(near - x) < 1.5f)
+                Host.Run(new[] { "press " + pad, "frames 1", "release " + pad, "press btn_attack", "frames 15", "release btn_attack" });
+            else
+                Host.Run(new[] { "press " + pad, "frames 15", "release " + pad });
+        }
+    }
+
+    [Fact]
+    public void Job20_MonsterWavesComeHitTheHeroAndDieUnderTheComboUntilTheTaskIsDone()
+    {
+        Fight(11, "AttackLevel=400", "Health=100000");
+        bool hurt = false, combo = false, numbers = false, nextWave = false;
+        Play(200, () =>
+        {
+            hurt |= TextOf("healthInfo") != "100000/100000";
+            combo |= GameObject.Find("Combo(Clone)") != null;
+            numbers |= GameObject.Find("HurtNumPre(Clone)") != null || GameObject.Find("BaojiPre(Clone)") != null;
+            nextWave |= GameObject.Find("GoNextWave(Clone)") != null;
+            return false;
+        });
+        Assert.True(hurt);
+        Assert.True(combo);
+        Assert.True(numbers);
+        Assert.True(nextWave);
+        Assert.Equal("4/4", TextOf("TaskPanel(Clone)/info"));
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+        Assert.StartsWith("scoreSprites_", Object.FindObjectOfType<GameTopManager>().ScoreNums[0].sprite.name);
+    }
+
+    [Fact]
+    public void MapDropIsPickedUpWhenTheHeroReachesIt_AndCountsForAPickUpTask()
+    {
+        Fight(51, "Sidestep=10000");
+        DropObjController drop = Object.FindObjectOfType<DropObjController>();
+        Assert.Equal("drop_potion", drop.dropIcon.sprite.name);
+        Assert.Equal(6.816f, drop.transform.position.x, 2);
+        Host.Run(new[] { "press btn_forward", "wait 1" });
+        Assert.True(drop.gameObject.activeSelf);
+        Host.Run(new[] { "wait 1.5", "release btn_forward" });
+        Assert.False(drop.gameObject.activeSelf);
+        Assert.Equal("获得体力药水", TextOf("GetDropDesc(Clone)/info"));
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+    }
+
+    [Fact]
+    public void Job21_BossComesAtTheSecondTriggerShowsItsBarHitsHardAndDiesForTheTask()
+    {
+        GameSceneManager scene = Fight(5, "AttackLevel=600", "Health=20000");
+        GameTopManager top = Object.FindObjectOfType<GameTopManager>();
+        bool hurt = false;
+        int heard = AudioSource.played.Count;
+        Play(100, BossOn);
+        Assert.Equal("骷髅王", top.bossName.text);
+        Assert.Contains("boss_appear", AudioSource.played.Skip(heard));
+        Play(300, () => { hurt |= scene.angleManager.health < 20000 - 150; return false; });
+        Assert.True(hurt);
+        Assert.Equal("bloodNumSprites_0", top.bloodNum.sprite.name);
+        Assert.Equal("1/1", TextOf("TaskPanel(Clone)/info"));
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+    }
+
+    [Fact]
+    public void BombMonsterBlowsUpTheHeroStandingNearWhenItsCountdownEnds()
+    {
+        GameSceneManager scene = Fight(12, "AttackLevel=2000", "Sidestep=10000");
+        Play(200, () => GameObject.Find("GoNextWave(Clone)") != null);
+        // 第一波打完, 第二波(含自爆骷髅)出场; 天使站着不打
+        Assert.NotNull(GameObject.Find("GoNextWave(Clone)"));
+        Host.Run(new[] { "wait 6" });
+        BombTimer bomb = Object.FindObjectOfType<BombTimer>();
+        Assert.Equal(1000, scene.angleManager.health);
+        Host.Run(new[] { "wait 6" });
+        Assert.False(bomb.gameObject.activeInHierarchy);
+        Assert.Equal(0, scene.angleManager.health);
+        Assert.Equal("0/1000", TextOf("healthInfo"));
+    }
+
+    [Fact]
+    public void Job22_DeadHeroGetsTheReviveTip_TwoDiamondsRevive_ThenTheTimeoutLoses()
+    {
+        GameSceneManager scene = Fight(1, "Health=100");
+        Until(() => GameSceneManager.gameState == GameState.Fail);
+        Host.Run(new[] { "frames 1" });
+        ReviveTip tip = Object.FindObjectOfType<ReviveTip>();
+        Assert.Equal("numSprites_0", tip.moneyNum.sprite.name);
+        AngleInfo.Angle.Diamonds = 2;
+        Host.Run(new[] { "click ReviveTip.btnOnClick", "frames 2" });
+        Assert.Equal(0, AngleInfo.Angle.Diamonds);
+        Assert.Equal(GameState.Playing, GameSceneManager.gameState);
+        Assert.Equal(100, scene.angleManager.health);
+        Assert.Equal("100/100", TextOf("healthInfo"));
+        Assert.False(tip.gameObject.activeSelf);
+        Until(() => GameSceneManager.gameState == GameState.Fail);
+        Host.Run(new[] { "frames 1" });
+        Assert.Equal("numSprites_1", tip.moneyNum.sprite.name);
+        Host.Run(new[] { "click ReviveTip.btnOnClick", "frames 1" });
+        Assert.Equal("钻石不足！", TextOf("ReviveTip(Clone)/GetDropDesc(Clone)/info"));
+        Host.Run(new[] { "wait 6" });
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.False(ResultManager.resultInfo.IsWin);
+        Assert.Equal(60, ResultManager.resultInfo.RewardGold);
+    }
+
+    [Fact]
+    public void Job22_FinishedTaskShowsThePerfectBannerThenTheResultScene()
+    {
+        Fight(1, "AttackLevel=2000");
+        Play(100, () => false);
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+        Host.Run(new[] { "frames 1" });
+        Assert.NotNull(Object.FindObjectOfType<GamePefect>());
+        Assert.Equal(2, PlayerPrefs.GetInt("OpenLevelId"));
+        Host.Run(new[] { "wait 8" });
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.True(ResultManager.resultInfo.IsWin);
+        Assert.Equal(120, ResultManager.resultInfo.RewardGold);
+        Assert.Equal(1, ResultManager.resultInfo.RewardManual);
+    }
+
+    [Fact]
+    public void Job22_PauseHoldsTheFight_ResumeGoesOn_QuitAndEscapeLeaveForTheMap()
+    {
+        GameSceneManager scene = Fight(1, "Sidestep=10000");
+        Host.Run(new[] { "click GameTopManager.btnPauseClick" });
+        Assert.Equal(0f, Time.timeScale);
+        NpcController npc = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().First(n => n.isActive);
+        Vector3 at = npc.npcPosition;
+        Host.Run(new[] { "frames 30" });
+        Assert.Equal(at, npc.npcPosition);
+        Host.Run(new[] { "click PausePanel.btnGameClick", "frames 30" });
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(scene.pauseTime);
+        Assert.Null(Object.FindObjectOfType<PausePanel>());
+        Host.Run(new[] { "click GameTopManager.btnPauseClick", "click PausePanel.btnQuitClick", "frames 1" });
+        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.Equal("FailScene", PlayerPrefs.GetString("LastScene"));
+
+        Host.Run(new[] { "frames 60", "add EnterManager", "click EnterManager.initInfo 1", "click EnterManager.BtnStartClick", "wait 7" });
+        Assert.Equal("GameScene", Application.loadedLevelName);
+        PlayerPrefs.SetString("LastScene", "");
+        Host.Run(new[] { "key Escape", "frames 1" });
+        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.Equal("FailScene", PlayerPrefs.GetString("LastScene"));
+    }
+
+    // 一个骷髅士兵, 10000 血, 攻防 100/50, 按给的暴击和闪避(万分比)
+    private static NpcController Monster(int crit, int sidestep)
+    {
+        NpcController npc = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCPrefab"))).GetComponent<NpcController>();
+        NPCPropertyInfo info = new NPCPropertyInfo { Id = 20008, ResPath = "monster_20008", Health = 10000, AttackLevel = 100, ProtectLevel = 50, Crit = crit, Sidestep = sidestep, AtkTime = 100, SkillIds = new[] { 300001 } };
+        npc.initNpcInfo(info, GlobalManager.getNpcFactory(info.ResPath));
+        npc.setNpcInfo(0, 10, 0, 0, 0);
+        return npc;
+    }
+
+    // 天使普通攻击 1 打中怪物, 从血条读出掉的血
+    private static int Hit(NpcController npc)
+    {
+        npc.getHurtListner(AngleManager.angleSkillInfos[0], 0, true, npc.npcPosition.x - 1);
+        return 10000 - Mathf.RoundToInt(10000 * npc.bloodTransform.localScale.x);
+    }
+
+    // 怪物打天使一下, 读出天使要受的伤害
+    private static int Bite(NpcController npc)
+    {
+        AngleManager angel = Singleton<GameSceneManager>.Instance.angleManager;
+        typeof(NpcController).GetMethod("attackAngle", Own).Invoke(npc, null);
+        int hurt = (int)typeof(AngleManager).GetField("hurtValue", Own).GetValue(angel);
+        angel.setHurtValue(-hurt);
+        return hurt;
+    }
+
+    [Fact]
+    public void HitsFollowTheDamageRule_SixTenthsForTheWeakerSide_CritDoubles_DodgeTakesNothing()
+    {
+        // 天使攻 100 防 50 血 1000: 战力 -160 低于第 1 关推荐 460; 暴击 10000 时战力高于推荐
+        Fight(1, "AttackLevel=100", "ProtectLevel=50", "Health=1000", "Crit=0", "Sidestep=0");
+        int[] full = { 72, 80, 88 }, weak = { 43, 48, 52 }, crit = { 144, 160, 176 };
+        Assert.Contains(Hit(Monster(0, 0)), weak);
+        Assert.Equal(0, Hit(Monster(0, 10000)));
+        Assert.Contains(Bite(Monster(0, 0)), full);
+        Assert.Contains(Bite(Monster(10000, 0)), crit);
+        PlayerPrefs.SetInt("Crit", 10000);
+        Assert.Contains(Hit(Monster(0, 0)), crit);
+        Assert.Contains(Bite(Monster(0, 0)), weak);
+        PlayerPrefs.SetInt("Sidestep", 10000);
+        int dodged = Object.FindObjectsOfType(typeof(ShanbiController)).Length;
+        Assert.Equal(0, Bite(Monster(10000, 0)));
+        Assert.Equal(dodged + 1, Object.FindObjectsOfType(typeof(ShanbiController)).Length);
+        PlayerPrefs.SetInt("ProtectLevel", 1000);
+        PlayerPrefs.SetInt("Sidestep", 0);
+        Assert.Equal(1, Bite(Monster(0, 0)));
     }
 
     [Fact]
