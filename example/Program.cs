@@ -46,6 +46,7 @@ public static class Host
     public static void Start()
     {
         Engine.Reset();
+        DragonBones.Animation.WorldClock.Clock.Clear();
         Engine.SceneBuilder = BuildScene;
         foreach (string[] p in prefabs)
         {

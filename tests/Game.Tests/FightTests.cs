@@ -106,10 +106,9 @@ public class FightTests
             if (BossOn()) foes.Add(Object.FindObjectOfType<BossController>().npcPosition.x);
             float near = foes.OrderBy(f => Mathf.Abs(f - x)).DefaultIfEmpty(float.MaxValue).First();
             string pad = near > x ? "btn_forward" : "btn_back";
-            if (Mathf.Abs(near - x) < 1.5f)
-                Host.Run(new[] { "press " + pad, "frames 1", "release " + pad, "press btn_attack", "frames 15", "release btn_attack" });
-            else
-                Host.Run(new[] { "press " + pad, "frames 15", "release " + pad });
+            bool close = Mathf.Abs(near - x) < 1.5f;
+            Host.Run(close ? new[] { "press " + pad, "frames 1", "release " + pad, "press btn_attack", "frames 15" } : new[] { "press " + pad, "frames 15" });
+            if (Application.loadedLevelName == "GameScene") Host.Run(new[] { "release " + (close ? "btn_attack" : pad) });
         }
     }
 
@@ -165,6 +164,19 @@ public class FightTests
         Assert.Equal("bloodNumSprites_0", top.bloodNum.sprite.name);
         Assert.Equal("1/1", TextOf("TaskPanel(Clone)/info"));
         Assert.Equal(GameState.End, GameSceneManager.gameState);
+    }
+
+    [Fact]
+    public void GoldLevelBossRainsCoinsThatAddGold_FirstClearAsksPayPoint3ThenShowsTheResult()
+    {
+        Fight(7, "AttackLevel=600", "Health=20000", "OpenLevelId=7");
+        Assert.True(Object.FindObjectOfType<GameTopManager>().goldPart.activeSelf);
+        Play(300, () => AngleInfo.Angle.Gold > 0 && !BossOn());
+        Assert.True(AngleInfo.Angle.Gold > 0);
+        Host.Run(new[] { "frames 3" });
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.Equal(8, PlayerPrefs.GetInt("OpenLevelId"));
+        Assert.Equal(5000, ResultManager.resultInfo.RewardGold);
     }
 
     [Fact]
@@ -298,6 +310,43 @@ public class FightTests
         PlayerPrefs.SetInt("ProtectLevel", 1000);
         PlayerPrefs.SetInt("Sidestep", 0);
         Assert.Equal(1, Bite(Monster(0, 0)));
+    }
+
+    [Fact]
+    public void SkillTaskCountsEachCastOfItsSkill_DistanceTaskShowsHowFarTheHeroWent()
+    {
+        Fight(14, "Sidestep=10000");
+        for (int i = 1; i <= 3; i++)
+        {
+            Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1", "wait 2.2" });
+            Assert.Equal(i + "/3", TextOf("TaskPanel(Clone)/info"));
+        }
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+
+        Fight(18, "Sidestep=10000");
+        Host.Run(new[] { "press btn_forward", "wait 2", "release btn_forward" });
+        int metres = int.Parse(TextOf("TaskPanel(Clone)/info").Split('/')[0]);
+        Assert.InRange(metres, 30, 200);
+    }
+
+    [Fact]
+    public void SkillGuideOnLevel2LeadsSkill1IntoItsUpgradeSkill5AndCloses()
+    {
+        Host.Start();
+        Host.Run(new[] { "load LoadScene", "frames 60" });
+        PlayerPrefs.SetInt("ShowGameGuide", 1);
+        PlayerPrefs.SetInt("OpenLevelId", 2);
+        PlayerPrefs.SetInt("Sidestep", 10000);
+        Host.Run(new[] { "add EnterManager", "click EnterManager.initInfo 2", "click EnterManager.BtnStartClick", "wait 7.5" });
+        Assert.Equal(GameState.Playing, GameSceneManager.gameState);
+        Assert.NotNull(Object.FindObjectOfType<SkillGuide>());
+        Assert.Equal(1, PlayerPrefs.GetInt("ShowSkillGuide5"));
+        Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1", "wait 2.5" });
+        Assert.Equal(200015, Singleton<GameSceneManager>.Instance.currentSkillIds[1]);
+        Assert.Equal("skillIcons_4", GameObject.Find("btn_skill2").GetComponent<Image>().sprite.name);
+        Host.Run(new[] { "press btn_skill2", "frames 2", "release btn_skill2", "frames 2" });
+        Assert.Null(Object.FindObjectOfType<SkillGuide>());
+        Assert.Equal(200014, Singleton<GameSceneManager>.Instance.currentSkillIds[1]);
     }
 
     [Fact]
