@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class GamePefect : MonoBehaviour {
 	public GameObject[] taskOvers;
 
-	void Start() {
+	void OnEnable() {
 		StartCoroutine(show());
 	}
 

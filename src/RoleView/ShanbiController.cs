@@ -6,13 +6,14 @@ public class ShanbiController : MonoBehaviour {
 	//精灵渲染器的引用
 	private SpriteRenderer spriteRenderer;
 	// Use this for initialization
-	void Start () {
+	void OnEnable () {
 		spriteRenderer = this.gameObject.GetComponent<SpriteRenderer>();
 		StartCoroutine(moveNum());
 	}
 
 	IEnumerator moveNum()
 	{
+		yield return 0;
 		float i = 0.0f;
 		float time = 1f;
 		double rate = 1.0/time;

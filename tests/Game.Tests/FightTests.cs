@@ -222,7 +222,7 @@ public class FightTests
     }
 
     [Fact]
-    public void Job22_FinishedTaskShowsThePerfectBannerThenTheResultScene()
+    public void Job22_FinishedTaskShowsThePerfectBannerThenTheResultScene_AlsoOnTheNextWin()
     {
         Fight(1, "AttackLevel=2000");
         Play(100, () => false);
@@ -235,6 +235,13 @@ public class FightTests
         Assert.True(ResultManager.resultInfo.IsWin);
         Assert.Equal(120, ResultManager.resultInfo.RewardGold);
         Assert.Equal(1, ResultManager.resultInfo.RewardManual);
+
+        // 同一次运行里再赢一关: 对象池里的同一个 GamePefect 再次出场
+        Host.Run(new[] { "load MapScene", "frames 60", "add EnterManager", "click EnterManager.initInfo 2", "click EnterManager.BtnStartClick", "wait 7" });
+        Play(100, () => false);
+        Host.Run(new[] { "wait 8" });
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.Equal(3, PlayerPrefs.GetInt("OpenLevelId"));
     }
 
     [Fact]
@@ -347,6 +354,28 @@ public class FightTests
         Host.Run(new[] { "press btn_skill2", "frames 2", "release btn_skill2", "frames 2" });
         Assert.Null(Object.FindObjectOfType<SkillGuide>());
         Assert.Equal(200014, Singleton<GameSceneManager>.Instance.currentSkillIds[1]);
+    }
+
+    [Fact]
+    public void EveryDodgeShowsItsRisingLabelOverTheHeroAndPutsItBack()
+    {
+        Fight(1, "Sidestep=10000");
+        Host.Run(new[] { "press btn_forward", "wait 1.5", "release btn_forward", "wait 1.2" });
+        // 每个标签升起淡出, 一秒多一点就回到对象池
+        System.Collections.Generic.Dictionary<Object, int> frames = new System.Collections.Generic.Dictionary<Object, int>();
+        for (int i = 0; i < 600; i++)
+        {
+            Host.Run(new[] { "frames 1" });
+            ShanbiController[] labels = Object.FindObjectsOfType(typeof(ShanbiController)).Cast<ShanbiController>().ToArray();
+            foreach (ShanbiController label in labels)
+            {
+                Assert.InRange(label.transform.position.x, AngleManager.anglePosition.x - 1, AngleManager.anglePosition.x + 1);
+                frames[label] = frames.TryGetValue(label, out int n) ? n + 1 : 1;
+                Assert.InRange(frames[label], 1, 40);
+            }
+            foreach (Object gone in frames.Keys.Except(labels).ToArray()) frames.Remove(gone);
+        }
+        Assert.True(GameObject.Find("GamePool").GetComponentsInChildren<ShanbiController>(true).Length > 1);
     }
 
     [Fact]
