@@ -222,6 +222,18 @@ public class FightTests
     }
 
     [Fact]
+    public void FirstDeathOnLevel5OffersNoReviveButTheSuitPayPointOnTheMap()
+    {
+        Fight(5, "OpenLevelId=5", "Health=100");
+        Until(() => Application.loadedLevelName != "GameScene");
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.False(ResultManager.resultInfo.IsWin);
+        Assert.Equal(2, PlayerPrefs.GetInt("ShowPayPoint"));
+        Assert.Equal(1, PlayerPrefs.GetInt("BuySuit"));
+        Assert.Equal(1, PlayerPrefs.GetInt("healthTip"));
+    }
+
+    [Fact]
     public void Job22_FinishedTaskShowsThePerfectBannerThenTheResultScene_AlsoOnTheNextWin()
     {
         Fight(1, "AttackLevel=2000");
@@ -254,7 +266,13 @@ public class FightTests
         Vector3 at = npc.npcPosition;
         Host.Run(new[] { "frames 30" });
         Assert.Equal(at, npc.npcPosition);
-        Host.Run(new[] { "click PausePanel.btnGameClick", "frames 30" });
+        PausePanel panel = Object.FindObjectOfType<PausePanel>();
+        Assert.Equal("voiceSprites_1", panel.voiceImg.sprite.name);
+        Host.Run(new[] { "click PausePanel.btnVoiceClick" });
+        Assert.Equal(0, PlayerPrefs.GetInt("BgVoice") + PlayerPrefs.GetInt("SoundVoice"));
+        Assert.Equal("voiceSprites_0", panel.voiceImg.sprite.name);
+        Host.Run(new[] { "click PausePanel.btnVoiceClick", "click PausePanel.btnGameClick", "frames 30" });
+        Assert.Equal(2, PlayerPrefs.GetInt("BgVoice") + PlayerPrefs.GetInt("SoundVoice"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(scene.pauseTime);
         Assert.Null(Object.FindObjectOfType<PausePanel>());
