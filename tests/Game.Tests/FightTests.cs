@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -8,7 +9,7 @@ public class FightTests
 {
     private const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
 
-    // 启动, 地图载入, 关卡弹框的开始按钮进入战斗, 点掉首次战斗引导
+    // 启动, 地图载入, 存档里改几项, 关卡弹框的开始按钮进入战斗, 有首次战斗引导就点掉
     private static GameSceneManager Fight(int level, params string[] before)
     {
         Host.Start();
@@ -16,7 +17,8 @@ public class FightTests
         MapTopInfo.onTipState = false;
         Host.Run(new[] { "load LoadScene", "frames 60" });
         foreach (string key in before) PlayerPrefs.SetInt(key.Split('=')[0], int.Parse(key.Split('=')[1]));
-        Host.Run(new[] { "add EnterManager", "click EnterManager.initInfo " + level, "click EnterManager.BtnStartClick", "wait 7", "click GameGuide.ObButttonClick" });
+        Host.Run(new[] { "add EnterManager", "click EnterManager.initInfo " + level, "click EnterManager.BtnStartClick", "wait 7.5" });
+        if (Object.FindObjectOfType<GameGuide>() != null) Host.Run(new[] { "click GameGuide.ObButttonClick" });
         return Singleton<GameSceneManager>.Instance;
     }
 
@@ -52,7 +54,7 @@ public class FightTests
     [Fact]
     public void Job19_PadWalksAndTurnsTheHero_AttackChainsTheCombo_SkillSpendsEnergyAndCoolsDown()
     {
-        GameSceneManager scene = Fight(1, "Sidestep=10000");
+        GameSceneManager scene = Fight(1, "Sidestep=10000", "AttackLevel=30");
         Host.Run(new[] { "press btn_forward", "frames 15" });
         Assert.Equal("r_walk", Action());
         Host.Run(new[] { "frames 15", "release btn_forward", "frames 2" });
@@ -63,7 +65,7 @@ public class FightTests
         Assert.False(AngleManager.faceRight);
         Host.Run(new[] { "release btn_back", "press btn_forward", "frames 2", "release btn_forward", "frames 2" });
 
-        System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string> { Action() };
+        List<string> seen = new List<string> { Action() };
         Host.Run(new[] { "press btn_attack" });
         for (int i = 0; i < 90; i++)
         {
@@ -102,7 +104,7 @@ public class FightTests
         for (int i = 0; i < steps && GameSceneManager.gameState == GameState.Playing && !stop(); i++)
         {
             float x = AngleManager.anglePosition.x;
-            System.Collections.Generic.List<float> foes = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).Select(n => n.npcPosition.x).ToList();
+            List<float> foes = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).Select(n => n.npcPosition.x).ToList();
             if (BossOn()) foes.Add(Object.FindObjectOfType<BossController>().npcPosition.x);
             float near = foes.OrderBy(f => Mathf.Abs(f - x)).DefaultIfEmpty(float.MaxValue).First();
             string pad = near > x ? "btn_forward" : "btn_back";
@@ -169,10 +171,11 @@ public class FightTests
     [Fact]
     public void GoldLevelBossRainsCoinsThatAddGold_FirstClearAsksPayPoint3ThenShowsTheResult()
     {
-        Fight(7, "AttackLevel=600", "Health=20000", "OpenLevelId=7");
+        Fight(7, "AttackLevel=150", "Health=20000", "OpenLevelId=7");
         Assert.True(Object.FindObjectOfType<GameTopManager>().goldPart.activeSelf);
-        Play(300, () => AngleInfo.Angle.Gold > 0 && !BossOn());
+        Play(300, () => AngleInfo.Angle.Gold > 0);
         Assert.True(AngleInfo.Angle.Gold > 0);
+        Play(300, () => false);
         Host.Run(new[] { "frames 3" });
         Assert.Equal("ResultScene", Application.loadedLevelName);
         Assert.Equal(8, PlayerPrefs.GetInt("OpenLevelId"));
@@ -249,7 +252,7 @@ public class FightTests
         Assert.Equal(1, ResultManager.resultInfo.RewardManual);
 
         // 同一次运行里再赢一关: 对象池里的同一个 GamePefect 再次出场
-        Host.Run(new[] { "load MapScene", "frames 60", "add EnterManager", "click EnterManager.initInfo 2", "click EnterManager.BtnStartClick", "wait 7" });
+        Host.Run(new[] { "load MapScene", "frames 60", "add EnterManager", "click EnterManager.initInfo 2", "click EnterManager.BtnStartClick", "wait 7.5" });
         Play(100, () => false);
         Host.Run(new[] { "wait 8" });
         Assert.Equal("ResultScene", Application.loadedLevelName);
@@ -357,12 +360,7 @@ public class FightTests
     [Fact]
     public void SkillGuideOnLevel2LeadsSkill1IntoItsUpgradeSkill5AndCloses()
     {
-        Host.Start();
-        Host.Run(new[] { "load LoadScene", "frames 60" });
-        PlayerPrefs.SetInt("ShowGameGuide", 1);
-        PlayerPrefs.SetInt("OpenLevelId", 2);
-        PlayerPrefs.SetInt("Sidestep", 10000);
-        Host.Run(new[] { "add EnterManager", "click EnterManager.initInfo 2", "click EnterManager.BtnStartClick", "wait 7.5" });
+        Fight(2, "ShowGameGuide=1", "OpenLevelId=2", "Sidestep=10000", "AttackLevel=30");
         Assert.Equal(GameState.Playing, GameSceneManager.gameState);
         Assert.NotNull(Object.FindObjectOfType<SkillGuide>());
         Assert.Equal(1, PlayerPrefs.GetInt("ShowSkillGuide5"));
@@ -380,7 +378,7 @@ public class FightTests
         Fight(1, "Sidestep=10000");
         Host.Run(new[] { "press btn_forward", "wait 1.5", "release btn_forward", "wait 1.2" });
         // 每个标签升起淡出, 一秒多一点就回到对象池
-        System.Collections.Generic.Dictionary<Object, int> frames = new System.Collections.Generic.Dictionary<Object, int>();
+        Dictionary<Object, int> frames = new Dictionary<Object, int>();
         for (int i = 0; i < 600; i++)
         {
             Host.Run(new[] { "frames 1" });
@@ -399,7 +397,7 @@ public class FightTests
     [Fact]
     public void OpenSkillButtonsCountTheCooldownDownTogetherOncePerSecond()
     {
-        Fight(1);
+        Fight(1, "AttackLevel=30");
         Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1" });
         Text[] counts = Object.FindObjectOfType<GameButtonController>().countDowns;
         Assert.Equal(new[] { "2S", "2S", "2S" }, counts.Take(3).Select(t => t.text));
