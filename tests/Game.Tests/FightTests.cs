@@ -183,16 +183,16 @@ public class FightTests
     }
 
     [Fact]
-    public void BombMonsterBlowsUpTheHeroStandingNearWhenItsCountdownEnds()
+    public void HeroWalkingOnThroughBothTriggersMeetsEveryMonsterOfTheWave_TheBombMonsterThenBlowsHimUp()
     {
         GameSceneManager scene = Fight(12, "AttackLevel=2000", "Sidestep=10000");
         Play(200, () => GameObject.Find("GoNextWave(Clone)") != null);
-        // 第一波打完, 第二波(含自爆骷髅)出场; 天使站着不打
-        Assert.NotNull(GameObject.Find("GoNextWave(Clone)"));
-        Host.Run(new[] { "wait 6" });
+        // 第二波: 第一批 2 个骷髅士兵和 1 个自爆骷髅, 第二批 2 个弓箭手; 天使一路走过两个触发点, 然后站着不打
+        Host.Run(new[] { "press btn_forward", "wait 2", "release btn_forward", "wait 3" });
+        Assert.Equal(5, Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Count(n => n.isActive));
         BombTimer bomb = Object.FindObjectOfType<BombTimer>();
         Assert.Equal(1000, scene.angleManager.health);
-        Host.Run(new[] { "wait 6" });
+        Host.Run(new[] { "wait 10" });
         Assert.False(bomb.gameObject.activeInHierarchy);
         Assert.Equal(0, scene.angleManager.health);
         Assert.Equal("0/1000", TextOf("healthInfo"));

@@ -125,16 +125,17 @@ public class NPCDispense : MonoBehaviour {
         if (hasTrggier < trggierCount)
         {
             hasTrggier = trggierCount;
-            for (int j = 0; j < trggierIds[trggierCount - 1].Length; j++)
+            int batch = trggierCount - 1;      //本批序号(走过下一个触发点时 trggierCount 会变)
+            for (int j = 0; j < trggierIds[batch].Length; j++)
             {
                 for (int i = 0; i < hasIds.Length; i++)
                 {
-                    if (trggierIds[trggierCount - 1][j].Equals(hasIds[i]))
+                    if (trggierIds[batch][j].Equals(hasIds[i]))
                     {
-                        int npcType = NPCPropertyInfo.getNPCPropertyInfo(trggierIds[trggierCount - 1][j]).Type;
+                        int npcType = NPCPropertyInfo.getNPCPropertyInfo(trggierIds[batch][j]).Type;
                         if (npcType.Equals(0))
                         {
-                            for (int k = 0; k < trggierNums[trggierCount - 1][j]; k++)
+                            for (int k = 0; k < trggierNums[batch][j]; k++)
                             {
                                 waveNpcCount++;
                                 for (int n = 0; n < npc_id.Count; n++)
@@ -149,7 +150,7 @@ public class NPCDispense : MonoBehaviour {
                                         npc_active[n].Add(npc_sleep[n][0]);
                                         npc_sleep[n].Remove(npc_sleep[n][0]);
                                         NpcController npcScript = npc_active[n][npc_active[n].Count - 1].GetComponent<NpcController>();
-                                        npcScript.setNpcInfo(standPositions[trggierCount - 1][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, trggierPosition[trggierCount - 1], sqe++, n, npc_active[n].Count - 1);
+                                        npcScript.setNpcInfo(standPositions[batch][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, trggierPosition[batch], sqe++, n, npc_active[n].Count - 1);
                                         while(GameBgLayerManager.moveSpeed != 0)
                                         {
                                             yield return 1;
@@ -163,7 +164,7 @@ public class NPCDispense : MonoBehaviour {
                         else
                         {
                             BossController npcScript = bossObj.GetComponent<BossController>();
-                            npcScript.setNpcInfo(standPositions[trggierCount - 1][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, sqe++);
+                            npcScript.setNpcInfo(standPositions[batch][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, sqe++);
                         }
                         break;
                     }
