@@ -8,7 +8,7 @@ public class BootTests
     [Fact]
     public void FirstBootWritesTheSaveAndLoadsTheMap_SecondBootKeepsIt()
     {
-        Host.Start();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2" });
         Assert.Equal("MapScene", Application.loadedLevelName);
         Assert.Equal(1, PlayerPrefs.GetInt("AngleRank"));

@@ -9,18 +9,8 @@ public class MapTests
     // 首次启动进入地图并关掉签到框; 之后的地图都是 "再次进入"
     private static void Boot()
     {
-        Launch();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2", "wait 5", "click SignTip.closeBtnClick" });
-    }
-
-    // 新进程里游戏的静态标志都是初始值; 测试共用一个进程
-    private static void Launch()
-    {
-        Host.Start();
-        MapManager.startMove = false;
-        MapTopInfo.onTipState = false;
-        RoleView.showWingBtn = false;
-        AudioSource.played.Clear();
     }
 
     // 从某个场景回到地图 (WinTip / FailTip / PausePanel 写入的 LastScene)
@@ -37,7 +27,7 @@ public class MapTests
     [Fact]
     public void MapLoad_BuildsAngelCardTopBarButtonsAndLevelPath()
     {
-        Launch();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2", "click MapManager.OnJumpClick", "frames 3" });
         Assert.StartsWith("loading", Text("loadInfo"));
         Host.Run(new[] { "wait 5" });
@@ -191,7 +181,7 @@ public class MapTests
     [Fact]
     public void SignIn_FirstVisitSignsDay1()
     {
-        Launch();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2", "wait 5", "click SignTip.SignCurrentDayClick", "frames 1" });
         Assert.Equal(10000, PlayerPrefs.GetInt("AngleGold"));
         Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0 }, PrefsUtil.GetArrayInt("signMark"));

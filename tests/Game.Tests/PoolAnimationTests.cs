@@ -11,7 +11,7 @@ public class PoolAnimationTests
     [Fact]
     public void PooledTipIsReusedAfterDespawn()
     {
-        Host.Start();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2" });
         MapPrefabPoolManager pools = Singleton<MapPrefabPoolManager>.Instance;
         pools.addPool("BuyGoldTip");
@@ -27,7 +27,7 @@ public class PoolAnimationTests
     [Fact]
     public void NpcArmatureFromTheFactoryRaisesItsFrameLabelAndCompletes()
     {
-        Host.Start();
+        TestWorld.Launch();
         Armature armature = GlobalManager.getNpcFactory("boss_30001").BuildArmature("l_attack", null, "boss_30001", null, null);
         List<string> labels = new List<string>();
         armature.AddEventListener("animationFrameEvent", e => labels.Add(((FrameEvent)e).FrameLabel));

@@ -11,8 +11,7 @@ public class ResultPayTests
     // 启动并等地图加载完 (计费状态是静态的, 如同新进程一样从 PAY_END 开始)
     private static void Boot()
     {
-        Host.Start();
-        GamePayImpl.payState = Pay_State.PAY_END;
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2", "wait 2" });
     }
 
@@ -45,7 +44,7 @@ public class ResultPayTests
     [Fact]
     public void Intro_MovieLeadsToRoleScene_NameIsChosenOrTyped_StartButtonLeadsToMap()
     {
-        Host.Start();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 1", "load MovieScene", "frames 2" });
         Assert.Equal("RoleScene", Application.loadedLevelName);
         InputField input = UnityEngine.Object.FindObjectOfType<RoleManager>().inputFile.GetComponent<InputField>();
@@ -61,7 +60,7 @@ public class ResultPayTests
     [Fact]
     public void WonFight_GiftBoxThenWinTip_GrantsGoldStaminaAndItems_ButtonLeadsToMapAfterTheRewards()
     {
-        Host.Start();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 1" });
         GamePropManager.Instance.WearDecorationIds = new[] { 316101 };
         PlayerPrefs.SetInt("showOpenTipId", 325001);
@@ -84,7 +83,7 @@ public class ResultPayTests
     [Fact]
     public void LostFight_FailTipAddsHalfTheGold_GuideTipShowsOnceFromLevel9_OfferLeadsToMap()
     {
-        Host.Start();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 1" });
         PlayerPrefs.SetInt("OpenLevelId", 9);
         int half = ReadConfigureInfo.ReadLevelInfo(9).RewardGold / 2;
@@ -157,7 +156,6 @@ public class ResultPayTests
         pay.paySuccess("4;4;1");
         Assert.Equal(3, PlayerPrefs.GetInt("AngleResourse"));
         Assert.Equal(ReadConfigureInfo.ReadNpcInfo(100002).Health, PlayerPrefs.GetInt("BaseHealth"));
-        GamePayImpl.payState = Pay_State.PAY_END;
     }
 
     [Fact]
@@ -175,8 +173,6 @@ public class ResultPayTests
     [Fact]
     public void Sounds_MapMusicAndButtonSounds_PauseVoiceButtonSwitchesThemOffAndOn()
     {
-        Host.Start();
-        AudioSource.played.Clear();
         Boot();
         AudioSource music = AudioManager.getInstance().GetComponent<AudioSource>();
         Assert.Equal("bg_map", AudioSource.played[0]);
@@ -193,7 +189,7 @@ public class ResultPayTests
     [Fact]
     public void UiEffects_RunFromTheirStart()
     {
-        Host.Start();
+        TestWorld.Launch();
         UnityEngine.Random.InitState(1);
         Host.Run(new[] { "load RoleScene", "add ArrowDown", "add UGuiRotationAnim", "add TipLineAnim", "add UINumManager", "add StepMoveAnim",
             "add LoadSceneManager", "add SkillCDManager", "add DestroyAnimEvent", "add DestroyContral", "add BtnClickAnim", "press BtnClickAnim" });

@@ -8,7 +8,7 @@ public class ScreenTests
     // 启动游戏进入地图, 再改存档: "键=值", 背包和穿戴的键写成数组字符串 (如 "BackpackIds=312101,320001")
     private static void Map(params string[] prefs)
     {
-        Host.Start();
+        TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2", "wait 4" });
         foreach (string p in prefs)
         {
@@ -220,7 +220,7 @@ public class ScreenTests
     [Fact]
     public void ConfigReadersGiveTheRowOfAnIdAndTheAngelSkillsInIdOrder()
     {
-        Host.Start();
+        TestWorld.Launch();
         Assert.Equal(1, ReadConfigureInfo.getPropInfo(314201).SuitId);
         Assert.Equal(2, ReadConfigureInfo.getPropInfo(314201).DecorationID);
         Assert.Null(ReadConfigureInfo.getPropInfo(1));

@@ -1,0 +1,425 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class FightTests
+{
+    private const BindingFlags Own = BindingFlags.Instance | BindingFlags.NonPublic;
+
+    // 启动, 地图载入, 存档里改几项, 关卡弹框的开始按钮进入战斗, 有首次战斗引导就点掉
+    private static GameSceneManager Fight(int level, params string[] before)
+    {
+        TestWorld.Launch();
+        Random.InitState(7);
+        Host.Run(new[] { "load LoadScene", "frames 60" });
+        foreach (string key in before) PlayerPrefs.SetInt(key.Split('=')[0], int.Parse(key.Split('=')[1]));
+        Host.Run(new[] { "add EnterManager", "click EnterManager.initInfo " + level, "click EnterManager.BtnStartClick", "wait 7.5" });
+        if (Object.FindObjectOfType<GameGuide>() != null) Host.Run(new[] { "click GameGuide.ObButttonClick" });
+        return Singleton<GameSceneManager>.Instance;
+    }
+
+    private static string TextOf(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+
+    [Fact]
+    public void Job18_EnteringLevel1LoadsTheHudTaskButtonsAndFirstGuideThenStarts()
+    {
+        TestWorld.Launch();
+        Host.Run(new[] { "load LoadScene", "frames 60", "add EnterManager", "click EnterManager.initInfo 1", "click EnterManager.BtnStartClick", "wait 3.5" });
+        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.Equal("1000/1000", TextOf("healthInfo"));
+        Assert.Equal("天使", TextOf("angleName"));
+        Assert.Equal("0/3", TextOf("TaskPanel(Clone)/info"));
+        Assert.Equal("击败3个骷髅士兵", TextOf("TaskTip(Clone)/desc"));
+        Assert.NotNull(GameObject.Find("GameButtons(Clone)/btn_attack"));
+        Host.Run(new[] { "wait 3.5" });
+        Assert.Equal(GameState.Loading, GameSceneManager.gameState);
+        Assert.NotNull(Object.FindObjectOfType<GameGuide>());
+        Assert.Equal(1, PlayerPrefs.GetInt("ShowGameGuide"));
+        Host.Run(new[] { "click GameGuide.ObButttonClick", "frames 2" });
+        Assert.Equal(GameState.Playing, GameSceneManager.gameState);
+        Assert.Null(Object.FindObjectOfType<GameGuide>());
+        Assert.NotNull(GameObject.Find("r_stand"));
+    }
+
+    // 天使当前播放的骨骼动画(动作)名
+    private static string Action()
+    {
+        return (string)typeof(AngleManager).GetField("currentArmature", Own).GetValue(Singleton<GameSceneManager>.Instance.angleManager);
+    }
+
+    [Fact]
+    public void Job19_PadWalksAndTurnsTheHero_AttackChainsTheCombo_SkillSpendsEnergyAndCoolsDown()
+    {
+        GameSceneManager scene = Fight(1, "Sidestep=10000", "AttackLevel=30");
+        Host.Run(new[] { "press btn_forward", "frames 15" });
+        Assert.Equal("r_walk", Action());
+        Host.Run(new[] { "frames 15", "release btn_forward", "frames 2" });
+        Assert.True(AngleManager.anglePosition.x > 1.5f);
+        Assert.Equal("r_stand", Action());
+        Host.Run(new[] { "press btn_back", "frames 10" });
+        Assert.Equal("l_walk", Action());
+        Assert.False(AngleManager.faceRight);
+        Host.Run(new[] { "release btn_back", "press btn_forward", "frames 2", "release btn_forward", "frames 2" });
+
+        List<string> seen = new List<string> { Action() };
+        Host.Run(new[] { "press btn_attack" });
+        for (int i = 0; i < 90; i++)
+        {
+            Host.Run(new[] { "frames 1" });
+            if (seen.LastOrDefault() != Action()) seen.Add(Action());
+        }
+        Host.Run(new[] { "release btn_attack", "frames 30" });
+        Assert.Equal(new[] { "r_stand", "r_attack1", "r_attack2", "r_attack3", "r_attack4", "r_attack5", "r_attack6" }, seen.Take(7));
+        Assert.Equal("r_stand", Action());
+
+        Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1" });
+        Assert.Equal("r_skill1", Action());
+        Assert.Equal(80, scene.angleManager.energy);
+        Assert.Equal("80/100", TextOf("blueInfo"));
+        Assert.Equal("2S", Object.FindObjectOfType<GameButtonController>().countDowns[0].text);
+        Host.Run(new[] { "wait 2.2" });
+        Assert.Equal("", Object.FindObjectOfType<GameButtonController>().countDowns[0].text);
+        Assert.Equal("r_stand", Action());
+    }
+
+    // 一帧一帧地跑, 直到 done
+    private static void Until(System.Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++) Host.Run(new[] { "frames 1" });
+    }
+
+    private static bool BossOn()
+    {
+        BossController boss = Object.FindObjectOfType<BossController>();
+        return boss != null && (bool)typeof(BossController).GetField("isActive", Own).GetValue(boss);
+    }
+
+    // 一个玩家: 转向最近的怪物, 近了就按住攻击, 远了就走过去; 每一步后 stop 说停就停
+    private static void Play(int steps, System.Func<bool> stop)
+    {
+        for (int i = 0; i < steps && GameSceneManager.gameState == GameState.Playing && !stop(); i++)
+        {
+            float x = AngleManager.anglePosition.x;
+            List<float> foes = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).Select(n => n.npcPosition.x).ToList();
+            if (BossOn()) foes.Add(Object.FindObjectOfType<BossController>().npcPosition.x);
+            float near = foes.OrderBy(f => Mathf.Abs(f - x)).DefaultIfEmpty(float.MaxValue).First();
+            string pad = near > x ? "btn_forward" : "btn_back";
+            bool close = Mathf.Abs(near - x) < 1.5f;
+            Host.Run(close ? new[] { "press " + pad, "frames 1", "release " + pad, "press btn_attack", "frames 15" } : new[] { "press " + pad, "frames 15" });
+            if (Application.loadedLevelName == "GameScene") Host.Run(new[] { "release " + (close ? "btn_attack" : pad) });
+        }
+    }
+
+    [Fact]
+    public void Job20_MonsterWavesComeHitTheHeroAndDieUnderTheComboUntilTheTaskIsDone()
+    {
+        Fight(11, "AttackLevel=400", "Health=100000");
+        bool hurt = false, combo = false, numbers = false, nextWave = false;
+        Play(200, () =>
+        {
+            hurt |= TextOf("healthInfo") != "100000/100000";
+            combo |= GameObject.Find("Combo(Clone)") != null;
+            numbers |= GameObject.Find("HurtNumPre(Clone)") != null || GameObject.Find("BaojiPre(Clone)") != null;
+            nextWave |= GameObject.Find("GoNextWave(Clone)") != null;
+            return false;
+        });
+        Assert.True(hurt);
+        Assert.True(combo);
+        Assert.True(numbers);
+        Assert.True(nextWave);
+        Assert.Equal("4/4", TextOf("TaskPanel(Clone)/info"));
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+        Assert.StartsWith("scoreSprites_", Object.FindObjectOfType<GameTopManager>().ScoreNums[0].sprite.name);
+    }
+
+    [Fact]
+    public void MapDropIsPickedUpWhenTheHeroReachesIt_AndCountsForAPickUpTask()
+    {
+        Fight(51, "Sidestep=10000");
+        DropObjController drop = Object.FindObjectOfType<DropObjController>();
+        Assert.Equal("drop_potion", drop.dropIcon.sprite.name);
+        Assert.Equal(6.816f, drop.transform.position.x, 2);
+        Host.Run(new[] { "press btn_forward", "wait 1" });
+        Assert.True(drop.gameObject.activeSelf);
+        Host.Run(new[] { "wait 1.5", "release btn_forward" });
+        Assert.False(drop.gameObject.activeSelf);
+        Assert.Equal("获得体力药水", TextOf("GetDropDesc(Clone)/info"));
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+    }
+
+    [Fact]
+    public void Job21_BossComesAtTheSecondTriggerShowsItsBarHitsHardAndDiesForTheTask()
+    {
+        GameSceneManager scene = Fight(5, "AttackLevel=600", "Health=20000");
+        GameTopManager top = Object.FindObjectOfType<GameTopManager>();
+        bool hurt = false;
+        int heard = AudioSource.played.Count;
+        Play(100, BossOn);
+        Assert.Equal("骷髅王", top.bossName.text);
+        Assert.Contains("boss_appear", AudioSource.played.Skip(heard));
+        Play(300, () => { hurt |= scene.angleManager.health < 20000 - 150; return false; });
+        Assert.True(hurt);
+        Assert.Equal("bloodNumSprites_0", top.bloodNum.sprite.name);
+        Assert.Equal("1/1", TextOf("TaskPanel(Clone)/info"));
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+    }
+
+    [Fact]
+    public void GoldLevelBossRainsCoinsThatAddGold_FirstClearAsksPayPoint3ThenShowsTheResult()
+    {
+        Fight(7, "AttackLevel=150", "Health=20000", "OpenLevelId=7");
+        Assert.True(Object.FindObjectOfType<GameTopManager>().goldPart.activeSelf);
+        Play(300, () => AngleInfo.Angle.Gold > 0);
+        Assert.True(AngleInfo.Angle.Gold > 0);
+        Play(300, () => false);
+        Host.Run(new[] { "frames 3" });
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.Equal(8, PlayerPrefs.GetInt("OpenLevelId"));
+        Assert.Equal(5000, ResultManager.resultInfo.RewardGold);
+    }
+
+    [Fact]
+    public void HeroWalkingOnThroughBothTriggersMeetsEveryMonsterOfTheWave_TheBombMonsterThenBlowsHimUp()
+    {
+        GameSceneManager scene = Fight(12, "AttackLevel=2000", "Sidestep=10000");
+        Play(200, () => GameObject.Find("GoNextWave(Clone)") != null);
+        // 第二波: 第一批 2 个骷髅士兵和 1 个自爆骷髅, 第二批 2 个弓箭手; 天使一路走过两个触发点, 然后站着不打
+        Host.Run(new[] { "press btn_forward", "wait 2", "release btn_forward", "wait 3" });
+        Assert.Equal(5, Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Count(n => n.isActive));
+        BombTimer bomb = Object.FindObjectOfType<BombTimer>();
+        Assert.Equal(1000, scene.angleManager.health);
+        Host.Run(new[] { "wait 10" });
+        Assert.False(bomb.gameObject.activeInHierarchy);
+        Assert.Equal(0, scene.angleManager.health);
+        Assert.Equal("0/1000", TextOf("healthInfo"));
+    }
+
+    [Fact]
+    public void Job22_DeadHeroGetsTheReviveTip_TwoDiamondsRevive_ThenTheTimeoutLoses()
+    {
+        GameSceneManager scene = Fight(1, "Health=100");
+        Until(() => GameSceneManager.gameState == GameState.Fail);
+        Host.Run(new[] { "frames 1" });
+        ReviveTip tip = Object.FindObjectOfType<ReviveTip>();
+        Assert.Equal("numSprites_0", tip.moneyNum.sprite.name);
+        AngleInfo.Angle.Diamonds = 2;
+        Host.Run(new[] { "click ReviveTip.btnOnClick", "frames 2" });
+        Assert.Equal(0, AngleInfo.Angle.Diamonds);
+        Assert.Equal(GameState.Playing, GameSceneManager.gameState);
+        Assert.Equal(100, scene.angleManager.health);
+        Assert.Equal("100/100", TextOf("healthInfo"));
+        Assert.False(tip.gameObject.activeSelf);
+        Until(() => GameSceneManager.gameState == GameState.Fail);
+        Host.Run(new[] { "frames 1" });
+        Assert.Equal("numSprites_1", tip.moneyNum.sprite.name);
+        Host.Run(new[] { "click ReviveTip.btnOnClick", "frames 1" });
+        Assert.Equal("钻石不足！", TextOf("ReviveTip(Clone)/GetDropDesc(Clone)/info"));
+        Host.Run(new[] { "wait 6" });
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.False(ResultManager.resultInfo.IsWin);
+        Assert.Equal(60, ResultManager.resultInfo.RewardGold);
+    }
+
+    [Fact]
+    public void FirstDeathOnLevel5OffersNoReviveButTheSuitPayPointOnTheMap()
+    {
+        Fight(5, "OpenLevelId=5", "Health=100");
+        Until(() => Application.loadedLevelName != "GameScene");
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.False(ResultManager.resultInfo.IsWin);
+        Assert.Equal(2, PlayerPrefs.GetInt("ShowPayPoint"));
+        Assert.Equal(1, PlayerPrefs.GetInt("BuySuit"));
+        Assert.Equal(1, PlayerPrefs.GetInt("healthTip"));
+    }
+
+    [Fact]
+    public void Job22_FinishedTaskShowsThePerfectBannerThenTheResultScene_AlsoOnTheNextWin()
+    {
+        Fight(1, "AttackLevel=2000");
+        Play(100, () => false);
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+        Host.Run(new[] { "frames 1" });
+        Assert.NotNull(Object.FindObjectOfType<GamePefect>());
+        Assert.Equal(2, PlayerPrefs.GetInt("OpenLevelId"));
+        Host.Run(new[] { "wait 8" });
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.True(ResultManager.resultInfo.IsWin);
+        Assert.Equal(120, ResultManager.resultInfo.RewardGold);
+        Assert.Equal(1, ResultManager.resultInfo.RewardManual);
+
+        // 同一次运行里再赢一关: 对象池里的同一个 GamePefect 再次出场
+        Host.Run(new[] { "load MapScene", "frames 60", "add EnterManager", "click EnterManager.initInfo 2", "click EnterManager.BtnStartClick", "wait 7.5" });
+        Play(100, () => false);
+        Host.Run(new[] { "wait 8" });
+        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.Equal(3, PlayerPrefs.GetInt("OpenLevelId"));
+    }
+
+    [Fact]
+    public void Job22_PauseHoldsTheFight_ResumeGoesOn_QuitAndEscapeLeaveForTheMap()
+    {
+        GameSceneManager scene = Fight(1, "Sidestep=10000");
+        Host.Run(new[] { "click GameTopManager.btnPauseClick" });
+        Assert.Equal(0f, Time.timeScale);
+        NpcController npc = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().First(n => n.isActive);
+        Vector3 at = npc.npcPosition;
+        Host.Run(new[] { "frames 30" });
+        Assert.Equal(at, npc.npcPosition);
+        PausePanel panel = Object.FindObjectOfType<PausePanel>();
+        Assert.Equal("voiceSprites_1", panel.voiceImg.sprite.name);
+        Host.Run(new[] { "click PausePanel.btnVoiceClick" });
+        Assert.Equal(0, PlayerPrefs.GetInt("BgVoice") + PlayerPrefs.GetInt("SoundVoice"));
+        Assert.Equal("voiceSprites_0", panel.voiceImg.sprite.name);
+        Host.Run(new[] { "click PausePanel.btnVoiceClick", "click PausePanel.btnGameClick", "frames 30" });
+        Assert.Equal(2, PlayerPrefs.GetInt("BgVoice") + PlayerPrefs.GetInt("SoundVoice"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(scene.pauseTime);
+        Assert.Null(Object.FindObjectOfType<PausePanel>());
+        Host.Run(new[] { "click GameTopManager.btnPauseClick", "click PausePanel.btnQuitClick", "frames 1" });
+        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.Equal("FailScene", PlayerPrefs.GetString("LastScene"));
+
+        Host.Run(new[] { "frames 60", "add EnterManager", "click EnterManager.initInfo 1", "click EnterManager.BtnStartClick", "wait 7" });
+        Assert.Equal("GameScene", Application.loadedLevelName);
+        PlayerPrefs.SetString("LastScene", "");
+        Host.Run(new[] { "key Escape", "frames 1" });
+        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.Equal("FailScene", PlayerPrefs.GetString("LastScene"));
+    }
+
+    // 一个骷髅士兵, 10000 血, 攻防 100/50, 按给的暴击和闪避(万分比)
+    private static NpcController Monster(int crit, int sidestep)
+    {
+        NpcController npc = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCPrefab"))).GetComponent<NpcController>();
+        NPCPropertyInfo info = new NPCPropertyInfo { Id = 20008, ResPath = "monster_20008", Health = 10000, AttackLevel = 100, ProtectLevel = 50, Crit = crit, Sidestep = sidestep, AtkTime = 100, SkillIds = new[] { 300001 } };
+        npc.initNpcInfo(info, GlobalManager.getNpcFactory(info.ResPath));
+        npc.setNpcInfo(0, 10, 0, 0, 0);
+        return npc;
+    }
+
+    // 天使普通攻击 1 打中怪物, 从血条读出掉的血
+    private static int Hit(NpcController npc)
+    {
+        npc.getHurtListner(AngleManager.angleSkillInfos[0], 0, true, npc.npcPosition.x - 1);
+        return 10000 - Mathf.RoundToInt(10000 * npc.bloodTransform.localScale.x);
+    }
+
+    // 怪物打天使一下, 读出天使要受的伤害
+    private static int Bite(NpcController npc)
+    {
+        AngleManager angel = Singleton<GameSceneManager>.Instance.angleManager;
+        typeof(NpcController).GetMethod("attackAngle", Own).Invoke(npc, null);
+        int hurt = (int)typeof(AngleManager).GetField("hurtValue", Own).GetValue(angel);
+        angel.setHurtValue(-hurt);
+        return hurt;
+    }
+
+    [Fact]
+    public void HitsFollowTheDamageRule_SixTenthsForTheWeakerSide_CritDoubles_DodgeTakesNothing()
+    {
+        // 天使攻 100 防 50 血 1000: 战力 -160 低于第 1 关推荐 460; 暴击 10000 时战力高于推荐
+        Fight(1, "AttackLevel=100", "ProtectLevel=50", "Health=1000", "Crit=0", "Sidestep=0");
+        int[] full = { 72, 80, 88 }, weak = { 43, 48, 52 }, crit = { 144, 160, 176 };
+        Assert.Contains(Hit(Monster(0, 0)), weak);
+        Assert.Equal(0, Hit(Monster(0, 10000)));
+        Assert.Contains(Bite(Monster(0, 0)), full);
+        Assert.Contains(Bite(Monster(10000, 0)), crit);
+        PlayerPrefs.SetInt("Crit", 10000);
+        Assert.Contains(Hit(Monster(0, 0)), crit);
+        Assert.Contains(Bite(Monster(0, 0)), weak);
+        PlayerPrefs.SetInt("Sidestep", 10000);
+        int dodged = Object.FindObjectsOfType(typeof(ShanbiController)).Length;
+        Assert.Equal(0, Bite(Monster(10000, 0)));
+        Assert.Equal(dodged + 1, Object.FindObjectsOfType(typeof(ShanbiController)).Length);
+        PlayerPrefs.SetInt("ProtectLevel", 1000);
+        PlayerPrefs.SetInt("Sidestep", 0);
+        Assert.Equal(1, Bite(Monster(0, 0)));
+    }
+
+    [Fact]
+    public void SkillTaskCountsEachCastOfItsSkill_DistanceTaskShowsHowFarTheHeroWent()
+    {
+        Fight(14, "Sidestep=10000");
+        for (int i = 1; i <= 3; i++)
+        {
+            Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1", "wait 2.2" });
+            Assert.Equal(i + "/3", TextOf("TaskPanel(Clone)/info"));
+        }
+        Assert.Equal(GameState.End, GameSceneManager.gameState);
+
+        Fight(18, "Sidestep=10000");
+        Host.Run(new[] { "press btn_forward", "wait 2", "release btn_forward" });
+        int metres = int.Parse(TextOf("TaskPanel(Clone)/info").Split('/')[0]);
+        Assert.InRange(metres, 30, 200);
+    }
+
+    [Fact]
+    public void SkillGuideOnLevel2LeadsSkill1IntoItsUpgradeSkill5AndCloses()
+    {
+        Fight(2, "ShowGameGuide=1", "OpenLevelId=2", "Sidestep=10000", "AttackLevel=30");
+        Assert.Equal(GameState.Playing, GameSceneManager.gameState);
+        Assert.NotNull(Object.FindObjectOfType<SkillGuide>());
+        Assert.Equal(1, PlayerPrefs.GetInt("ShowSkillGuide5"));
+        Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1", "wait 2.5" });
+        Assert.Equal(200015, Singleton<GameSceneManager>.Instance.currentSkillIds[1]);
+        Assert.Equal("skillIcons_4", GameObject.Find("btn_skill2").GetComponent<Image>().sprite.name);
+        Host.Run(new[] { "press btn_skill2", "frames 2", "release btn_skill2", "frames 2" });
+        Assert.Null(Object.FindObjectOfType<SkillGuide>());
+        Assert.Equal(200014, Singleton<GameSceneManager>.Instance.currentSkillIds[1]);
+    }
+
+    [Fact]
+    public void EveryDodgeShowsItsRisingLabelOverTheHeroAndPutsItBack()
+    {
+        Fight(1, "Sidestep=10000");
+        Host.Run(new[] { "press btn_forward", "wait 1.5", "release btn_forward", "wait 1.2" });
+        // 每个标签升起淡出, 一秒多一点就回到对象池
+        Dictionary<Object, int> frames = new Dictionary<Object, int>();
+        for (int i = 0; i < 600; i++)
+        {
+            Host.Run(new[] { "frames 1" });
+            ShanbiController[] labels = Object.FindObjectsOfType(typeof(ShanbiController)).Cast<ShanbiController>().ToArray();
+            foreach (ShanbiController label in labels)
+            {
+                Assert.InRange(label.transform.position.x, AngleManager.anglePosition.x - 1, AngleManager.anglePosition.x + 1);
+                frames[label] = frames.TryGetValue(label, out int n) ? n + 1 : 1;
+                Assert.InRange(frames[label], 1, 40);
+            }
+            foreach (Object gone in frames.Keys.Except(labels).ToArray()) frames.Remove(gone);
+        }
+        Assert.True(GameObject.Find("GamePool").GetComponentsInChildren<ShanbiController>(true).Length > 1);
+    }
+
+    [Fact]
+    public void OpenSkillButtonsCountTheCooldownDownTogetherOncePerSecond()
+    {
+        Fight(1, "AttackLevel=30");
+        Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1" });
+        Text[] counts = Object.FindObjectOfType<GameButtonController>().countDowns;
+        Assert.Equal(new[] { "2S", "2S", "2S" }, counts.Take(3).Select(t => t.text));
+        Host.Run(new[] { "wait 1.05" });
+        Assert.Equal(new[] { "1S", "1S", "1S" }, counts.Take(3).Select(t => t.text));
+    }
+
+    [Fact]
+    public void BossHealthPhasesUseTheTotalRoundedToSevenths()
+    {
+        TestWorld.Launch();
+        NPCPropertyInfo row = ReadConfigureInfo.ReadNpcInfo(30001);
+        NPCPropertyInfo info = new NPCPropertyInfo { Id = row.Id, ResPath = row.ResPath, Health = 1000, AtkTime = row.AtkTime, SkillIds = row.SkillIds };
+        BossController boss = new GameObject("boss").AddComponent<BossController>();
+        boss.initNpcInfo(info, GlobalManager.getNpcFactory(info.ResPath));
+        System.Type t = typeof(BossController);
+        // 阶段 Step1..4 = [普通攻击次数, 技能次数]: 3 1 / 2 1 / 2 2 / 1 2, 分界 6/7, 4/7, 2/7 (总血量 1000 凑成 1001)
+        foreach (var c in new[] { (858, "3 1"), (857, "2 1"), (572, "2 1"), (571, "2 2"), (286, "2 2"), (285, "1 2") })
+        {
+            t.GetField("health", Own).SetValue(boss, c.Item1);
+            t.GetMethod("getHealthLevel", Own).Invoke(boss, null);
+            Assert.Equal(1001, t.GetField("totleHealth", Own).GetValue(boss));
+            Assert.Equal(c.Item2, string.Join(" ", (int[])t.GetField("attackTimes", Own).GetValue(boss)));
+        }
+    }
+}
