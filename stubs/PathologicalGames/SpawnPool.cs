@@ -1,6 +1,5 @@
 // Stands in for PathologicalGames SpawnPool: a pool of reusable prefab instances, registered in
-// PoolManager.Pools under its GameObject's name. A pool kept across scene loads (DontDestroyOnLoad, as the
-// host does for MapPool) stays; a second pool of the same name, as a reloaded scene would bring, removes itself.
+// PoolManager.Pools under its GameObject's name while it lives.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,12 +14,6 @@ namespace PathologicalGames
 
         private void Awake()
         {
-            SpawnPool existing;
-            if (PoolManager.Pools.TryGetValue(name, out existing) && existing != null && existing != this)
-            {
-                Destroy(gameObject);
-                return;
-            }
             PoolManager.Pools[name] = this;
         }
 
