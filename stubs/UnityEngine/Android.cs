@@ -22,7 +22,6 @@ namespace UnityEngine
             }
         }
 
-        public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
 
         public T GetStatic<T>(string fieldName)
         {

@@ -8,17 +8,12 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
-        public Material material = new Material();
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 
     public class SpriteRenderer : Renderer, IPlaceholderArt
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
         void IPlaceholderArt.FillArt() { if (sprite == null) sprite = new Sprite { name = gameObject.name }; }
     }
 
@@ -27,7 +22,6 @@ namespace UnityEngine
         public bool loop = true;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -37,8 +31,6 @@ namespace UnityEngine
         public WrapMode wrapMode;
         public bool isPlaying { get; private set; }
         public bool Play() { isPlaying = true; return true; }
-        public bool Play(string name) { isPlaying = true; return true; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class AudioClip : Object { }
@@ -49,8 +41,6 @@ namespace UnityEngine
         public static readonly List<string> played = new List<string>();
         public AudioClip clip;
         public bool loop;
-        public bool mute;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
         public void Play() { if (clip != null) { played.Add(clip.name); isPlaying = true; } }
         public void PlayOneShot(AudioClip c) { if (c != null) played.Add(c.name); }
@@ -59,7 +49,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
         public Rect rect = new Rect(0, 0, 1, 1);
         public static Camera main
         {
@@ -70,7 +59,6 @@ namespace UnityEngine
             }
         }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
     }
 
     public class Collider2D : Behaviour { }
@@ -80,12 +68,10 @@ namespace UnityEngine
         public Collider2D collider;
         public Transform transform;
         public Vector2 point;
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public static class Physics2D
     {
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, Mathf.Infinity, -1); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, -1); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {

@@ -17,13 +17,10 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal IEnumerator root;
         internal float waitUntil;
         internal Coroutine waitFor;
         internal bool done;
@@ -313,7 +310,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine co = new Coroutine { owner = owner, root = routine };
+            Coroutine co = new Coroutine { owner = owner };
             if (routine == null) { co.done = true; return co; }
             co.stack.Push(routine);
             coroutines.Add(co);
@@ -323,20 +320,9 @@ namespace UnityEngine
 
         internal static void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner && c.root == routine).ToArray()) StopCoroutine(co);
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines.Where(c => ReferenceEquals(c.owner, owner)).ToArray()) StopCoroutine(co);
-        }
-
-        internal static IEnumerator Delayed(MonoBehaviour target, string method, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Invoke(target, method, null);
         }
 
         private static bool OwnerAlive(Coroutine co)

@@ -23,28 +23,22 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return !IsNull(o); }
-
-        internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && IsNull(this)); }
 
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-        public override string ToString() { return name; }
+        internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+
+
+
 
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, null, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { return Engine.Clone(original, parent); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, null, position, rotation); }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
 
         public static Object FindObjectOfType(Type type) { return Engine.FindObjectsOfType(type).FirstOrDefault(); }
@@ -67,7 +61,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name) : this(name, false) { }
 
         public GameObject(string name, params Type[] components) : this(name, false)
         {
@@ -91,7 +84,6 @@ namespace UnityEngine
         {
             get { return !destroyed && activeSelfValue && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {
@@ -101,7 +93,6 @@ namespace UnityEngine
             Engine.ActiveChanged(this, before);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
 
         public Component AddComponent(Type type)
         {
@@ -144,7 +135,6 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -173,7 +163,6 @@ namespace UnityEngine
         }
 
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
@@ -189,18 +178,8 @@ namespace UnityEngine
             get { return gameObject == null ? base.name : gameObject.name; }
             set { if (gameObject == null) base.name = value; else gameObject.name = value; }
         }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
         public T GetComponent<T>() { return gameObject == null ? default(T) : gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 
         // 内部状态: 引擎的生命周期记录
         internal bool awoken, started;
@@ -220,13 +199,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, methodName, null)); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-        public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
-        public void Invoke(string methodName, float time) { Engine.StartCoroutine(this, Engine.Delayed(this, methodName, time)); }
-        public void CancelInvoke() { Engine.StopAllCoroutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -274,8 +246,6 @@ namespace UnityEngine
             set { localEulerAngles = _parent == null ? value : value - _parent.eulerAngles; }
         }
 
-        public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
-        public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
 
@@ -285,13 +255,7 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
         }
 
-        public void Translate(Vector3 v) { localPosition += v; }
-        public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
-        public void Rotate(Vector3 e) { localEulerAngles += e; }
-        public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
 
         public Transform Find(string n)
@@ -305,9 +269,7 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string n) { return Find(n); }
 
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
@@ -315,8 +277,5 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
     }
 }

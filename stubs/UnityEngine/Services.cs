@@ -38,8 +38,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position;
         public Vector2 deltaPosition;
         public float deltaTime;
         public TouchPhase phase;
@@ -56,13 +54,9 @@ namespace UnityEngine
         private static readonly List<Touch> touchList = new List<Touch>();
 
         public static bool GetMouseButtonDown(int button) { return down[button]; }
-        public static bool GetMouseButtonUp(int button) { return up[button]; }
-        public static bool GetMouseButton(int button) { return held[button]; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
         public static int touchCount { get { return touchList.Count; } }
         public static Touch GetTouch(int index) { return touchList[index]; }
-        public static Touch[] touches { get { return touchList.ToArray(); } }
 
         // host side
         public static void PressMouse(Vector3 at) { mousePosition = at; down[0] = true; held[0] = true; }
@@ -84,7 +78,6 @@ namespace UnityEngine
         /// <summary>When false, the game's own log lines are not printed.</summary>
         public static bool printLogs = true;
         public static void Log(object message) { if (printLogs) Console.WriteLine("log: " + message); }
-        public static void LogWarning(object message) { if (printLogs) Console.WriteLine("warning: " + message); }
         public static void LogError(object message) { if (printLogs) Console.WriteLine("error: " + message); }
     }
 
@@ -96,7 +89,6 @@ namespace UnityEngine
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
         public static void SetInt(string key, int value) { values[key] = value; }
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
@@ -146,7 +138,6 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width = 1, height = 1;
     }
 
     public class Texture2D : Texture { }
@@ -154,12 +145,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Rect rect = new Rect(0, 0, 100, 100);
-        public Texture2D texture;
     }
 
     public class Material : Object
     {
-        public Color color = Color.white;
     }
 
     public static class Resources
@@ -232,7 +221,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static void UnloadUnusedAssets() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -27,25 +27,21 @@ namespace UnityEngine.UI
     public class Graphic : UnityEngine.EventSystems.UIBehaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : Graphic, IPlaceholderArt
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
         void IPlaceholderArt.FillArt() { if (sprite == null) sprite = new Sprite { name = gameObject.name }; }
     }
 
     public class Selectable : UnityEngine.EventSystems.UIBehaviour
     {
-        public bool interactable = true;
     }
 
     public class Button : Selectable { }
