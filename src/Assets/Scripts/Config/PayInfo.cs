@@ -12,17 +12,6 @@ public class PayInfo
 
     public static PayInfo getPayInfo(int payPoint)
     {
-        if (payInfos == null)
-        {
-            payInfos = ReadConfigureInfo.readTable<PayInfo>("Pays");
-        }
-        for (int i = 0; i < payInfos.Count; i++)
-        {
-            if (payInfos[i].Id == payPoint)
-            {
-                return payInfos[i];
-            }
-        }
-        return null;
+        return ReadConfigureInfo.loadTable(ref payInfos, "Pays").Find(row => row.Id == payPoint);
     }
 }

@@ -51,11 +51,7 @@ public class ReadConfigureInfo
     {
         get
         {
-            if (angleSkillInfos == null)
-            {
-                ReadAngleSkillInfos();
-            }
-            return angleSkillInfos;
+            return loadTable(ref angleSkillInfos, "AngleSkills");
         }
     }
 
@@ -100,52 +96,31 @@ public class ReadConfigureInfo
         _skillDescInfos = readTable<SkillDescInfo>("SkillDescs").ToArray();
     }
 
+    /// <summary>
+    /// 表第一次用到时读取
+    /// </summary>
+    internal static List<T> loadTable<T>(ref List<T> rows, string name)
+    {
+        if (rows == null)
+        {
+            rows = readTable<T>(name);
+        }
+        return rows;
+    }
+
     public static PropInfo getPropInfo(int propId)
     {
-        if (propInfos == null)
-        {
-            ReadGamePropInfos();
-        }
-        for (int i = 0; i < propInfos.Count; i++)
-        {
-            if (propInfos[i].Id == propId)
-            {
-                return propInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref propInfos, "Props").Find(row => row.Id == propId);
     }
 
     public static SuitInfo ReadSuitInfo(int suitId)
     {
-        if (suitInfos == null)
-        {
-            suitInfos = readTable<SuitInfo>("Suits");
-        }
-        for (int i = 0; i < suitInfos.Count; i++)
-        {
-            if (suitInfos[i].Id == suitId)
-            {
-                return suitInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref suitInfos, "Suits").Find(row => row.Id == suitId);
     }
 
     public static NPCPropertyInfo ReadNpcInfo(int npcId)
     {
-        if (npcInfos == null)
-        {
-            npcInfos = readTable<NPCPropertyInfo>("Npcs");
-        }
-        for (int i = 0; i < npcInfos.Count; i++)
-        {
-            if (npcInfos[i].Id == npcId)
-            {
-                return npcInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref npcInfos, "Npcs").Find(row => row.Id == npcId);
     }
 
     /// <summary>
@@ -153,150 +128,50 @@ public class ReadConfigureInfo
     /// </summary>
     public static SkillInfo ReadSkillInfo(int skillId)
     {
-        if (skillInfos == null)
-        {
-            skillInfos = readTable<SkillInfo>("Skills");
-        }
-        for (int i = 0; i < skillInfos.Count; i++)
-        {
-            if (skillInfos[i].Id == skillId)
-            {
-                return skillInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref skillInfos, "Skills").Find(row => row.Id == skillId);
     }
 
     public static BossAiInfo getBossAiInfo(int npcId)
     {
-        if (bossAiInfos == null)
-        {
-            bossAiInfos = readTable<BossAiInfo>("BossAis");
-        }
-        for (int i = 0; i < bossAiInfos.Count; i++)
-        {
-            if (bossAiInfos[i].Id == npcId)
-            {
-                return bossAiInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref bossAiInfos, "BossAis").Find(row => row.Id == npcId);
     }
 
     public static LevelInfo ReadLevelInfo(int levelId)
     {
-        if (levelInfos == null)
-        {
-            levelInfos = readTable<LevelInfo>("Levels");
-        }
-        for (int i = 0; i < levelInfos.Count; i++)
-        {
-            if (levelInfos[i].Id == levelId)
-            {
-                return levelInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref levelInfos, "Levels").Find(row => row.Id == levelId);
     }
 
     public static MapInfo ReadMapInfo(int mapId)
     {
-        if (mapInfos == null)
-        {
-            mapInfos = readTable<MapInfo>("Maps");
-        }
-        for (int i = 0; i < mapInfos.Count; i++)
-        {
-            if (mapInfos[i].Id == mapId)
-            {
-                return mapInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref mapInfos, "Maps").Find(row => row.Id == mapId);
     }
 
     public static MapItemInfo ReadMapItemInfo(int mapItemId)
     {
-        if (mapItemInfos == null)
-        {
-            mapItemInfos = readTable<MapItemInfo>("MapItems");
-        }
-        for (int i = 0; i < mapItemInfos.Count; i++)
-        {
-            if (mapItemInfos[i].Id == mapItemId)
-            {
-                return mapItemInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref mapItemInfos, "MapItems").Find(row => row.Id == mapItemId);
     }
 
     public static WaveInfo readWaveInfo(int waveId)
     {
-        if (waveInfos == null)
-        {
-            waveInfos = readTable<WaveInfo>("Waves");
-        }
-        for (int i = 0; i < waveInfos.Count; i++)
-        {
-            if (waveInfos[i].Id == waveId)
-            {
-                return waveInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref waveInfos, "Waves").Find(row => row.Id == waveId);
     }
 
     public static TaskInfo ReadTaskInfo(int taskId)
     {
-        if (taskInfos == null)
-        {
-            taskInfos = readTable<TaskInfo>("Tasks");
-        }
-        for (int i = 0; i < taskInfos.Count; i++)
-        {
-            if (taskInfos[i].Id == taskId)
-            {
-                return taskInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref taskInfos, "Tasks").Find(row => row.Id == taskId);
     }
 
     public static DropPropInfo ReadDropInfo(int dropId)
     {
-        if (dropInfos == null)
-        {
-            dropInfos = readTable<DropPropInfo>("Drops");
-        }
-        for (int i = 0; i < dropInfos.Count; i++)
-        {
-            if (dropInfos[i].Id == dropId)
-            {
-                return dropInfos[i];
-            }
-        }
-        return null;
+        return loadTable(ref dropInfos, "Drops").Find(row => row.Id == dropId);
     }
 
     /// <summary>
-    /// 按开启关卡取抽奖配置，type 1 金币抽奖，2 钻石抽奖
+    /// 按开启关卡取抽奖配置，type 1 金币抽奖，2 钻石抽奖（取满足条件的最后一行）
     /// </summary>
     public static LotteryInfo ReadLotteryInfo(int openLevelId, int type)
     {
-        if (lotteryInfos == null)
-        {
-            lotteryInfos = readTable<LotteryInfo>("Lotteries");
-        }
-        LotteryInfo info = null;
-        for (int i = 0; i < lotteryInfos.Count; i++)
-        {
-            if (lotteryInfos[i].Type == type && lotteryInfos[i].MinLevel <= openLevelId)
-            {
-                info = lotteryInfos[i];
-            }
-        }
-        return info;
+        return loadTable(ref lotteryInfos, "Lotteries").FindLast(row => row.Type == type && row.MinLevel <= openLevelId);
     }
 
     /// <summary>
@@ -304,18 +179,8 @@ public class ReadConfigureInfo
     /// </summary>
     public static int getRoleUpNeed(int rank)
     {
-        if (roleUpNeeds == null)
-        {
-            roleUpNeeds = readTable<RoleUpNeed>("RoleUpNeeds");
-        }
-        for (int i = 0; i < roleUpNeeds.Count; i++)
-        {
-            if (roleUpNeeds[i].Rank == rank)
-            {
-                return roleUpNeeds[i].Gold;
-            }
-        }
-        return 0;
+        RoleUpNeed need = loadTable(ref roleUpNeeds, "RoleUpNeeds").Find(row => row.Rank == rank);
+        return need == null ? 0 : need.Gold;
     }
 
     /// <summary>
