@@ -190,7 +190,6 @@ public static class Host
     {
         Input.PressMouse(at);
         Engine.Frame();
-        Input.ReleaseMouse(at);
         Engine.Frame();
     }
 

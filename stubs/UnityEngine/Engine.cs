@@ -38,7 +38,7 @@ namespace UnityEngine
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly HashSet<GameObject> kept = new HashSet<GameObject>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<float, Object>> destroyQueue = new List<KeyValuePair<float, Object>>();
+        private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<Action> nextFrame = new List<Action>();
         private static string pendingScene;
 
@@ -63,14 +63,14 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed).ToArray(); }
 
+        /// <summary>A name, or a path "parent/child" ending at the object.</summary>
         internal static bool Matches(GameObject g, string path)
         {
-            if (!path.Contains("/")) return g.name == path;
-            string[] parts = path.TrimStart('/').Split('/');
+            string[] parts = path.Split('/');
             Transform t = g.transform;
             for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
                 if (t == null || t.name != parts[i]) return false;
-            return !path.StartsWith("/") || t == null;
+            return true;
         }
 
         internal static IEnumerable<Object> FindObjectsOfType(Type type)
@@ -116,28 +116,22 @@ namespace UnityEngine
             return m;
         }
 
-        internal static object Invoke(object target, string name, object arg)
+        /// <summary>Calls a Unity message; a coroutine-shaped one (IEnumerator) is started.</summary>
+        internal static void CallMessage(Component c, string name, object arg)
         {
-            MethodInfo m = FindMethod(target.GetType(), name);
-            if (m == null) return null;
-            ParameterInfo[] ps = m.GetParameters();
+            MethodInfo m = FindMethod(c.GetType(), name);
+            if (m == null) return;
+            object r;
             try
             {
-                return m.Invoke(m.IsStatic ? null : target, ps.Length == 0 ? null : new[] { arg });
+                r = m.Invoke(m.IsStatic ? null : c, m.GetParameters().Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                return null;
+                return;
             }
-        }
-
-        /// <summary>Calls a Unity message; a coroutine-shaped one (IEnumerator) is started.</summary>
-        internal static void CallMessage(Component c, string name, object arg)
-        {
-            if (FindMethod(c.GetType(), name) == null) return;
-            object r = Invoke(c, name, arg);
-            if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
+            if (r is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine);
         }
 
         // ---- life cycle ----
@@ -217,11 +211,9 @@ namespace UnityEngine
             foreach (MonoBehaviour b in live)
                 if (b.started && b.isActiveAndEnabled && !b.destroyed) CallMessage(b, "LateUpdate", null);
 
-            foreach (var d in destroyQueue.Where(p => p.Key <= Time.time).ToArray())
-            {
-                destroyQueue.Remove(d);
-                DestroyNow(d.Value);
-            }
+            Object[] doomed = destroyQueue.ToArray();
+            destroyQueue.Clear();
+            foreach (Object d in doomed) DestroyNow(d);
             Input.EndFrame();
             if (pendingScene != null)
             {
@@ -271,10 +263,10 @@ namespace UnityEngine
 
         // ---- destroy ----
 
-        internal static void Destroy(Object obj, float delay)
+        /// <summary>Destroys the object at the end of the frame, as Unity does.</summary>
+        internal static void Destroy(Object obj)
         {
-            if (Object.IsNull(obj)) return;
-            destroyQueue.Add(new KeyValuePair<float, Object>(Time.time + delay, obj));
+            if (!Object.IsNull(obj)) destroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)

@@ -14,12 +14,10 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             realtimeSinceStartup += dt;
@@ -29,7 +27,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             timeScale = 1f;
-            deltaTime = time = realtimeSinceStartup = unscaledDeltaTime = 0;
+            deltaTime = time = realtimeSinceStartup = 0;
             frameCount = 0;
         }
     }
@@ -49,25 +47,23 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        private static readonly bool[] down = new bool[3], up = new bool[3], held = new bool[3];
+        private static bool mouseDown;
         private static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         private static readonly List<Touch> touchList = new List<Touch>();
 
-        public static bool GetMouseButtonDown(int button) { return down[button]; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static int touchCount { get { return touchList.Count; } }
         public static Touch GetTouch(int index) { return touchList[index]; }
 
         // host side
-        public static void PressMouse(Vector3 at) { mousePosition = at; down[0] = true; held[0] = true; }
-        public static void ReleaseMouse(Vector3 at) { mousePosition = at; up[0] = true; held[0] = false; }
+        public static void PressMouse(Vector3 at) { mousePosition = at; mouseDown = true; }
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
         public static void AddTouch(Touch t) { touchList.Add(t); }
 
         internal static void EndFrame()
         {
-            Array.Clear(down, 0, 3);
-            Array.Clear(up, 0, 3);
+            mouseDown = false;
             keysDown.Clear();
             touchList.Clear();
         }
@@ -75,10 +71,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        /// <summary>When false, the game's own log lines are not printed.</summary>
-        public static bool printLogs = true;
-        public static void Log(object message) { if (printLogs) Console.WriteLine("log: " + message); }
-        public static void LogError(object message) { if (printLogs) Console.WriteLine("error: " + message); }
+        public static void Log(object message) { Console.WriteLine("log: " + message); }
+        public static void LogError(object message) { Console.WriteLine("error: " + message); }
     }
 
     /// <summary>In memory for the life of the process; an absent key reads as 0, 0f or "".</summary>
