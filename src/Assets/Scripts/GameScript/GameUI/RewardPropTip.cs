@@ -76,8 +76,7 @@ public class RewardPropTip : MonoBehaviour
         }
         onClick = true;
         SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
-        int[] oldSuitIds = PrefsUtil.GetArrayInt("WearSuitIds");
-        int[] oldSuitCounts = PrefsUtil.GetArrayInt("WearSuitCounts");
+        int oldSuitCount = wornSuitCount(propInfo.SuitId);
         if (wearOne != null)
         {
             //替换身上的装备，换下的放入背包
@@ -107,37 +106,19 @@ public class RewardPropTip : MonoBehaviour
         GamePropManager.Instance.refrashAnglePreprotyInfos();
 
         //是否激活了新的套装效果
-        bool suitActive = false;
-        string suitDesc = string.Empty;
-        if (propInfo.SuitId != 0)
-        {
-            int oldCount = 0;
-            for (int i = 0; i < oldSuitIds.Length; i++)
-            {
-                if (oldSuitIds[i].Equals(propInfo.SuitId))
-                {
-                    oldCount = oldSuitCounts[i];
-                    break;
-                }
-            }
-            int[] newSuitIds = PrefsUtil.GetArrayInt("WearSuitIds");
-            int[] newSuitCounts = PrefsUtil.GetArrayInt("WearSuitCounts");
-            for (int i = 0; i < newSuitIds.Length; i++)
-            {
-                if (newSuitIds[i].Equals(propInfo.SuitId))
-                {
-                    if (newSuitCounts[i] > oldCount)
-                    {
-                        suitActive = true;
-                        suitDesc = "激活" + ReadConfigureInfo.ReadSuitInfo(propInfo.SuitId).Name + "套装" + newSuitCounts[i] + "件属性";
-                    }
-                    break;
-                }
-            }
-        }
+        int newSuitCount = wornSuitCount(propInfo.SuitId);
+        bool suitActive = propInfo.SuitId != 0 && newSuitCount > oldSuitCount;
+        string suitDesc = suitActive ? "激活" + ReadConfigureInfo.ReadSuitInfo(propInfo.SuitId).Name + "套装" + newSuitCount + "件属性" : string.Empty;
         MapTopInfo.updateInfo = true;
         Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn(this.transform);
         rewardTipMgr.showResultDesc(new string[] { suitDesc }, suitActive);
+    }
+
+    //身上某套装的件数(WearSuitIds / WearSuitCounts)
+    private static int wornSuitCount(int suitId)
+    {
+        int i = System.Array.IndexOf(PrefsUtil.GetArrayInt("WearSuitIds"), suitId);
+        return i < 0 ? 0 : PrefsUtil.GetArrayInt("WearSuitCounts")[i];
     }
 
     /// <summary>
