@@ -1,5 +1,5 @@
 // Stands in for DragonBones.Factorys.UnityFactory of the DragonBones 2.x C# port: holds parsed
-// skeleton data and texture atlases and builds armatures, each with a new GameObject named after it.
+// skeleton data and builds armatures, each with a new GameObject named after it.
 using System.Collections.Generic;
 using DragonBones.Display;
 using DragonBones.Objects;
@@ -11,17 +11,15 @@ namespace DragonBones.Factorys
     public class UnityFactory
     {
         private readonly Dictionary<string, SkeletonData> skeletons = new Dictionary<string, SkeletonData>();
-        private readonly Dictionary<string, TextureAtlas> textureAtlases = new Dictionary<string, TextureAtlas>();
 
         public void AddSkeletonData(SkeletonData data, string name)
         {
             skeletons[name ?? data.Name] = data;
         }
 
-        /// <summary>Keeps the atlas under the given name, or under its atlas data's name.</summary>
+        /// <summary>Nothing is drawn, so the atlas is not kept.</summary>
         public void AddTextureAtlas(TextureAtlas textureAtlas, string name = null)
         {
-            textureAtlases[name ?? textureAtlas.Name] = textureAtlas;
         }
 
         /// <summary>

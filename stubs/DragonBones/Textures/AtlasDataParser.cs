@@ -8,7 +8,7 @@ namespace DragonBones.Textures
     {
         public static AtlasData ParseAtlasData(Dictionary<string, object> rawData)
         {
-            return new AtlasData((string)rawData["name"]);
+            return new AtlasData();
         }
     }
 }
