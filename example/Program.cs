@@ -49,6 +49,7 @@ public static class Host
     public static void Start()
     {
         Engine.Reset();
+        UnityEngine.Random.InitState(1);
         DragonBones.Animation.WorldClock.Clock.Clear();
         Engine.SceneBuilder = BuildScene;
         foreach (string[] p in prefabs)
