@@ -167,7 +167,7 @@ public static class Host
     private static void Pointer(string name, bool down)
     {
         GameObject g = Named(name);
-        PointerEventData data = new PointerEventData { position = g.transform.position, pointerPress = g };
+        PointerEventData data = new PointerEventData();
         // 精灵按钮 (带碰撞体) 收到的鼠标消息
         foreach (string message in down ? new[] { "OnMouseEnter", "OnMouseDown" } : new[] { "OnMouseUpAsButton", "OnMouseExit" }) g.SendMessage(message);
         foreach (Component c in g.GetComponents<Component>())

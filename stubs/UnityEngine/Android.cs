@@ -22,7 +22,6 @@ namespace UnityEngine
             }
         }
 
-
         public T GetStatic<T>(string fieldName)
         {
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + fieldName);

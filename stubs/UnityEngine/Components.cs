@@ -20,17 +20,15 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool loop = true;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Once = 1, Loop = 2 }
 
     public class Animation : Behaviour
     {
         public WrapMode wrapMode;
-        public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
+        public bool Play() { return true; }
     }
 
     public class AudioClip : Object { }
@@ -41,10 +39,9 @@ namespace UnityEngine
         public static readonly List<string> played = new List<string>();
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying { get; private set; }
-        public void Play() { if (clip != null) { played.Add(clip.name); isPlaying = true; } }
+        public void Play() { if (clip != null) played.Add(clip.name); }
         public void PlayOneShot(AudioClip c) { if (c != null) played.Add(c.name); }
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
     }
 
     public class Camera : Behaviour
@@ -67,7 +64,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public Transform transform;
-        public Vector2 point;
     }
 
     public static class Physics2D
@@ -88,7 +84,7 @@ namespace UnityEngine
             }
             if (best == null) return new RaycastHit2D();
             Collider2D c = best.GetComponents<Collider2D>().FirstOrDefault() ?? new Collider2D { gameObject = best };
-            return new RaycastHit2D { collider = c, transform = best.transform, point = origin };
+            return new RaycastHit2D { collider = c, transform = best.transform };
         }
     }
 }

@@ -56,7 +56,6 @@ namespace UnityEngine
             Time.Reset();
             Input.EndFrame();
             Resources.ClearCache();
-            Application.loadedLevelName = "";
         }
 
         internal static void Register(GameObject g) { if (!g.isAsset) objects.Add(g); }
@@ -251,7 +250,6 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.transform.parent == null && !kept.Contains(g)) DestroyNow(g);
-            Application.loadedLevelName = name;
             if (SceneBuilder != null) SceneBuilder(name);
         }
 

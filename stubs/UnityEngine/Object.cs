@@ -23,15 +23,11 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && IsNull(this)); }
 
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
         internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
-
-
-
 
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
@@ -42,11 +38,8 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
 
         public static Object FindObjectOfType(Type type) { return Engine.FindObjectsOfType(type).FirstOrDefault(); }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjectsOfType(type).ToArray(); }
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -60,7 +53,6 @@ namespace UnityEngine
         public int layer;
 
         public GameObject() : this("New Game Object") { }
-
 
         public GameObject(string name, params Type[] components) : this(name, false)
         {
@@ -79,7 +71,6 @@ namespace UnityEngine
 
         public Transform transform { get { return _transform; } }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return activeSelfValue; } }
         public bool activeInHierarchy
         {
             get { return !destroyed && activeSelfValue && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
@@ -92,7 +83,6 @@ namespace UnityEngine
             activeSelfValue = value;
             Engine.ActiveChanged(this, before);
         }
-
 
         public Component AddComponent(Type type)
         {
@@ -133,9 +123,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> found = new List<T>();
@@ -150,9 +137,8 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, includeInactive, found);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+        public void SendMessage(string methodName, object value)
         {
             foreach (Component c in components.ToArray()) Engine.CallMessage(c, methodName, value);
         }
@@ -246,7 +232,6 @@ namespace UnityEngine
             set { localEulerAngles = _parent == null ? value : value - _parent.eulerAngles; }
         }
 
-
         public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
 
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -255,20 +240,7 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
         }
 
-
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.children.FirstOrDefault(c => c.name == part);
-                if (t == null) return null;
-            }
-            return t;
-        }
-
 
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }

@@ -32,7 +32,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Moved, Ended }
 
     public struct Touch
     {
@@ -41,7 +41,7 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Home = 278, Menu = 319 }
+    public enum KeyCode { Escape = 27, Home = 278 }
 
     /// <summary>What the host sets for the current frame; cleared after each frame.</summary>
     public static class Input
@@ -96,15 +96,13 @@ namespace UnityEngine
         public static IEnumerable<KeyValuePair<string, object>> All() { return values.OrderBy(p => p.Key, StringComparer.Ordinal).ToArray(); }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+    public enum RuntimePlatform { Android = 11 }
 
     public static class Application
     {
-        public static string loadedLevelName = "";
         public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static bool quitRequested;
         public static void LoadLevel(string name) { Engine.RequestScene(name); }
-        public static void Quit() { quitRequested = true; Console.WriteLine("application: Quit"); }
+        public static void Quit() { Console.WriteLine("application: Quit"); }
     }
 
     public static class Screen
@@ -113,7 +111,7 @@ namespace UnityEngine
         public static int height = 720;
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieControlMode { Hidden = 3 }
 
     public static class Handheld
     {
@@ -139,10 +137,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Rect rect = new Rect(0, 0, 100, 100);
-    }
-
-    public class Material : Object
-    {
     }
 
     public static class Resources
@@ -176,11 +170,6 @@ namespace UnityEngine
         internal static void ClearCache() { cache.Clear(); }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
-        public static Object Load(string path)
-        {
-            return (Object)LoadText(path) ?? Load(path, typeof(GameObject));
-        }
 
         public static Object Load(string path, Type type)
         {
@@ -218,8 +207,4 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute { }
-}
+    public class HideInInspector : Attribute { }}

@@ -15,11 +15,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData { }
 
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position;
-        public GameObject pointerPress;
-    }
+    public class PointerEventData : BaseEventData { }
 }
 
 namespace UnityEngine.UI

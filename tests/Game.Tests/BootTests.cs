@@ -10,7 +10,7 @@ public class BootTests
     {
         TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2" });
-        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("MapManager"));
         Assert.Equal(1, PlayerPrefs.GetInt("AngleRank"));
         Assert.Equal(5, PlayerPrefs.GetInt("AngelManual"));
         Assert.Equal(1, PlayerPrefs.GetInt("OpenLevelId"));
@@ -21,6 +21,6 @@ public class BootTests
         PlayerPrefs.SetInt("AngleRank", 7);
         Host.Run(new[] { "load LoadScene", "frames 2" });
         Assert.Equal(7, PlayerPrefs.GetInt("AngleRank"));
-        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("MapManager"));
     }
 }

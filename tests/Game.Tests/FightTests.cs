@@ -17,18 +17,18 @@ public class FightTests
         Host.Run(new[] { "load LoadScene", "frames 60" });
         foreach (string key in before) PlayerPrefs.SetInt(key.Split('=')[0], int.Parse(key.Split('=')[1]));
         Host.Run(new[] { "add EnterManager", "click EnterManager.initInfo " + level, "click EnterManager.BtnStartClick", "wait 7.5" });
-        if (Object.FindObjectOfType<GameGuide>() != null) Host.Run(new[] { "click GameGuide.ObButttonClick" });
+        if (Find<GameGuide>() != null) Host.Run(new[] { "click GameGuide.ObButttonClick" });
         return Singleton<GameSceneManager>.Instance;
     }
 
     private static string TextOf(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
     [Fact]
-    public void Job18_EnteringLevel1LoadsTheHudTaskButtonsAndFirstGuideThenStarts()
+    public void EnteringLevel1LoadsTheHudTaskButtonsAndFirstGuideThenStarts()
     {
         TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 60", "add EnterManager", "click EnterManager.initInfo 1", "click EnterManager.BtnStartClick", "wait 3.5" });
-        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("GameSceneManager"));
         Assert.Equal("1000/1000", TextOf("healthInfo"));
         Assert.Equal("天使", TextOf("angleName"));
         Assert.Equal("0/3", TextOf("TaskPanel(Clone)/info"));
@@ -36,11 +36,11 @@ public class FightTests
         Assert.NotNull(GameObject.Find("GameButtons(Clone)/btn_attack"));
         Host.Run(new[] { "wait 3.5" });
         Assert.Equal(GameState.Loading, GameSceneManager.gameState);
-        Assert.NotNull(Object.FindObjectOfType<GameGuide>());
+        Assert.NotNull(Find<GameGuide>());
         Assert.Equal(1, PlayerPrefs.GetInt("ShowGameGuide"));
         Host.Run(new[] { "click GameGuide.ObButttonClick", "frames 2" });
         Assert.Equal(GameState.Playing, GameSceneManager.gameState);
-        Assert.Null(Object.FindObjectOfType<GameGuide>());
+        Assert.Null(Find<GameGuide>());
         Assert.NotNull(GameObject.Find("r_stand"));
     }
 
@@ -51,9 +51,9 @@ public class FightTests
     }
 
     [Fact]
-    public void Job19_PadWalksAndTurnsTheHero_AttackChainsTheCombo_SkillSpendsEnergyAndCoolsDown()
+    public void PadWalksAndTurnsTheHero_AttackChainsTheCombo()
     {
-        GameSceneManager scene = Fight(1, "Sidestep=10000", "AttackLevel=30");
+        Fight(1, "Sidestep=10000", "AttackLevel=30");
         Host.Run(new[] { "press btn_forward", "frames 15" });
         Assert.Equal("r_walk", Action());
         Host.Run(new[] { "frames 15", "release btn_forward", "frames 2" });
@@ -74,15 +74,6 @@ public class FightTests
         Host.Run(new[] { "release btn_attack", "frames 30" });
         Assert.Equal(new[] { "r_stand", "r_attack1", "r_attack2", "r_attack3", "r_attack4", "r_attack5", "r_attack6" }, seen.Take(7));
         Assert.Equal("r_stand", Action());
-
-        Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1" });
-        Assert.Equal("r_skill1", Action());
-        Assert.Equal(80, scene.angleManager.energy);
-        Assert.Equal("80/100", TextOf("blueInfo"));
-        Assert.Equal("2S", Object.FindObjectOfType<GameButtonController>().countDowns[0].text);
-        Host.Run(new[] { "wait 2.2" });
-        Assert.Equal("", Object.FindObjectOfType<GameButtonController>().countDowns[0].text);
-        Assert.Equal("r_stand", Action());
     }
 
     // 一帧一帧地跑, 直到 done
@@ -93,7 +84,7 @@ public class FightTests
 
     private static bool BossOn()
     {
-        BossController boss = Object.FindObjectOfType<BossController>();
+        BossController boss = Find<BossController>();
         return boss != null && (bool)typeof(BossController).GetField("isActive", Own).GetValue(boss);
     }
 
@@ -104,17 +95,17 @@ public class FightTests
         {
             float x = AngleManager.anglePosition.x;
             List<float> foes = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).Select(n => n.npcPosition.x).ToList();
-            if (BossOn()) foes.Add(Object.FindObjectOfType<BossController>().npcPosition.x);
+            if (BossOn()) foes.Add(Find<BossController>().npcPosition.x);
             float near = foes.OrderBy(f => Mathf.Abs(f - x)).DefaultIfEmpty(float.MaxValue).First();
             string pad = near > x ? "btn_forward" : "btn_back";
             bool close = Mathf.Abs(near - x) < 1.5f;
             Host.Run(close ? new[] { "press " + pad, "frames 1", "release " + pad, "press btn_attack", "frames 15" } : new[] { "press " + pad, "frames 15" });
-            if (Application.loadedLevelName == "GameScene") Host.Run(new[] { "release " + (close ? "btn_attack" : pad) });
+            if (GameObject.Find("GameSceneManager") != null) Host.Run(new[] { "release " + (close ? "btn_attack" : pad) });
         }
     }
 
     [Fact]
-    public void Job20_MonsterWavesComeHitTheHeroAndDieUnderTheComboUntilTheTaskIsDone()
+    public void MonsterWavesComeHitTheHeroAndDieUnderTheComboUntilTheTaskIsDone()
     {
         Fight(11, "AttackLevel=400", "Health=100000");
         bool hurt = false, combo = false, numbers = false, nextWave = false;
@@ -132,29 +123,29 @@ public class FightTests
         Assert.True(nextWave);
         Assert.Equal("4/4", TextOf("TaskPanel(Clone)/info"));
         Assert.Equal(GameState.End, GameSceneManager.gameState);
-        Assert.StartsWith("scoreSprites_", Object.FindObjectOfType<GameTopManager>().ScoreNums[0].sprite.name);
+        Assert.StartsWith("scoreSprites_", Find<GameTopManager>().ScoreNums[0].sprite.name);
     }
 
     [Fact]
     public void MapDropIsPickedUpWhenTheHeroReachesIt_AndCountsForAPickUpTask()
     {
         Fight(51, "Sidestep=10000");
-        DropObjController drop = Object.FindObjectOfType<DropObjController>();
+        DropObjController drop = Find<DropObjController>();
         Assert.Equal("drop_potion", drop.dropIcon.sprite.name);
         Assert.Equal(6.816f, drop.transform.position.x, 2);
         Host.Run(new[] { "press btn_forward", "wait 1" });
-        Assert.True(drop.gameObject.activeSelf);
+        Assert.True(drop.gameObject.activeInHierarchy);
         Host.Run(new[] { "wait 1.5", "release btn_forward" });
-        Assert.False(drop.gameObject.activeSelf);
+        Assert.False(drop.gameObject.activeInHierarchy);
         Assert.Equal("获得体力药水", TextOf("GetDropDesc(Clone)/info"));
         Assert.Equal(GameState.End, GameSceneManager.gameState);
     }
 
     [Fact]
-    public void Job21_BossComesAtTheSecondTriggerShowsItsBarHitsHardAndDiesForTheTask()
+    public void BossComesAtTheSecondTriggerShowsItsBarHitsHardAndDiesForTheTask()
     {
         GameSceneManager scene = Fight(5, "AttackLevel=600", "Health=20000");
-        GameTopManager top = Object.FindObjectOfType<GameTopManager>();
+        GameTopManager top = Find<GameTopManager>();
         bool hurt = false;
         int heard = AudioSource.played.Count;
         Play(100, BossOn);
@@ -171,12 +162,12 @@ public class FightTests
     public void GoldLevelBossRainsCoinsThatAddGold_FirstClearAsksPayPoint3ThenShowsTheResult()
     {
         Fight(7, "AttackLevel=150", "Health=20000", "OpenLevelId=7");
-        Assert.True(Object.FindObjectOfType<GameTopManager>().goldPart.activeSelf);
+        Assert.True(Find<GameTopManager>().goldPart.activeInHierarchy);
         Play(300, () => AngleInfo.Angle.Gold > 0);
         Assert.True(AngleInfo.Angle.Gold > 0);
         Play(300, () => false);
         Host.Run(new[] { "frames 3" });
-        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("ResultLoadManager"));
         Assert.Equal(8, PlayerPrefs.GetInt("OpenLevelId"));
         Assert.Equal(5000, ResultManager.resultInfo.RewardGold);
     }
@@ -189,7 +180,7 @@ public class FightTests
         // 第二波: 第一批 2 个骷髅士兵和 1 个自爆骷髅, 第二批 2 个弓箭手; 天使一路走过两个触发点, 然后站着不打
         Host.Run(new[] { "press btn_forward", "wait 2", "release btn_forward", "wait 3" });
         Assert.Equal(5, Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Count(n => n.isActive));
-        BombTimer bomb = Object.FindObjectOfType<BombTimer>();
+        BombTimer bomb = Find<BombTimer>();
         Assert.Equal(1000, scene.angleManager.health);
         Host.Run(new[] { "wait 10" });
         Assert.False(bomb.gameObject.activeInHierarchy);
@@ -198,12 +189,12 @@ public class FightTests
     }
 
     [Fact]
-    public void Job22_DeadHeroGetsTheReviveTip_TwoDiamondsRevive_ThenTheTimeoutLoses()
+    public void DeadHeroGetsTheReviveTip_TwoDiamondsRevive_ThenTheTimeoutLoses()
     {
         GameSceneManager scene = Fight(1, "Health=100");
         Until(() => GameSceneManager.gameState == GameState.Fail);
         Host.Run(new[] { "frames 1" });
-        ReviveTip tip = Object.FindObjectOfType<ReviveTip>();
+        ReviveTip tip = Find<ReviveTip>();
         Assert.Equal("numSprites_0", tip.moneyNum.sprite.name);
         AngleInfo.Angle.Diamonds = 2;
         Host.Run(new[] { "click ReviveTip.btnOnClick", "frames 2" });
@@ -211,14 +202,14 @@ public class FightTests
         Assert.Equal(GameState.Playing, GameSceneManager.gameState);
         Assert.Equal(100, scene.angleManager.health);
         Assert.Equal("100/100", TextOf("healthInfo"));
-        Assert.False(tip.gameObject.activeSelf);
+        Assert.False(tip.gameObject.activeInHierarchy);
         Until(() => GameSceneManager.gameState == GameState.Fail);
         Host.Run(new[] { "frames 1" });
         Assert.Equal("numSprites_1", tip.moneyNum.sprite.name);
         Host.Run(new[] { "click ReviveTip.btnOnClick", "frames 1" });
         Assert.Equal("钻石不足！", TextOf("ReviveTip(Clone)/GetDropDesc(Clone)/info"));
         Host.Run(new[] { "wait 6" });
-        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("ResultLoadManager"));
         Assert.False(ResultManager.resultInfo.IsWin);
         Assert.Equal(60, ResultManager.resultInfo.RewardGold);
     }
@@ -227,8 +218,8 @@ public class FightTests
     public void FirstDeathOnLevel5OffersNoReviveButTheSuitPayPointOnTheMap()
     {
         Fight(5, "OpenLevelId=5", "Health=100");
-        Until(() => Application.loadedLevelName != "GameScene");
-        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Until(() => GameObject.Find("GameSceneManager") == null);
+        Assert.NotNull(GameObject.Find("ResultLoadManager"));
         Assert.False(ResultManager.resultInfo.IsWin);
         Assert.Equal(2, PlayerPrefs.GetInt("ShowPayPoint"));
         Assert.Equal(1, PlayerPrefs.GetInt("BuySuit"));
@@ -236,16 +227,16 @@ public class FightTests
     }
 
     [Fact]
-    public void Job22_FinishedTaskShowsThePerfectBannerThenTheResultScene_AlsoOnTheNextWin()
+    public void FinishedTaskShowsThePerfectBannerThenTheResultScene_AlsoOnTheNextWin()
     {
         Fight(1, "AttackLevel=2000");
         Play(100, () => false);
         Assert.Equal(GameState.End, GameSceneManager.gameState);
         Host.Run(new[] { "frames 1" });
-        Assert.NotNull(Object.FindObjectOfType<GamePefect>());
+        Assert.NotNull(Find<GamePefect>());
         Assert.Equal(2, PlayerPrefs.GetInt("OpenLevelId"));
         Host.Run(new[] { "wait 8" });
-        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("ResultLoadManager"));
         Assert.True(ResultManager.resultInfo.IsWin);
         Assert.Equal(120, ResultManager.resultInfo.RewardGold);
         Assert.Equal(1, ResultManager.resultInfo.RewardManual);
@@ -254,12 +245,12 @@ public class FightTests
         Host.Run(new[] { "load MapScene", "frames 60", "add EnterManager", "click EnterManager.initInfo 2", "click EnterManager.BtnStartClick", "wait 7.5" });
         Play(100, () => false);
         Host.Run(new[] { "wait 8" });
-        Assert.Equal("ResultScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("ResultLoadManager"));
         Assert.Equal(3, PlayerPrefs.GetInt("OpenLevelId"));
     }
 
     [Fact]
-    public void Job22_PauseHoldsTheFight_ResumeGoesOn_QuitAndEscapeLeaveForTheMap()
+    public void PauseHoldsTheFight_ResumeGoesOn_QuitAndEscapeLeaveForTheMap()
     {
         GameSceneManager scene = Fight(1, "Sidestep=10000");
         Host.Run(new[] { "click GameTopManager.btnPauseClick" });
@@ -268,7 +259,7 @@ public class FightTests
         Vector3 at = npc.npcPosition;
         Host.Run(new[] { "frames 30" });
         Assert.Equal(at, npc.npcPosition);
-        PausePanel panel = Object.FindObjectOfType<PausePanel>();
+        PausePanel panel = Find<PausePanel>();
         Assert.Equal("voiceSprites_1", panel.voiceImg.sprite.name);
         Host.Run(new[] { "click PausePanel.btnVoiceClick" });
         Assert.Equal(0, PlayerPrefs.GetInt("BgVoice") + PlayerPrefs.GetInt("SoundVoice"));
@@ -277,16 +268,16 @@ public class FightTests
         Assert.Equal(2, PlayerPrefs.GetInt("BgVoice") + PlayerPrefs.GetInt("SoundVoice"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(scene.pauseTime);
-        Assert.Null(Object.FindObjectOfType<PausePanel>());
+        Assert.Null(Find<PausePanel>());
         Host.Run(new[] { "click GameTopManager.btnPauseClick", "click PausePanel.btnQuitClick", "frames 1" });
-        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("MapManager"));
         Assert.Equal("FailScene", PlayerPrefs.GetString("LastScene"));
 
         Host.Run(new[] { "frames 60", "add EnterManager", "click EnterManager.initInfo 1", "click EnterManager.BtnStartClick", "wait 7" });
-        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("GameSceneManager"));
         PlayerPrefs.SetString("LastScene", "");
         Host.Run(new[] { "key Escape", "frames 1" });
-        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("MapManager"));
         Assert.Equal("FailScene", PlayerPrefs.GetString("LastScene"));
     }
 
@@ -304,7 +295,7 @@ public class FightTests
     private static int Hit(NpcController npc)
     {
         npc.getHurtListner(AngleManager.angleSkillInfos[0], 0, true, npc.npcPosition.x - 1);
-        return 10000 - Mathf.RoundToInt(10000 * npc.bloodTransform.localScale.x);
+        return 10000 - (int)System.Math.Round(10000 * npc.bloodTransform.localScale.x);
     }
 
     // 怪物打天使一下, 读出天使要受的伤害
@@ -361,13 +352,13 @@ public class FightTests
     {
         Fight(2, "ShowGameGuide=1", "OpenLevelId=2", "Sidestep=10000", "AttackLevel=30");
         Assert.Equal(GameState.Playing, GameSceneManager.gameState);
-        Assert.NotNull(Object.FindObjectOfType<SkillGuide>());
+        Assert.NotNull(Find<SkillGuide>());
         Assert.Equal(1, PlayerPrefs.GetInt("ShowSkillGuide5"));
         Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1", "wait 2.5" });
         Assert.Equal(200015, Singleton<GameSceneManager>.Instance.currentSkillIds[1]);
         Assert.Equal("skillIcons_4", GameObject.Find("btn_skill2").GetComponent<Image>().sprite.name);
         Host.Run(new[] { "press btn_skill2", "frames 2", "release btn_skill2", "frames 2" });
-        Assert.Null(Object.FindObjectOfType<SkillGuide>());
+        Assert.Null(Find<SkillGuide>());
         Assert.Equal(200014, Singleton<GameSceneManager>.Instance.currentSkillIds[1]);
     }
 
@@ -394,14 +385,20 @@ public class FightTests
     }
 
     [Fact]
-    public void OpenSkillButtonsCountTheCooldownDownTogetherOncePerSecond()
+    public void SkillSpendsEnergy_OpenSkillButtonsCountTheCooldownDownTogetherOncePerSecond()
     {
-        Fight(1, "AttackLevel=30");
+        GameSceneManager scene = Fight(1, "Sidestep=10000", "AttackLevel=30");
         Host.Run(new[] { "press btn_skill1", "frames 2", "release btn_skill1" });
-        Text[] counts = Object.FindObjectOfType<GameButtonController>().countDowns;
+        Assert.Equal("r_skill1", Action());
+        Assert.Equal(80, scene.angleManager.energy);
+        Assert.Equal("80/100", TextOf("blueInfo"));
+        Text[] counts = Find<GameButtonController>().countDowns;
         Assert.Equal(new[] { "2S", "2S", "2S" }, counts.Take(3).Select(t => t.text));
         Host.Run(new[] { "wait 1.05" });
         Assert.Equal(new[] { "1S", "1S", "1S" }, counts.Take(3).Select(t => t.text));
+        Host.Run(new[] { "wait 1.15" });
+        Assert.Equal("", counts[0].text);
+        Assert.Equal("r_stand", Action());
     }
 
     [Fact]

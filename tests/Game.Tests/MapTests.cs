@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Map scene jobs 3..10, run through the host.</summary>
+/// <summary>The map scene: its load, scrolling, levels, stamina, sign-in, pop-ups, top bar and buttons, run through the host.</summary>
 public class MapTests
 {
     // 首次启动进入地图并关掉签到框; 之后的地图都是 "再次进入"
@@ -22,10 +22,8 @@ public class MapTests
 
     private static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 
-    private static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
-
     [Fact]
-    public void MapLoad_BuildsAngelCardTopBarButtonsAndLevelPath()
+    public void MapLoad_BuildsAngelCardTopBarButtonsAndLevelPath_AlsoAfterTheLastLevelIsWon()
     {
         TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2", "click MapManager.OnJumpClick", "frames 3" });
@@ -41,12 +39,7 @@ public class MapTests
         Assert.Null(GameObject.Find("level_1"));
         Assert.NotNull(GameObject.Find("LevelGuide(Clone)"));
         Assert.Contains("bg_map", AudioSource.played);
-    }
 
-    [Fact]
-    public void MapLoad_AfterTheLastLevelIsWon_StillBuildsTheMap()
-    {
-        Boot();
         PlayerPrefs.SetInt("OpenLevelId", 201);
         Host.Run(new[] { "load LoadScene", "frames 2", "wait 5" });
         Assert.NotNull(Find<FunctionButtonManager>());
@@ -75,7 +68,7 @@ public class MapTests
         Host.Run(new[] { "click LevelGuide.enterGame", "frames 1" });
         Assert.Equal("第1关", Text("levelName"));
         Host.Run(new[] { "click EnterManager.BtnStartClick", "frames 2" });
-        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("GameSceneManager"));
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevelId"));
         Assert.Equal(4, PlayerPrefs.GetInt("AngelManual"));
         Assert.Equal("MapScene", PlayerPrefs.GetString("LastScene"));
@@ -113,7 +106,7 @@ public class MapTests
         Return("FailScene");
         Host.Run(new[] { "tap level_7", "click EnterManager.BtnStartClick", "frames 2" });
         Assert.Equal(7, PlayerPrefs.GetInt("CurrentLevelId"));
-        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("GameSceneManager"));
 
         Return("FailScene");
         Host.Run(new[] { "tap level_7", "frames 2" });
@@ -132,7 +125,7 @@ public class MapTests
         Host.Run(new[] { "tap level_7" });
         Find<GamePayImpl>().paySuccess("3;3;3");
         Host.Run(new[] { "frames 2" });
-        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("GameSceneManager"));
         Assert.Equal(2, PlayerPrefs.GetInt("GoldLevelTimes"));
         Assert.Equal(1, PlayerPrefs.GetInt("IsGoldLevel"));
     }
@@ -179,7 +172,7 @@ public class MapTests
     }
 
     [Fact]
-    public void SignIn_FirstVisitSignsDay1()
+    public void SignIn_FirstVisitSignsDay1_DayCycle_ResignCosts5Diamonds_NewCycleAfter7Days()
     {
         TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 2", "wait 5", "click SignTip.SignCurrentDayClick", "frames 1" });
@@ -187,18 +180,13 @@ public class MapTests
         Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0 }, PrefsUtil.GetArrayInt("signMark"));
         Assert.Null(Find<SignTip>());
         Assert.NotNull(Find<SignRewardTip>());
-    }
 
-    [Fact]
-    public void SignIn_DayCycle_ResignCosts5Diamonds_NewCycleAfter7Days()
-    {
-        Boot();
         string day = "yyyy-MM-dd 00:00:00";
         PlayerPrefs.SetString("showSignDay", DateTime.Now.AddDays(-3).ToString(day));
         PlayerPrefs.SetString("LastSignTime", DateTime.Now.AddDays(-1).ToString(day));
         Host.Run(new[] { "load LoadScene", "frames 2", "wait 5", "click SignTip.SignCurrentDayClick", "frames 1" });
-        Assert.Equal(15000, PlayerPrefs.GetInt("AngleGold"));
-        Assert.Equal(new[] { 0, 0, 0, 1, 0, 0, 0 }, PrefsUtil.GetArrayInt("signMark"));
+        Assert.Equal(25000, PlayerPrefs.GetInt("AngleGold"));
+        Assert.Equal(new[] { 1, 0, 0, 1, 0, 0, 0 }, PrefsUtil.GetArrayInt("signMark"));
 
         Host.Run(new[] { "click FunctionButtonManager.SignInClick", "click SignTip.SignDay2Click", "frames 1" });
         Assert.NotNull(Find<DiamondsShopView>());
@@ -207,7 +195,7 @@ public class MapTests
         PlayerPrefs.SetInt("AngleDiamonds", 6);
         Host.Run(new[] { "click SignTip.SignDay2Click", "frames 1" });
         Assert.Equal(11, PlayerPrefs.GetInt("AngleDiamonds"));
-        Assert.Equal(new[] { 0, 1, 0, 1, 0, 0, 0 }, PrefsUtil.GetArrayInt("signMark"));
+        Assert.Equal(new[] { 1, 1, 0, 1, 0, 0, 0 }, PrefsUtil.GetArrayInt("signMark"));
 
         PlayerPrefs.SetString("showSignDay", DateTime.Now.AddDays(-8).ToString(day));
         PlayerPrefs.SetString("LastSignTime", DateTime.Now.AddDays(-1).ToString(day));
@@ -248,6 +236,11 @@ public class MapTests
         Host.Run(new[] { "frames 1" });
         Assert.NotNull(Find<FightUpTip>());
         Assert.True(RoleView.showWingBtn);
+        Assert.Equal(1, PlayerPrefs.GetInt("hasWing"));
+        Assert.Contains(310001, PrefsUtil.GetArrayInt("WearDecorationIds"));
+        Assert.Equal(0, PlayerPrefs.GetInt("payFailPoint_1"));
+        Assert.Null(GameObject.Find("wingBuy"));
+        Assert.Equal(Pay_State.PAY_END, GamePayImpl.payState);
 
         // 失败回来: FailTip 选的去处
         PlayerPrefs.SetInt("action_type", 1);
@@ -280,9 +273,21 @@ public class MapTests
     }
 
     [Fact]
-    public void FunctionButtons_OpenTheirScreens_PayButtonsShowAfterAnUnpaidAnswer()
+    public void FunctionButtons_PayButtonsShowAfterAnUnpaidAnswer_OthersOpenTheirScreensOrReachAndroid()
     {
         Boot();
+        Assert.Null(GameObject.Find("suitBuy"));
+        string said = AndroidCalls("click FunctionButtonManager.SuitBuyClick", "click FunctionButtonManager.RoleBuyClick", "click FunctionButtonManager.WingBuyClick",
+            "click FunctionButtonManager.GoldLevelClick", "frames 2", "click FunctionButtonManager.onMoreGameClick", "key Escape");
+        Assert.NotNull(GameObject.Find("suitBuy"));
+        Assert.NotNull(GameObject.Find("roleBuy"));
+        Assert.NotNull(GameObject.Find("wingBuy"));
+        Assert.Equal(1, PlayerPrefs.GetInt("payFailPoint_3"));
+        Assert.Contains("android: doMoreGame()", said);
+        Assert.Contains("android: quitGameRequest()", said);
+        Assert.NotNull(GameObject.Find("MapManager"));
+        Assert.Null(GameObject.Find("GamePayTip(Clone)"));
+
         Host.Run(new[] { "click FunctionButtonManager.QiFuClick", "click FunctionButtonManager.skillClick",
             "click FunctionButtonManager.RoleClick", "click FunctionButtonManager.onAboutClick", "frames 1" });
         Assert.NotNull(Find<Lotterydiamond>());
@@ -290,18 +295,12 @@ public class MapTests
         Assert.NotNull(Find<RoleView>());
         Assert.NotNull(GameObject.Find("AboutTip(Clone)"));
 
-        Assert.Null(GameObject.Find("suitBuy"));
-        Host.Run(new[] { "click FunctionButtonManager.SuitBuyClick", "click FunctionButtonManager.RoleBuyClick", "frames 2" });
-        Assert.NotNull(GameObject.Find("suitBuy"));
-        Assert.NotNull(GameObject.Find("roleBuy"));
-        Assert.Null(GameObject.Find("wingBuy"));
-
         PlayerPrefs.SetInt("showGoldLevelTip", 2);
         PlayerPrefs.SetInt("GoldLevelTimes", 1);
         Host.Run(new[] { "click FunctionButtonManager.updateBtnInfo" });
         Assert.NotNull(GameObject.Find("goldLevelBuy"));
         Host.Run(new[] { "click FunctionButtonManager.GoldLevelClick", "frames 1" });
-        Assert.Equal("GameScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("GameSceneManager"));
         Assert.Equal(0, PlayerPrefs.GetInt("GoldLevelTimes"));
         Assert.Equal(1, PlayerPrefs.GetInt("IsGoldLevel"));
     }

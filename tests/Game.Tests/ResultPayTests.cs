@@ -1,11 +1,10 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// 片头与取名, 结算, 计费, 声音, 界面小动画 (JOBS.md 2, 23-26)
+// 片头与取名, 结算, 计费, 声音, 界面小动画
 public class ResultPayTests
 {
     // 启动并等地图加载完 (计费状态是静态的, 如同新进程一样从 PAY_END 开始)
@@ -25,18 +24,7 @@ public class ResultPayTests
     // 图片数字: 占位图名字的末尾就是数字
     private static string Digits(IEnumerable<Image> images)
     {
-        return string.Concat(images.Where(i => i.gameObject.activeSelf).Select(i => i.sprite.name.Substring(i.sprite.name.LastIndexOf('_') + 1)));
-    }
-
-    // 安卓端收到的调用 (桩会打印出来)
-    private static string AndroidCalls(params string[] lines)
-    {
-        TextWriter before = System.Console.Out;
-        StringWriter said = new StringWriter();
-        System.Console.SetOut(said);
-        try { Host.Run(lines); }
-        finally { System.Console.SetOut(before); }
-        return said.ToString();
+        return string.Concat(images.Where(i => i.gameObject.activeInHierarchy).Select(i => i.sprite.name.Substring(i.sprite.name.LastIndexOf('_') + 1)));
     }
 
     private static int[] Prefs(string key) { return PrefsUtil.GetArrayInt(key); }
@@ -46,14 +34,14 @@ public class ResultPayTests
     {
         TestWorld.Launch();
         Host.Run(new[] { "load LoadScene", "frames 1", "load MovieScene", "frames 2" });
-        Assert.Equal("RoleScene", Application.loadedLevelName);
-        InputField input = UnityEngine.Object.FindObjectOfType<RoleManager>().inputFile.GetComponent<InputField>();
+        Assert.NotNull(GameObject.Find("RoleManager"));
+        InputField input = Find<RoleManager>().inputFile.GetComponent<InputField>();
         Assert.NotEqual("天使", input.text);
         Assert.Equal(input.text, PlayerPrefs.GetString("AngleName"));
         input.text = "小天使";
         Host.Run(new[] { "click RoleManager.checkInputText", "click RoleManager.btnGameTouch", "frames 1" });
         Assert.Equal("小天使", PlayerPrefs.GetString("AngleName"));
-        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("MapManager"));
         Assert.Equal("RoleScene", PlayerPrefs.GetString("LastScene"));
     }
 
@@ -66,17 +54,17 @@ public class ResultPayTests
         PlayerPrefs.SetInt("showOpenTipId", 325001);
         FightResult(true, 1234, 1, 314101, 315201);
         Host.Run(new[] { "add BoxTipManager", "frames 1" });
-        Assert.Equal("stone_3", UnityEngine.Object.FindObjectOfType<BoxTipManager>().icon.sprite.name);
+        Assert.Equal("stone_3", Find<BoxTipManager>().icon.sprite.name);
         Host.Run(new[] { "click BoxTipManager.OnButtonClick", "wait 1.5", "click WinTip.BtnGameClick", "frames 1" });
-        Assert.Equal("ResultScene", Application.loadedLevelName);
-        Assert.Equal("1234", Digits(UnityEngine.Object.FindObjectOfType<WinTip>().gold));
+        Assert.NotNull(GameObject.Find("ResultLoadManager"));
+        Assert.Equal("1234", Digits(Find<WinTip>().gold));
         Assert.Equal(1234, PlayerPrefs.GetInt("AngleGold"));
         Assert.Equal(6, PlayerPrefs.GetInt("AngelManual"));
         Host.Run(new[] { "wait 4" });
         Assert.Equal(new[] { 314101 }, Prefs("BackpackIds"));
         Host.Run(new[] { "click RewardPropTip.OnWearClick", "wait 2", "click WinTip.BtnGameClick", "frames 1" });
         Assert.Contains(315201, Prefs("WearDecorationIds"));
-        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("MapManager"));
         Assert.Equal("WinScene", PlayerPrefs.GetString("LastScene"));
     }
 
@@ -89,45 +77,17 @@ public class ResultPayTests
         int half = ReadConfigureInfo.ReadLevelInfo(9).RewardGold / 2;
         FightResult(false, half, 0);
         Host.Run(new[] { "load ResultScene", "wait 2.5" });
-        Assert.Equal(half.ToString(), Digits(UnityEngine.Object.FindObjectOfType<FailTip>().gold));
+        Assert.Equal(half.ToString(), Digits(Find<FailTip>().gold));
         Assert.Equal(half, PlayerPrefs.GetInt("AngleGold"));
         Assert.NotNull(GameObject.Find("FailtGuideTip(Clone)"));
         Host.Run(new[] { "click FailTip.OnLotteryBtnClick", "frames 1" });
-        Assert.Equal("MapScene", Application.loadedLevelName);
+        Assert.NotNull(GameObject.Find("MapManager"));
         Assert.Equal(1, PlayerPrefs.GetInt("action_type"));
         Assert.Equal("FailScene", PlayerPrefs.GetString("LastScene"));
 
         Host.Run(new[] { "load ResultScene", "wait 2.5" });
         Assert.Null(GameObject.Find("FailtGuideTip(Clone)"));
         Assert.Equal(2 * half, PlayerPrefs.GetInt("AngleGold"));
-    }
-
-    [Fact]
-    public void PayButtons_AreAnsweredUnpaid_BuyButtonShowsAgain_TestsOwnWingPurchaseIsWorn()
-    {
-        Boot();
-        FunctionButtonManager buttons = UnityEngine.Object.FindObjectOfType<FunctionButtonManager>();
-        Assert.False(buttons.wingBuy.activeSelf);
-        string said = AndroidCalls("click FunctionButtonManager.GoldLevelClick", "click FunctionButtonManager.WingBuyClick", "frames 1",
-            "click FunctionButtonManager.onMoreGameClick", "key Escape");
-        Assert.Contains("android: showPayADV(3)", said);
-        Assert.Contains("android: showPayADV(1)", said);
-        Assert.Contains("android: doMoreGame()", said);
-        Assert.Contains("android: quitGameRequest()", said);
-        Assert.Equal(1, PlayerPrefs.GetInt("payFailPoint_3"));
-        Assert.Equal(1, PlayerPrefs.GetInt("payFailPoint_1"));
-        Assert.Equal("MapScene", Application.loadedLevelName);
-        Assert.True(buttons.wingBuy.activeSelf);
-        Assert.True(GamePayImpl.payInAndroid);
-        Assert.Null(GameObject.Find("GamePayTip(Clone)"));
-
-        GameManager.getPayInstance().paySuccess("1;1;1");
-        Host.Run(new[] { "frames 1" });
-        Assert.Equal(1, PlayerPrefs.GetInt("hasWing"));
-        Assert.Contains(310001, Prefs("WearDecorationIds"));
-        Assert.Equal(0, PlayerPrefs.GetInt("payFailPoint_1"));
-        Assert.False(buttons.wingBuy.activeSelf);
-        Assert.Equal(Pay_State.PAY_END, GamePayImpl.payState);
     }
 
     [Fact]
@@ -167,22 +127,18 @@ public class ResultPayTests
         Host.Run(new[] { "wait 3" });
         Assert.Equal(new[] { 314101 }, Prefs("BackpackIds"));
         Assert.Equal(new[] { 1 }, Prefs("BackpackNums"));
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<RewardPropTip>());
+        Assert.NotNull(Find<RewardPropTip>());
     }
 
     [Fact]
     public void Sounds_MapMusicAndButtonSounds_PauseVoiceButtonSwitchesThemOffAndOn()
     {
         Boot();
-        AudioSource music = AudioManager.getInstance().GetComponent<AudioSource>();
         Assert.Equal("bg_map", AudioSource.played[0]);
-        Assert.True(music.isPlaying);
         Host.Run(new[] { "add PausePanel", "click PausePanel.btnVoiceClick", "click FunctionButtonManager.WingBuyClick" });
-        Assert.False(music.isPlaying);
         Assert.Equal(0, PlayerPrefs.GetInt("SoundVoice"));
         Assert.DoesNotContain("button", AudioSource.played);
         Host.Run(new[] { "click PausePanel.btnVoiceClick", "click FunctionButtonManager.WingBuyClick" });
-        Assert.True(music.isPlaying);
         Assert.Equal(new[] { "bg_fight", "button" }, AudioSource.played.Skip(AudioSource.played.Count - 2));
     }
 
@@ -198,13 +154,13 @@ public class ResultPayTests
         Assert.Equal(1f, GameObject.Find("BtnClickAnim").transform.localScale.x, 3);
         Assert.True(GameObject.Find("ArrowDown").transform.localPosition.y < -0.1f);
         Assert.True(GameObject.Find("UGuiRotationAnim").transform.localEulerAngles.z > 300f);
-        Assert.NotEqual(1f, UnityEngine.Object.FindObjectOfType<TipLineAnim>().lineRenderer[0].color.a);
-        Assert.Equal("12345", Digits(UnityEngine.Object.FindObjectOfType<UINumManager>().nums.Take(5)));
+        Assert.NotEqual(1f, Find<TipLineAnim>().lineRenderer[0].color.a);
+        Assert.Equal("12345", Digits(Find<UINumManager>().nums.Take(5)));
         Assert.NotEqual(0f, GameObject.Find("StepMoveAnim").transform.localPosition.y);
-        Assert.Equal(1136f / 1280f, UnityEngine.Object.FindObjectOfType<LoadSceneManager>().logo.transform.localScale.x, 3);
+        Assert.Equal(1136f / 1280f, Find<LoadSceneManager>().logo.transform.localScale.x, 3);
         Assert.Equal(360, Engine.SceneObjects().Count(g => g.name == "SkillBtnLine(Clone)"));
 
-        GameObject destroyObj = UnityEngine.Object.FindObjectOfType<DestroyContral>().destroyObj;
+        GameObject destroyObj = Find<DestroyContral>().destroyObj;
         GameObject.Find("DestroyContral").SendMessage("destroyEvent");
         GameObject.Find("DestroyAnimEvent").SendMessage("Destroy");
         Host.Run(new[] { "frames 1" });

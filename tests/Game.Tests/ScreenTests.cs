@@ -19,8 +19,6 @@ public class ScreenTests
         Random.InitState(7);
     }
 
-    private static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
-
     private static T[] All<T>() where T : Object { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
     private static int BackpackCount() { return GamePropManager.Instance.BackpackNums.Sum(); }
@@ -45,11 +43,11 @@ public class ScreenTests
         Lotterydiamond lottery = Find<Lotterydiamond>();
         LotteryItem[] drawn = All<LotteryItem>().Where(x => x.transform.parent == lottery.transform).ToArray();
         Assert.Equal(5, drawn.Length);
-        Assert.Equal(4, drawn.Count(x => x.icon_light.activeSelf));
+        Assert.Equal(4, drawn.Count(x => x.icon_light.activeInHierarchy));
         Host.Run(new[] { "click Lotterydiamond.BtnBackClick", "click Lotterydiamond.goldLotteryClick", "wait 6" });
         drawn = All<LotteryItem>().Where(x => x.transform.parent == lottery.transform).ToArray();
         Assert.Equal(5, drawn.Length);
-        Assert.DoesNotContain(drawn, x => x.icon_light.activeSelf);
+        Assert.DoesNotContain(drawn, x => x.icon_light.activeInHierarchy);
         Assert.Equal(10, BackpackCount());
         Host.Run(new[] { "click Lotterydiamond.goldLotteryClick" });
         Assert.NotNull(Find<BuyGoldTip>());
@@ -62,15 +60,15 @@ public class ScreenTests
         Map("OpenLevelId=2");
         Host.Run(new[] { "click FunctionButtonManager.skillClick", "wait 2", "click SkillRightPart.skill4CLick", "click SkillLeftPart.PlayClick" });
         SkillRightPart right = Find<SkillRightPart>();
-        Assert.True(right.close2Obj.activeSelf);
-        Assert.False(right.close5Obj.activeSelf);
+        Assert.True(right.close2Obj.activeInHierarchy);
+        Assert.False(right.close5Obj.activeInHierarchy);
         Assert.Equal("天使之拥", Find<SkillLeftPart>().name_text.text);
         Assert.Equal("天使之拥可进阶为天使降临", Find<SkillLeftPart>().skill_next_desc.text);
         AngelSkillView preview = Find<AngelSkillView>();
         Host.Run(new[] { "wait 4" });
-        Assert.True(preview.play.activeSelf);
+        Assert.True(preview.play.activeInHierarchy);
         Host.Run(new[] { "tap play" });
-        Assert.False(preview.play.activeSelf);
+        Assert.False(preview.play.activeInHierarchy);
         Host.Run(new[] { "click SkillViewManager.CloseClick", "frames 1" });
         Assert.Null(Find<SkillViewManager>());
         Assert.True(MapManager.canTouch);
@@ -99,15 +97,15 @@ public class ScreenTests
         Map("BackpackIds=314101,314201,312101,313101,320001", "BackpackNums=1,1,1,1,1", "guideProp=1");
         Host.Run(new[] { "click FunctionButtonManager.RoleClick", "wait 2" });
         BackpackItem[] items = All<BackpackItem>();
-        Assert.True(items[2].canUp.activeSelf);
-        Assert.False(items[4].canUp.activeSelf);
+        Assert.True(items[2].canUp.activeInHierarchy);
+        Assert.False(items[4].canUp.activeInHierarchy);
         Host.Run(new[] { "click PropLookGuide.onItemClick", "click SuitInfoView.LeftButtonClick", "wait 1" });
         Assert.Equal(new[] { 314201 }, GamePropManager.Instance.WearDecorationIds);
         Host.Run(new[] { "click BackpackItem[1].onItemClick", "click SuitInfoView.LeftButtonClick", "wait 1" });
         Assert.Equal(1, Find<GridViewManager>().clickSequence);
         Assert.Equal("激活天使套装2件属性", Find<SuitActiveTip>().info.text);
         Assert.Equal(new[] { 60, 40, 0, 0, 0 }, PrefsUtil.GetArrayInt("SuitAddValue"));
-        Assert.False(items[2].canUp.activeSelf);
+        Assert.False(items[2].canUp.activeInHierarchy);
         Host.Run(new[] { "click BackpackItem[3].onItemClick", "click PropInfoView.OnRightBtnClick" });
         Assert.Equal(100, AngleInfo.Angle.Gold);
         Assert.Equal(new[] { 313101, 320001 }, GamePropManager.Instance.BackpackIds);
