@@ -43,6 +43,7 @@ public static class Host
         new[] { "Prefab/Pool/GamePefect", null, "GamePefect" },
         new[] { "Prefab/ViewPrefab/ResultManager", null, "ResultManager" },
         new[] { "Prefab/Pool/arrow_down", null, "ArrowDown" },
+        new[] { "Prefab/MapPool/PropInfoView", null, "PropInfoView" },
     };
 
     /// <summary>Starts a fresh game world whose scenes come from the host's table.</summary>
@@ -125,6 +126,7 @@ public static class Host
             case "click": Click(w[1], w.Skip(2).ToArray()); break;
             case "press": Pointer(w[1], true); break;
             case "release": Pointer(w[1], false); break;
+            case "type": Named(w[1]).GetComponent<UnityEngine.UI.InputField>().text = string.Join(" ", w.Skip(2)); break;
             case "tap": Tap(w.Length > 2 ? new Vector3(F(w[1]), F(w[2]), 0) : Named(w[1]).transform.position); break;
             case "drag": Drag(F(w[1]), int.Parse(w[2])); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); break;
@@ -149,6 +151,8 @@ public static class Host
     {
         int dot = target.LastIndexOf('.');
         string comp = target.Substring(0, dot), method = target.Substring(dot + 1);
+        // 付费结果只能由计费桩 (安卓端) 给出, 它总是回答未付
+        if (method == "paySuccess") throw new ArgumentException("click cannot call paySuccess: a purchase is answered only by the billing stand-in, which answers unpaid");
         int index = 0;
         if (comp.EndsWith("]"))
         {

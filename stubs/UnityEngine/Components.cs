@@ -1,6 +1,7 @@
-// Unity engine stand-in: renderers, particles, legacy animation, audio (recorded, no sound device),
+// Unity engine stand-in: renderers, particles, legacy animation, audio (recorded and printed, no sound device),
 // the camera (screen points pass through) and 2D raycasts (the deepest active object whose 1x1 box
 // holds the point).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -39,9 +40,14 @@ namespace UnityEngine
         public static readonly List<string> played = new List<string>();
         public AudioClip clip;
         public bool loop;
-        public void Play() { if (clip != null) played.Add(clip.name); }
-        public void PlayOneShot(AudioClip c) { if (c != null) played.Add(c.name); }
-        public void Stop() { }
+        public void Play() { PlayOneShot(clip); }
+        public void PlayOneShot(AudioClip c)
+        {
+            if (c == null) return;
+            played.Add(c.name);
+            Console.WriteLine("audio: " + c.name);
+        }
+        public void Stop() { if (clip != null) Console.WriteLine("audio: stop " + clip.name); }
     }
 
     public class Camera : Behaviour

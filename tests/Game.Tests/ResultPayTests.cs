@@ -38,8 +38,7 @@ public class ResultPayTests
         InputField input = Find<RoleManager>().inputFile.GetComponent<InputField>();
         Assert.NotEqual("天使", input.text);
         Assert.Equal(input.text, PlayerPrefs.GetString("AngleName"));
-        input.text = "小天使";
-        Host.Run(new[] { "click RoleManager.checkInputText", "click RoleManager.btnGameTouch", "frames 1" });
+        Host.Run(new[] { "type inputFile 小天使", "click RoleManager.checkInputText", "click RoleManager.btnGameTouch", "frames 1" });
         Assert.Equal("小天使", PlayerPrefs.GetString("AngleName"));
         Assert.NotNull(GameObject.Find("MapManager"));
         Assert.Equal("RoleScene", PlayerPrefs.GetString("LastScene"));
