@@ -13,11 +13,11 @@ public class MapTests
         Host.Run(new[] { "load LoadScene", "frames 2", "wait 5", "click SignTip.closeBtnClick" });
     }
 
-    // 从某个场景回到地图 (WinTip / FailTip / PausePanel 写入的 LastScene)
+    // 从某个场景回到地图 (WinTip / FailTip / PausePanel 写入的 LastScene); 赢了回来时关卡路径先滑入, 之后才有弹框
     private static void Return(string lastScene)
     {
         PlayerPrefs.SetString("LastScene", lastScene);
-        Host.Run(new[] { "load MapScene", "wait 4" });
+        Host.Run(new[] { "load MapScene", "wait 5" });
     }
 
     private static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
@@ -65,6 +65,19 @@ public class MapTests
         Host.Run(new[] { "drag -20 60", "wait 1" });
         float x = GameObject.Find("level_24").transform.position.x;
         Assert.InRange(x, 3f, 4f);
+    }
+
+    [Fact]
+    public void Scrolling_AfterAWinTheLevelPathSlidesInFromTheRight()
+    {
+        Boot();
+        PlayerPrefs.SetInt("OpenLevelId", 5);
+        PlayerPrefs.SetString("LastScene", "WinScene");
+        Host.Run(new[] { "load MapScene", "frames 10" });
+        Transform layer = GameObject.Find("LevelLayerManager(Clone)").transform;
+        Assert.Equal(2f, layer.position.x);
+        Host.Run(new[] { "wait 5" });
+        Assert.Equal(0f, layer.position.x);
     }
 
     [Fact]

@@ -228,7 +228,7 @@ public class MapManager : MonoBehaviour
         levelLayer = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("LevelLayerManager").gameObject;
         levelLayer.transform.parent = mapLayer.transform;
         levelLayer.transform.localScale = new Vector3(1, 1, 1);
-        if (PlayerPrefs.GetInt("OpenLevelId") > 3 && PlayerPrefs.GetString("LastScene").Equals("GameScene"))
+        if (PlayerPrefs.GetInt("OpenLevelId") > 3 && PlayerPrefs.GetString("LastScene").Equals("WinScene"))
         {
             levelLayer.transform.position = new Vector3(2, levelLayer.transform.position.y, levelLayer.transform.position.z);
         }
