@@ -115,6 +115,15 @@ public class ScreenTests
     }
 
     [Fact]
+    public void EmptyBackpackBuildsItsGridWithoutTheItemGuide()
+    {
+        Map("guideProp=1");
+        Host.Run(new[] { "click FunctionButtonManager.RoleClick", "wait 2" });
+        Assert.NotNull(GameObject.Find("NullPropView(Clone)"));
+        Assert.Null(GameObject.Find("PropLookGuide(Clone)"));
+    }
+
+    [Fact]
     public void BulkSaleSellsOnlyTheChosenQualitiesOfEquipment()
     {
         Map("BackpackIds=312101,313101,314101,320001", "BackpackNums=2,1,1,1");

@@ -126,7 +126,7 @@ public class GridViewManager : MonoBehaviour {
 
 		//指引
 		if(PlayerPrefs.HasKey("guideProp")){
-			if(PlayerPrefs.GetInt("guideProp").Equals(1)){
+			if(PlayerPrefs.GetInt("guideProp").Equals(1) && orderprops.Count > 0){
 				PlayerPrefs.DeleteKey("guideProp");
 				GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/PropLookGuide"), Vector3.zero, Quaternion.identity) as GameObject;
 				tip.transform.parent = viewContent.transform.parent.parent.parent;
