@@ -160,7 +160,6 @@ public class RoleUpTip : MonoBehaviour {
 			{
 				return;
 			}
-			clickProtect = true;
 			AngleInfo.Angle.Gold -= needmoney;
 
 			AngleInfo.Angle.Rank++;
@@ -168,6 +167,7 @@ public class RoleUpTip : MonoBehaviour {
 			GamePropManager.Instance.refrashAnglePreprotyInfos();
 
 			initInfo(roleViewScript);
+			clickProtect = true;
 
 			roleViewScript.angleInfoScript.initBaseInfo();
 

@@ -94,6 +94,17 @@ public class ScreenTests
     }
 
     [Fact]
+    public void RankUpSecondTapDuringTheAnimationDoesNotRankUpAgain()
+    {
+        Map("AngleGold=100000");
+        Host.Run(new[] { "click FunctionButtonManager.RoleClick", "wait 2", "click AngelInfoPart.OnRoleUpClick",
+            "click RoleUpTip.OnUpBtnClick", "wait 1.5", "click RoleUpTip.OnUpBtnClick", "wait 3" });
+        Assert.Equal(2, AngleInfo.Angle.Rank);
+        Host.Run(new[] { "click RoleUpTip.OnUpBtnClick" });
+        Assert.Equal(3, AngleInfo.Angle.Rank);
+    }
+
+    [Fact]
     public void BackpackItemsOpenTheirDialogs_TwoSuitPiecesShowTheSuitText_SellingAddsTheSellMoney()
     {
         Map("BackpackIds=314101,314201,312101,313101,320001", "BackpackNums=1,1,1,1,1", "guideProp=1");
