@@ -224,6 +224,19 @@ public class FightTests
     }
 
     [Fact]
+    public void ReviveTipOfferedAgainGivesTheFullFiveSeconds()
+    {
+        Fight(1, "Health=100");
+        Until(() => GameSceneManager.gameState == GameState.Fail);
+        AngleInfo.Angle.Diamonds = 2;
+        Host.Run(new[] { "wait 3.9", "click ReviveTip.btnOnClick" });
+        Until(() => GameSceneManager.gameState == GameState.Fail);
+        Host.Run(new[] { "wait 4" });
+        Assert.Equal(GameState.Fail, GameSceneManager.gameState);
+        Assert.Single(Object.FindObjectsOfType(typeof(ReviveTip)));
+    }
+
+    [Fact]
     public void FirstDeathOnLevel5OffersNoReviveButTheSuitPayPointOnTheMap()
     {
         Fight(5, "OpenLevelId=5", "Health=100");

@@ -16,6 +16,7 @@ public class ReviveTip : MonoBehaviour
 	public void initInfo (int times)
 	{
 		onClick = false;
+		time = 0;
 		this.times = times;
 		if (times > 0) {
 			free.SetActive (false);
