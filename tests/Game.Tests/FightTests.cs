@@ -167,6 +167,24 @@ public class FightTests
         Assert.Equal(GameState.End, GameSceneManager.gameState);
     }
 
+    // 天使走 0.3 秒是 1.05: 骷髅士兵从左边, 骷髅王从右边按配置表的速度走向站着的天使
+    [Fact]
+    public void MonstersAndTheBossWalkAtAboutTheHerosPace()
+    {
+        Fight(1);
+        NPCPropertyInfo row = ReadConfigureInfo.ReadNpcInfo(20008), bossRow = ReadConfigureInfo.ReadNpcInfo(30001);
+        NpcController npc = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCPrefab"))).GetComponent<NpcController>();
+        npc.initNpcInfo(row, GlobalManager.getNpcFactory(row.ResPath));
+        npc.setNpcInfo(0, 10, 0, 0, 0);
+        BossController boss = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"))).GetComponent<BossController>();
+        boss.initNpcInfo(bossRow, GlobalManager.getNpcFactory(bossRow.ResPath));
+        boss.setNpcInfo(0, 0);
+        float npcX = npc.npcPosition.x, bossX = boss.npcPosition.x;
+        Host.Run(new[] { "frames 9" });
+        Assert.InRange(npc.npcPosition.x - npcX, 0.6f, 1.5f);
+        Assert.InRange(bossX - boss.npcPosition.x, 0.6f, 1.5f);
+    }
+
     [Fact]
     public void GoldLevelBossRainsCoinsThatAddGold_FirstClearAsksPayPoint3ThenShowsTheResult()
     {
