@@ -242,7 +242,6 @@ namespace UnityEngine
 
         public Transform root { get { return _parent == null ? this : _parent.root; } }
 
-
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
