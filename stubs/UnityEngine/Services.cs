@@ -145,7 +145,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
         /// <summary>The folder that holds the game's Resources (the build copies src/Assets/Resources).</summary>
-        public static string Root
+        private static string Root
         {
             get
             {
@@ -154,7 +154,6 @@ namespace UnityEngine
                 if (!Directory.Exists(dir)) dir = FindUp(Directory.GetCurrentDirectory()) ?? dir;
                 return root = dir;
             }
-            set { root = value; }
         }
 
         private static string FindUp(string start)
