@@ -163,10 +163,8 @@ public class FightTests
     public void MonstersAndTheBossWalkAtAboutTheHerosPace()
     {
         Fight(1);
-        NPCPropertyInfo row = ReadConfigureInfo.ReadNpcInfo(20008), bossRow = ReadConfigureInfo.ReadNpcInfo(30001);
-        NpcController npc = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCPrefab"))).GetComponent<NpcController>();
-        npc.initNpcInfo(row, GlobalManager.getNpcFactory(row.ResPath));
-        npc.setNpcInfo(0, 10, 0, 0, 0);
+        NpcController npc = Spawn(ReadConfigureInfo.ReadNpcInfo(20008));
+        NPCPropertyInfo bossRow = ReadConfigureInfo.ReadNpcInfo(30001);
         BossController boss = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"))).GetComponent<BossController>();
         boss.initNpcInfo(bossRow, GlobalManager.getNpcFactory(bossRow.ResPath));
         boss.setNpcInfo(0, 0);
@@ -312,14 +310,19 @@ public class FightTests
         Assert.Equal("FailScene", PlayerPrefs.GetString("LastScene"));
     }
 
-    // 一个骷髅士兵, 10000 血, 攻防 100/50, 按给的暴击和闪避(万分比)
-    private static NpcController Monster(int crit, int sidestep)
+    // 按给的属性放一个怪物 (第一波的第一个位置)
+    private static NpcController Spawn(NPCPropertyInfo info)
     {
         NpcController npc = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCPrefab"))).GetComponent<NpcController>();
-        NPCPropertyInfo info = new NPCPropertyInfo { Id = 20008, ResPath = "monster_20008", Health = 10000, AttackLevel = 100, ProtectLevel = 50, Crit = crit, Sidestep = sidestep, AtkTime = 100, SkillIds = new[] { 300001 } };
         npc.initNpcInfo(info, GlobalManager.getNpcFactory(info.ResPath));
         npc.setNpcInfo(0, 10, 0, 0, 0);
         return npc;
+    }
+
+    // 一个骷髅士兵, 10000 血, 攻防 100/50, 按给的暴击和闪避(万分比)
+    private static NpcController Monster(int crit, int sidestep)
+    {
+        return Spawn(new NPCPropertyInfo { Id = 20008, ResPath = "monster_20008", Health = 10000, AttackLevel = 100, ProtectLevel = 50, Crit = crit, Sidestep = sidestep, AtkTime = 100, SkillIds = new[] { 300001 } });
     }
 
     // 天使普通攻击 1 打中怪物, 从血条读出掉的血
