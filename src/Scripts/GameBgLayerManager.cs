@@ -104,6 +104,8 @@ public class GameBgLayerManager : MonoBehaviour
             onMoveTime = true;
             onSkillMove = true;
             i = Time.deltaTime * moveSpeed;
+            if (Mathf.Abs(i) > Mathf.Abs(moveDistance))
+                i = moveDistance;   //最后一步只走剩下的距离
             float distanceOff = AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x;
             if (Map_Move_Distance - i >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
                 Map_Move_Distance - i <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])

@@ -204,6 +204,55 @@ public class FightTests
         Assert.Equal("0/1000", TextOf("healthInfo"));
     }
 
+    // 最后一波打完又从第一波开始 (不暴击就完不成第 19 关的暴击任务)
+    [Fact]
+    public void AfterTheLastWaveTheWavesStartAgainFromTheFirst()
+    {
+        Fight(19, "AttackLevel=2000", "Sidestep=10000", "Crit=0");
+        NPCDispense dispense = Singleton<GameSceneManager>.Instance.npcDispense;
+        FieldInfo wave = typeof(NPCDispense).GetField("wave", Own);
+        List<int> waves = new List<int>();
+        bool shown = false;
+        Play(600, () =>
+        {
+            if (!shown && GameObject.Find("GoNextWave(Clone)") != null) waves.Add((int)wave.GetValue(dispense));
+            shown = GameObject.Find("GoNextWave(Clone)") != null;
+            return waves.Count == 2;
+        });
+        Assert.Equal(new[] { 2, 1 }, waves);
+    }
+
+    // 一批怪还没出完 (天使走着, 后面的等着出) 时先出来的都死了: 不算这一波打完, 站定后其余的照常出来
+    [Fact]
+    public void BatchWhoseFirstMonstersDieBeforeTheRestAppearIsNotTheEndOfTheWave()
+    {
+        Fight(1, "AttackLevel=2000", "Sidestep=10000");
+        Host.Run(new[] { "press btn_forward", "frames 10" });
+        NpcController[] first = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).ToArray();
+        foreach (NpcController npc in first) npc.getHurtListner(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
+        Host.Run(new[] { "wait 1.5" });
+        Assert.DoesNotContain(first, n => n.isActive);
+        Assert.Null(GameObject.Find("GoNextWave(Clone)"));
+        Host.Run(new[] { "release btn_forward", "wait 1.5" });
+        Assert.Equal(3 - first.Length, Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Count(n => n.isActive));
+    }
+
+    // 血量低于一成亮警示灯, 回血后灭, 再次低于一成又亮
+    [Fact]
+    public void WarningLightShowsEachTimeHealthFallsLow()
+    {
+        GameSceneManager scene = Fight(1, "Sidestep=10000");
+        scene.angleManager.health = 50;
+        Host.Run(new[] { "frames 20" });
+        GameObject light = GameObject.Find("waringLight(Clone)");
+        scene.angleManager.health = 1000;
+        Host.Run(new[] { "frames 20" });
+        Assert.False(light.activeInHierarchy);
+        scene.angleManager.health = 50;
+        Host.Run(new[] { "frames 20" });
+        Assert.True(light.activeInHierarchy);
+    }
+
     [Fact]
     public void DeadHeroGetsTheReviveTip_TwoDiamondsRevive_ThenTheTimeoutLoses()
     {
@@ -364,6 +413,20 @@ public class FightTests
         Assert.Equal(1, Bite(Monster(0, 0)));
     }
 
+    // 对象池里死过的怪物再出场, 一下打死也先播死亡动画
+    [Fact]
+    public void MonsterBackFromThePoolPlaysItsDeathAgain()
+    {
+        Fight(1, "AttackLevel=2000");
+        NpcController npc = Spawn(ReadConfigureInfo.ReadNpcInfo(20008));
+        npc.getHurtListner(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
+        Host.Run(new[] { "wait 2" });
+        Assert.False(npc.isActive);
+        npc.setNpcInfo(0, 10, 0, 0, 0);
+        npc.getHurtListner(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
+        Assert.True(npc.isActive);
+    }
+
     [Fact]
     public void SkillTaskCountsEachCastOfItsSkill_DistanceTaskShowsHowFarTheHeroWent()
     {
@@ -435,6 +498,19 @@ public class FightTests
         Assert.Equal("r_stand", Action());
     }
 
+    // 技能位移走完给定的距离就停
+    [Fact]
+    public void SkillMoveStopsWhereItsDistanceEnds()
+    {
+        Fight(1, "Sidestep=10000");
+        float x = AngleManager.anglePosition.x;
+        GameBgLayerManager.moveTime = 0.5f;
+        GameBgLayerManager.moveDistance = -1f;
+        GameBgLayerManager.move_style = 2;
+        Host.Run(new[] { "wait 1.5" });
+        Assert.Equal(1f, AngleManager.anglePosition.x - x, 3);
+    }
+
     [Fact]
     public void BossHealthPhasesUseTheTotalRoundedToSevenths()
     {
@@ -452,5 +528,21 @@ public class FightTests
             Assert.Equal(1001, t.GetField("totleHealth", Own).GetValue(boss));
             Assert.Equal(c.Item2, string.Join(" ", (int[])t.GetField("attackTimes", Own).GetValue(boss)));
         }
+    }
+
+    // 阶段里没有技能次数的 Boss: 普通攻击打完一轮就重新数, 接着打
+    [Fact]
+    public void BossWhosePhaseHasNoSkillKeepsAttacking()
+    {
+        Fight(1, "Sidestep=10000", "Health=100000");
+        NPCPropertyInfo row = ReadConfigureInfo.ReadNpcInfo(30001);
+        BossController boss = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"))).GetComponent<BossController>();
+        boss.initNpcInfo(row, GlobalManager.getNpcFactory(row.ResPath));
+        int[] one = { 1, 0 };
+        typeof(BossController).GetField("bossAiInfo", Own).SetValue(boss, new BossAiInfo { Step1 = one, Step2 = one, Step3 = one, Step4 = one });
+        boss.setNpcInfo(0, 0);
+        int heard = AudioSource.played.Count;
+        Host.Run(new[] { "wait 15" });
+        Assert.True(AudioSource.played.Skip(heard).Count(c => c == "boss_30001_attack") >= 2);
     }
 }

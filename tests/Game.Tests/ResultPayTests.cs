@@ -67,6 +67,18 @@ public class ResultPayTests
         Assert.Equal("WinScene", PlayerPrefs.GetString("LastScene"));
     }
 
+    // 翅膀不和身上的六个部位比战力, 交给奖励提示: 没穿翅膀时问是否穿上
+    [Fact]
+    public void WonWingGoesToTheRewardTip()
+    {
+        TestWorld.Launch();
+        Host.Run(new[] { "load LoadScene", "frames 1" });
+        GamePropManager.Instance.WearDecorationIds = new[] { 316101 };
+        FightResult(true, 100, 1, 312701);
+        Host.Run(new[] { "load ResultScene", "wait 5" });
+        Assert.Equal("精良之翼", Find<RewardPropTip>().propName.text);
+    }
+
     [Fact]
     public void LostFight_FailTipAddsHalfTheGold_GuideTipShowsOnceFromLevel9_OfferLeadsToMap()
     {

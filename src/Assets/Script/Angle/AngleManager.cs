@@ -663,7 +663,6 @@ public class AngleManager : MonoBehaviour {
     private void playSkill2()
     {
         string armatureName = "r_skill2_2";
-        skill2 = new GameObject();
         if (faceRight)
         {
             armatureName = "r_skill2_2";

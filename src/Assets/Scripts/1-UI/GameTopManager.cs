@@ -408,6 +408,7 @@ public class GameTopManager : UIBehaviour {
         }
         else
         {
+            bloodImgs[0].gameObject.SetActive(false);
             bloodImgs[1].gameObject.SetActive(false);
             bloodImgs[2].gameObject.SetActive(false);
             bloodImgs[3].gameObject.SetActive(false);

@@ -40,6 +40,7 @@ public class BossDropGold : MonoBehaviour {
 
 		i = 0;
 		time = 1;
+		rate = 1 / time;
 		Vector3 startPosition = transform.position;
 		while (i < 1) {
 			i += (float)(Time.deltaTime * rate);
@@ -51,6 +52,7 @@ public class BossDropGold : MonoBehaviour {
 
 		i = 0;
 		time = 1;
+		rate = 1 / time;
 		while (i < 1f) {
 			i += (float)(Time.deltaTime * rate);
 			transform.eulerAngles = new Vector3(0,0,transform.eulerAngles.z + 5);
@@ -61,6 +63,7 @@ public class BossDropGold : MonoBehaviour {
 		yield return new WaitForSeconds (3f);
 		i = 0;
 		time = 1;
+		rate = 1 / time;
 		startPosition = transform.position;
 		while (i < 0.6f) {
 			i += (float)(Time.deltaTime * rate);
@@ -98,6 +101,7 @@ public class BossDropGold : MonoBehaviour {
 
 		i = 0;
 		time = 1;
+		rate = 1 / time;
 		Vector3 startPosition = transform.position;
 		while (i < 1) {
 			i += (float)(Time.deltaTime * rate);
@@ -109,6 +113,7 @@ public class BossDropGold : MonoBehaviour {
 
 		i = 0;
 		time = 1;
+		rate = 1 / time;
 		while (i < 1f) {
 			i += (float)(Time.deltaTime * rate);
 			transform.eulerAngles = new Vector3(0,0,transform.eulerAngles.z - 5);
@@ -119,6 +124,7 @@ public class BossDropGold : MonoBehaviour {
 		yield return new WaitForSeconds (3f);
 		i = 0;
 		time = 1;
+		rate = 1 / time;
 		startPosition = transform.position;
 		while (i < 0.5f) {
 			i += (float)(Time.deltaTime * rate);

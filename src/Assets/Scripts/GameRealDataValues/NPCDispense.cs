@@ -126,6 +126,7 @@ public class NPCDispense : MonoBehaviour {
         {
             hasTrggier = trggierCount;
             int batch = trggierCount - 1;      //本批序号(走过下一个触发点时 trggierCount 会变)
+            waveNpcCount++;                    //本批出完之前这一波不算打完
             for (int j = 0; j < trggierIds[batch].Length; j++)
             {
                 for (int i = 0; i < hasIds.Length; i++)
@@ -170,6 +171,7 @@ public class NPCDispense : MonoBehaviour {
                     }
                 }
             }
+            waveNpcCount--;
         }
         else
         {
@@ -242,7 +244,7 @@ public class NPCDispense : MonoBehaviour {
         }
         if (wave.Equals(GameSceneManager.Instance.waveInfos.Length))
         {
-            wave = 1;
+            wave = 0;
         }
         wave += 1;
 

@@ -637,6 +637,12 @@ public class BossController : MonoBehaviour
                     countTimes[1] = 0;
                 }
             }
+            else
+            {
+                //本阶段没有技能或次数已超出: 重新计数
+                countTimes[0] = 0;
+                countTimes[1] = 0;
+            }
         }
     }
 

@@ -48,7 +48,7 @@ using DragonBones.Events;
 	private float booldNum = 10f;
 
 	//骨骼动画监听
-	Com.Viperstudio.Events.EventDispatcher.EventHandler eventHandler = new Com.Viperstudio.Events.EventDispatcher.EventHandler(listener);
+	Com.Viperstudio.Events.EventDispatcher.EventHandler eventHandler;
 
 	//爆弹
 	private GameObject bombTimer;
@@ -100,6 +100,7 @@ using DragonBones.Events;
 	//设置npc信息
 	public void setNpcInfo(float positionX, float traggerPositionX, int sqe, int npcKind, int listCount){
 		isActive = true;
+		alreadyDeath = false;
 		npcListKind = npcKind;
 		npcListCount = listCount;
 		//扰动
@@ -162,6 +163,7 @@ using DragonBones.Events;
 		armatureNames = new string[]{ "l_stand", "l_walk", "l_attack","l_hit","l_air","l_up","l_fly",
 			"r_stand", "r_walk", "r_attack", "r_hit", "r_air","r_up","r_fly"};
 		armatures = new Armature[armatureNames.Length];
+		eventHandler = new Com.Viperstudio.Events.EventDispatcher.EventHandler(listener);
 		for (var i = 0; i < armatureNames.Length; i++) {
 			armatures [i] = unityFactory.BuildArmature (armatureNames [i], null, thisNpc.ResPath, null, null);
 			if (armatureNames[i].Equals("l_hit") || armatureNames[i].Equals("l_fly") || armatureNames[i].Equals("l_air") || armatureNames[i].Equals("l_up")
@@ -175,7 +177,7 @@ using DragonBones.Events;
 	}
 
 	//监听骨骼动画事件
-	public static void listener(Com.Viperstudio.Events.Event e) {
+	public void listener(Com.Viperstudio.Events.Event e) {
 		var frameEvent = e as FrameEvent;
 		if (frameEvent.FrameLabel.Equals("move") ) {
 			canMove = true;
@@ -287,7 +289,8 @@ using DragonBones.Events;
 
 	void Update(){		
 		if (GameSceneManager.gameState.Equals (GameState.Win) && isActive) {
-			changeToStand ();
+			if (!currentArmature.Equals ("l_stand") && !currentArmature.Equals ("r_stand"))
+				changeToStand ();
 		} else if (GameSceneManager.gameState.Equals (GameState.Playing) && isActive){
 			if (Singleton<GameSceneManager>.Instance.pauseTime) {
 				return;
@@ -305,7 +308,7 @@ using DragonBones.Events;
 		}
 	}
 	//npc处于飞行表现时移动的特效
-	private static bool canMove = false;
+	private bool canMove = false;
 	void dealNpcBehaverPos(){
 		if (canMove) {
 			if (currentArmature.Equals ("l_fly")) {

@@ -287,7 +287,7 @@ public class WinTip:MonoBehaviour {
 			}
 			for(int n=0;n<resultProps.Count;n++)
 			{
-				if(resultProps[n].Worth<=wearWorths[resultProps[n].DecorationID-1])
+				if(resultProps[n].DecorationID != 7 && resultProps[n].Worth<=wearWorths[resultProps[n].DecorationID-1])
 				{
 					GamePropManager.Instance.addBackPackId(resultProps[n].Id,1); // 背包道具
 				}

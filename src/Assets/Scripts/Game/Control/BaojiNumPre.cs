@@ -24,6 +24,7 @@ public class BaojiNumPre : MonoBehaviour {
 		transform.localScale = new Vector3 (1.2f, 1.2f, 1f);
 		temp = 0f;
 		dur = 0.3f;
+		rater = 1 / dur;
 		while (temp < 1)
 		{
 			temp = temp + (float)(Time.deltaTime * rater);

@@ -61,6 +61,7 @@ public class ReviveTip : MonoBehaviour
 			obj.GetComponent<RectTransform> ().localPosition = Vector3.zero;
 			obj.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 			obj.GetComponent<GetDropDesc> ().initInfo ("钻石不足！");
+			onClick = false;
 		}
 	}
 }

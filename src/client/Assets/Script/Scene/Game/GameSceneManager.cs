@@ -438,6 +438,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
             {
                 if (waringLight == null)
                     waringLight = Instantiate(Resources.Load<GameObject>("Prefab/waringLight"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                waringLight.SetActive(true);
 
             }
             if (!waringTime)
