@@ -164,22 +164,24 @@ public class MapTests
     public void StaminaRegeneration_OnePointPer600Seconds_CountdownBetween_CappedAt5()
     {
         Boot();
-        // 计时从现在开始, 已计的秒数放在 AlreadyCountTime 里
-        Func<int, int, int> regen = (manual, counted) =>
+        // 计时从 start 开始, 已计的秒数放在 AlreadyCountTime 里
+        Func<int, int, DateTime, int> regen = (manual, counted, start) =>
         {
             PlayerPrefs.SetInt("AngelManual", manual);
             PlayerPrefs.SetInt("startRevivorManual", 1);
-            PlayerPrefs.SetString("ReviveManulTime", DateTime.Now.ToString("ddHHmmss"));
+            PlayerPrefs.SetString("ReviveManulTime", start.ToString("ddHHmmss"));
             PlayerPrefs.SetInt("AlreadyCountTime", counted);
             Return("FailScene");
             return PlayerPrefs.GetInt("AngelManual");
         };
-        Assert.Equal(2, regen(2, 100));
+        Assert.Equal(2, regen(2, 100, DateTime.Now));
         Assert.Matches("剩余时间 0[78]:[0-9]{2}", Find<MapTopInfo>().manualTime.text);
-        Assert.Equal(4, regen(2, 1250));
+        Assert.Equal(4, regen(2, 1250, DateTime.Now));
         Assert.InRange(PlayerPrefs.GetInt("AlreadyCountTime"), 0, 60);
         Assert.Equal(1, PlayerPrefs.GetInt("startRevivorManual"));
-        Assert.Equal(5, regen(4, 1250));
+        // 上个月最后一天零点开始计时, 换月之后至少过了一天
+        Assert.Equal(5, regen(2, 0, DateTime.Today.AddDays(-DateTime.Today.Day)));
+        Assert.Equal(5, regen(4, 1250, DateTime.Now));
         Assert.Equal(0, PlayerPrefs.GetInt("startRevivorManual"));
         Assert.Equal("5", Find<MapTopInfo>().manulText.text);
     }

@@ -466,7 +466,7 @@ public class MapManager : MonoBehaviour
         while (PlayerPrefs.GetInt("startRevivorManual") > 0)
         {
             nowTime = int.Parse(DateTime.Now.ToString("ddHHmmss"));
-            temp = ((nowTime / 1000000) - (startTime / 1000000)) * 24 * 3600 //日
+            temp = ((nowTime / 1000000) - (startTime / 1000000) + (nowTime < startTime ? DateTime.Now.AddDays(-DateTime.Now.Day).Day : 0)) * 24 * 3600 //日, 跨月时加上上个月的天数
                                            + ((nowTime % 1000000 / 10000) - (startTime % 1000000 / 10000)) * 3600//时
                                            + ((nowTime % 1000000 % 10000 / 100) - (startTime % 1000000 % 10000 / 100)) * 60//分
                                            + (nowTime % 1000000 % 10000 % 100 - startTime % 1000000 % 10000 % 100);//秒
