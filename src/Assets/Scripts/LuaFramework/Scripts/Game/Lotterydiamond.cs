@@ -195,7 +195,7 @@ public class Lotterydiamond : MonoBehaviour
     }
     private IEnumerator lotteryTimes()
     {
-        if (PlayerPrefs.GetInt("FirstOpenLottery").Equals(1))
+        if (PlayerPrefs.GetInt("FirstOpenLottery").Equals(1) && arrow != null)
         {
             PlayerPrefs.SetInt("FirstOpenLottery", 2);
             MapPrefabPoolManager.Instance.spawnPool.Despawn(arrow.transform);
@@ -444,7 +444,7 @@ public class Lotterydiamond : MonoBehaviour
         MapManager.canTouch = false;
         SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
         
-        for (int i = 0; i < itemObjs.Length; i++)
+        for (int i = 0; itemObjs != null && i < itemObjs.Length; i++)
         {
             MapPrefabPoolManager.Instance.spawnPool.Despawn(itemObjs[i].transform);
 
