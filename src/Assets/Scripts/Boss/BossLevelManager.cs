@@ -119,6 +119,12 @@ public class BossLevelManager : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () {
+		if (armature != null) {
+			WorldClock.Clock.Remove (armature);
+		}
+	}
+
 	/// <summary>
 	/// Globles the light anim.
 	/// </summary>
