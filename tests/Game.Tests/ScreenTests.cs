@@ -239,6 +239,16 @@ public class ScreenTests
     }
 
     [Fact]
+    public void NumberImagesShowOnlyTheDigitsOfTheLastDrawnNumber()
+    {
+        TestWorld.Launch();
+        Host.Run(new[] { "load RoleScene", "add UINumManager", "frames 1", "click UINumManager.drawNum 12" });
+        UINumManager number = Find<UINumManager>();
+        Assert.Equal(2, number.nums.Count(i => i.gameObject.activeInHierarchy));
+        Assert.Equal("sprites_2", number.nums[1].sprite.name);
+    }
+
+    [Fact]
     public void ConfigReadersGiveTheRowOfAnIdAndTheAngelSkillsInIdOrder()
     {
         TestWorld.Launch();

@@ -21,6 +21,8 @@ public class UINumManager: UIBehaviour
 		{
 			return;
 		}
+		for (int i = 0; i < nums.Length; i++)
+			nums[i].gameObject.SetActive(i < num.ToString().Length);
 
 		if(num<10)
 		{
