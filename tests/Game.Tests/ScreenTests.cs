@@ -106,6 +106,17 @@ public class ScreenTests
     }
 
     [Fact]
+    public void FightPowerTipReusedForAOneDigitChangeShowsOneDigit()
+    {
+        Map("AngleGold=100000", "BackpackIds=312101", "BackpackNums=1");
+        Host.Run(new[] { "click FunctionButtonManager.RoleClick", "wait 2", "click AngelInfoPart.OnRoleUpClick", "click RoleUpTip.OnUpBtnClick", "wait 6" });
+        // 战力比上次显示的多 5, 卖掉一件装备后提示战力变化
+        MapManager.fightValue = AngleInfo.Angle.Effective - 5;
+        Host.Run(new[] { "click BackpackItem.onItemClick", "click PropInfoView.OnRightBtnClick", "wait 2.2" });
+        Assert.Single(Find<FightUpTip>().oldNums.Take(5), i => i.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
     public void BackpackItemsOpenTheirDialogs_TwoSuitPiecesShowTheSuitText_SellingAddsTheSellMoney()
     {
         Map("BackpackIds=314101,314201,312101,313101,320001", "BackpackNums=1,1,1,1,1", "guideProp=1");

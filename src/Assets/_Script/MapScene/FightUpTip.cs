@@ -41,6 +41,11 @@ public class FightUpTip : MonoBehaviour {
     {
         if (value < 10)
         {
+            oldNums[1].gameObject.SetActive(false);
+            oldNums[2].gameObject.SetActive(false);
+            oldNums[3].gameObject.SetActive(false);
+            oldNums[4].gameObject.SetActive(false);
+
             oldNums[0].sprite = fightSprites[value];
         }
         else if (value < 100)
