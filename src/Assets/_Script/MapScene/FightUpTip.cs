@@ -157,6 +157,11 @@ public class FightUpTip : MonoBehaviour {
     {
         if (value < 10)
         {
+            fightNums[1].gameObject.SetActive(false);
+            fightNums[2].gameObject.SetActive(false);
+            fightNums[3].gameObject.SetActive(false);
+            fightNums[4].gameObject.SetActive(false);
+
             fightNums[0].sprite = sprites[value];
         }
         else if (value < 100)
