@@ -197,6 +197,7 @@ public class RoleView : MonoBehaviour
 
     IEnumerator showResultTips()
     {
+        string[] tips = this.tips;//这次请求的提示语: 连着两次请求时两个协程各用各的
         Singleton<MapPrefabPoolManager>.Instance.addPool("GetDropDesc");
 
         if(suitDesc != string.Empty)

@@ -821,6 +821,7 @@ public class MapManager : MonoBehaviour
     }
     private IEnumerator showResultTips()
     {
+        string[] tips = this.tips;//这次请求的提示语: 连着两次请求时两个协程各用各的
         for (int i = 0; i < tips.Length; i++)
         {
             GameObject descObj = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("GetDropDesc").gameObject;
