@@ -19,7 +19,7 @@ public class ManualTip : MonoBehaviour
 			MapTopInfo.onTipState=true;
 		}
 		
-		if(AngleInfo.Angle.Diamonds < 2)
+		if(AngleInfo.Angle.Diamonds < (choice_type > 0 ? 10 : 2))
 			dimaonsCount.color = ColorUtil._red;
 		else 
 			dimaonsCount.color = ColorUtil._waite;
