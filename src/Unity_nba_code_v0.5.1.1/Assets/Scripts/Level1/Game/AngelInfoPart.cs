@@ -121,7 +121,7 @@ public class AngelInfoPart : MonoBehaviour
         int num = AngleInfo.Angle.Effective;
         if (num < 10)
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 6; i++)
             {
                 fightNums[i].gameObject.SetActive(false);
             }
