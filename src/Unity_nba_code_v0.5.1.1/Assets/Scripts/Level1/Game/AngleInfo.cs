@@ -3,7 +3,7 @@ using UnityEngine;
 /*
  * 完整的角色数据
  */
-public class AngleInfo : MonoBehaviour {
+public class AngleInfo {
     private static AngleInfo angle = new AngleInfo();
 
     public static AngleInfo Angle
