@@ -72,7 +72,7 @@ public class PropInfoView : MonoBehaviour
         else
         {
             GamePropManager.Instance.MinusBackPackId(propInfo.Id, 1);
-
+            resultDesc = string.Empty;
             if (propInfo.Id.Equals(320001))
             {
                 AngleInfo.Angle.Manual++;
