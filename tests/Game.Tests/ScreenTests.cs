@@ -24,10 +24,13 @@ public class ScreenTests
     private static int BackpackCount() { return GamePropManager.Instance.BackpackNums.Sum(); }
 
     [Fact]
-    public void GoldDrawTakesTheGoldAndEveryItemReachesTheBackpackThroughTheRewardQueue()
+    public void GoldDrawTakesTheGoldAndEveryItemReachesTheBackpackThroughTheRewardQueue_AlsoAfterBackDuringTheOpening()
     {
-        Map("AngleGold=20000");
-        Host.Run(new[] { "click FunctionButtonManager.QiFuClick", "wait 1", "click Lotterydiamond.goldLotteryClick", "wait 6" });
+        // 引导箭头是上次运行时打开抽奖留下的: 标志还在, 这次没有箭头
+        Map("AngleGold=20000", "FirstOpenLottery=1");
+        Host.Run(new[] { "click FunctionButtonManager.QiFuClick", "wait 1", "click Lotterydiamond.goldLotteryClick", "frames 3", "click Lotterydiamond.BtnBackClick" });
+        Assert.Equal(Vector3.zero, Find<Lotterydiamond>().showLotteryPart.transform.localScale);
+        Host.Run(new[] { "wait 6" });
         Assert.Equal(0, AngleInfo.Angle.Gold);
         Assert.Equal("该部位还没有装备，是否立即穿戴?", Find<RewardPropTip>().desc.text);
         for (int i = 0; i < 5 && Find<RewardPropTip>() != null; i++) Host.Run(new[] { "click RewardPropTip.OnBackpackClick", "wait 2" });
@@ -100,6 +103,17 @@ public class ScreenTests
         Assert.Equal(2, AngleInfo.Angle.Rank);
         Host.Run(new[] { "click RoleUpTip.OnUpBtnClick" });
         Assert.Equal(3, AngleInfo.Angle.Rank);
+    }
+
+    [Fact]
+    public void FightPowerTipReusedForAOneDigitChangeShowsOneDigit()
+    {
+        Map("AngleGold=100000", "BackpackIds=312101", "BackpackNums=1");
+        Host.Run(new[] { "click FunctionButtonManager.RoleClick", "wait 2", "click AngelInfoPart.OnRoleUpClick", "click RoleUpTip.OnUpBtnClick", "wait 6" });
+        // 战力比上次显示的多 5, 卖掉一件装备后提示战力变化
+        MapManager.fightValue = AngleInfo.Angle.Effective - 5;
+        Host.Run(new[] { "click BackpackItem.onItemClick", "click PropInfoView.OnRightBtnClick", "wait 2.2" });
+        Assert.Single(Find<FightUpTip>().oldNums.Take(5), i => i.gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -233,6 +247,16 @@ public class ScreenTests
         Host.Run(new[] { "click FirstPayManager.OnButtonClose" });
         Assert.Null(Find<FirstPayManager>());
         Assert.Equal(1, PlayerPrefs.GetInt("showFirstPay"));
+    }
+
+    [Fact]
+    public void NumberImagesShowOnlyTheDigitsOfTheLastDrawnNumber()
+    {
+        TestWorld.Launch();
+        Host.Run(new[] { "load RoleScene", "add UINumManager", "frames 1", "click UINumManager.drawNum 12" });
+        UINumManager number = Find<UINumManager>();
+        Assert.Equal(2, number.nums.Count(i => i.gameObject.activeInHierarchy));
+        Assert.Equal("sprites_2", number.nums[1].sprite.name);
     }
 
     [Fact]

@@ -41,6 +41,11 @@ public class FightUpTip : MonoBehaviour {
     {
         if (value < 10)
         {
+            oldNums[1].gameObject.SetActive(false);
+            oldNums[2].gameObject.SetActive(false);
+            oldNums[3].gameObject.SetActive(false);
+            oldNums[4].gameObject.SetActive(false);
+
             oldNums[0].sprite = fightSprites[value];
         }
         else if (value < 100)
@@ -152,6 +157,11 @@ public class FightUpTip : MonoBehaviour {
     {
         if (value < 10)
         {
+            fightNums[1].gameObject.SetActive(false);
+            fightNums[2].gameObject.SetActive(false);
+            fightNums[3].gameObject.SetActive(false);
+            fightNums[4].gameObject.SetActive(false);
+
             fightNums[0].sprite = sprites[value];
         }
         else if (value < 100)
