@@ -24,13 +24,13 @@ public class ScreenTests
     private static int BackpackCount() { return GamePropManager.Instance.BackpackNums.Sum(); }
 
     [Fact]
-    public void GoldDrawTakesTheGoldAndEveryItemReachesTheBackpackThroughTheRewardQueue_AlsoAfterBackDuringTheOpening()
+    public void GoldDrawTakesTheGoldAndEveryItemReachesTheBackpackThroughTheRewardQueue_AlsoAfterBackDuringTheDraw()
     {
-        // 引导箭头是上次运行时打开抽奖留下的: 标志还在, 这次没有箭头
+        // 引导箭头是上次运行时打开抽奖留下的: 标志还在, 这次没有箭头; 开箱时按返回, 道具飞出时再按一次
         Map("AngleGold=20000", "FirstOpenLottery=1");
         Host.Run(new[] { "click FunctionButtonManager.QiFuClick", "wait 1", "click Lotterydiamond.goldLotteryClick", "frames 3", "click Lotterydiamond.BtnBackClick" });
         Assert.Equal(Vector3.zero, Find<Lotterydiamond>().showLotteryPart.transform.localScale);
-        Host.Run(new[] { "wait 6" });
+        Host.Run(new[] { "wait 0.7", "click Lotterydiamond.BtnBackClick", "wait 6" });
         Assert.Equal(0, AngleInfo.Angle.Gold);
         Assert.Equal("该部位还没有装备，是否立即穿戴?", Find<RewardPropTip>().desc.text);
         for (int i = 0; i < 5 && Find<RewardPropTip>() != null; i++) Host.Run(new[] { "click RewardPropTip.OnBackpackClick", "wait 2" });

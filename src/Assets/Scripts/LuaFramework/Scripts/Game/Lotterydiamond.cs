@@ -444,12 +444,13 @@ public class Lotterydiamond : MonoBehaviour
         MapManager.canTouch = false;
         SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
         
-        for (int i = 0; itemObjs != null && i < itemObjs.Length; i++)
+        for (int i = 0; canLotteryAngin && itemObjs != null && i < itemObjs.Length; i++)
         {
             MapPrefabPoolManager.Instance.spawnPool.Despawn(itemObjs[i].transform);
 
         }
-        itemObjs = null;
+        if (canLotteryAngin)    //抽奖还没结束时道具留给抽奖协程, 抽完照常发放
+            itemObjs = null;
 
         showResult = false;
         
