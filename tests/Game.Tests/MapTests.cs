@@ -179,8 +179,8 @@ public class MapTests
         Assert.Equal(4, regen(2, 1250, DateTime.Now));
         Assert.InRange(PlayerPrefs.GetInt("AlreadyCountTime"), 0, 60);
         Assert.Equal(1, PlayerPrefs.GetInt("startRevivorManual"));
-        // 上个月最后一天零点开始计时, 换月之后至少过了一天
-        Assert.Equal(5, regen(2, 0, DateTime.Today.AddDays(-DateTime.Today.Day)));
+        // 上个月最后一天、比现在的时刻晚十分钟开始计时: 换月了, 已过了近一天以上
+        Assert.Equal(5, regen(2, 0, DateTime.Now.AddDays(-DateTime.Now.Day).AddMinutes(10)));
         Assert.Equal(5, regen(4, 1250, DateTime.Now));
         Assert.Equal(0, PlayerPrefs.GetInt("startRevivorManual"));
         Assert.Equal("5", Find<MapTopInfo>().manulText.text);
