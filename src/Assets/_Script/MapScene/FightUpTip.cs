@@ -155,6 +155,8 @@ public class FightUpTip : MonoBehaviour {
 
     private void initFightValue(int value,Sprite[] sprites)
     {
+        fightNums[5].gameObject.SetActive(false);
+        fightNums[6].gameObject.SetActive(false);
         if (value < 10)
         {
             fightNums[1].gameObject.SetActive(false);
