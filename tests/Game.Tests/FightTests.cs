@@ -88,13 +88,19 @@ public class FightTests
         return boss != null && (bool)typeof(BossController).GetField("isActive", Own).GetValue(boss);
     }
 
+    // 场上活着的怪物
+    private static NpcController[] Live()
+    {
+        return Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).ToArray();
+    }
+
     // 一个玩家: 转向最近的怪物, 近了就按住攻击, 远了就走过去; 每一步后 stop 说停就停
     private static void Play(int steps, System.Func<bool> stop)
     {
         for (int i = 0; i < steps && GameSceneManager.gameState == GameState.Playing && !stop(); i++)
         {
             float x = AngleManager.anglePosition.x;
-            List<float> foes = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).Select(n => n.npcPosition.x).ToList();
+            List<float> foes = Live().Select(n => n.npcPosition.x).ToList();
             if (BossOn()) foes.Add(Find<BossController>().npcPosition.x);
             float near = foes.OrderBy(f => Mathf.Abs(f - x)).DefaultIfEmpty(float.MaxValue).First();
             string pad = near > x ? "btn_forward" : "btn_back";
@@ -164,9 +170,7 @@ public class FightTests
     {
         Fight(1);
         NpcController npc = Spawn(ReadConfigureInfo.ReadNpcInfo(20008));
-        NPCPropertyInfo bossRow = ReadConfigureInfo.ReadNpcInfo(30001);
-        BossController boss = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"))).GetComponent<BossController>();
-        boss.initNpcInfo(bossRow, GlobalManager.getNpcFactory(bossRow.ResPath));
+        BossController boss = Boss();
         boss.setNpcInfo(0, 0);
         float npcX = npc.npcPosition.x, bossX = boss.npcPosition.x;
         Host.Run(new[] { "frames 9" });
@@ -195,7 +199,7 @@ public class FightTests
         Play(200, () => GameObject.Find("GoNextWave(Clone)") != null);
         // 第二波: 第一批 2 个骷髅士兵和 1 个自爆骷髅, 第二批 2 个弓箭手; 天使一路走过两个触发点, 然后站着不打
         Host.Run(new[] { "press btn_forward", "wait 2", "release btn_forward", "wait 3" });
-        Assert.Equal(5, Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Count(n => n.isActive));
+        Assert.Equal(5, Live().Length);
         BombTimer bomb = Find<BombTimer>();
         Assert.Equal(1000, scene.angleManager.health);
         Host.Run(new[] { "wait 10" });
@@ -228,13 +232,13 @@ public class FightTests
     {
         Fight(1, "AttackLevel=2000", "Sidestep=10000");
         Host.Run(new[] { "press btn_forward", "frames 10" });
-        NpcController[] first = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Where(n => n.isActive).ToArray();
+        NpcController[] first = Live();
         foreach (NpcController npc in first) npc.getHurtListner(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
         Host.Run(new[] { "wait 1.5" });
         Assert.DoesNotContain(first, n => n.isActive);
         Assert.Null(GameObject.Find("GoNextWave(Clone)"));
         Host.Run(new[] { "release btn_forward", "wait 1.5" });
-        Assert.Equal(3 - first.Length, Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().Count(n => n.isActive));
+        Assert.Equal(3 - first.Length, Live().Length);
     }
 
     // 血量低于一成亮警示灯, 回血后灭, 再次低于一成又亮
@@ -333,7 +337,7 @@ public class FightTests
         GameSceneManager scene = Fight(1, "Sidestep=10000");
         Host.Run(new[] { "click GameTopManager.btnPauseClick" });
         Assert.Equal(0f, Time.timeScale);
-        NpcController npc = Object.FindObjectsOfType(typeof(NpcController)).Cast<NpcController>().First(n => n.isActive);
+        NpcController npc = Live().First();
         Vector3 at = npc.npcPosition;
         Host.Run(new[] { "frames 30" });
         Assert.Equal(at, npc.npcPosition);
@@ -366,6 +370,15 @@ public class FightTests
         npc.initNpcInfo(info, GlobalManager.getNpcFactory(info.ResPath));
         npc.setNpcInfo(0, 10, 0, 0, 0);
         return npc;
+    }
+
+    // 按配置表初始化的骷髅王, 还没出场
+    private static BossController Boss()
+    {
+        NPCPropertyInfo row = ReadConfigureInfo.ReadNpcInfo(30001);
+        BossController boss = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"))).GetComponent<BossController>();
+        boss.initNpcInfo(row, GlobalManager.getNpcFactory(row.ResPath));
+        return boss;
     }
 
     // 一个骷髅士兵, 10000 血, 攻防 100/50, 按给的暴击和闪避(万分比)
@@ -535,9 +548,7 @@ public class FightTests
     public void BossWhosePhaseHasNoSkillKeepsAttacking()
     {
         Fight(1, "Sidestep=10000", "Health=100000");
-        NPCPropertyInfo row = ReadConfigureInfo.ReadNpcInfo(30001);
-        BossController boss = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"))).GetComponent<BossController>();
-        boss.initNpcInfo(row, GlobalManager.getNpcFactory(row.ResPath));
+        BossController boss = Boss();
         int[] one = { 1, 0 };
         typeof(BossController).GetField("bossAiInfo", Own).SetValue(boss, new BossAiInfo { Step1 = one, Step2 = one, Step3 = one, Step4 = one });
         boss.setNpcInfo(0, 0);
