@@ -52,8 +52,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components) : this(name, false)
         {
             foreach (Type t in components) AddComponent(t);
