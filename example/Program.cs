@@ -122,13 +122,13 @@ public static class Host
         {
             case "load": Engine.LoadScene(w[1]); break;
             case "frames": for (int i = int.Parse(w[1]); i > 0; i--) Engine.Frame(); break;
-            case "wait": Engine.Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+            case "wait": Engine.Wait(ParseFloat(w[1])); break;
             case "click": Click(w[1], w.Skip(2).ToArray()); break;
             case "press": Pointer(w[1], true); break;
             case "release": Pointer(w[1], false); break;
             case "type": Named(w[1]).GetComponent<UnityEngine.UI.InputField>().text = string.Join(" ", w.Skip(2)); break;
-            case "tap": Tap(w.Length > 2 ? new Vector3(F(w[1]), F(w[2]), 0) : Named(w[1]).transform.position); break;
-            case "drag": Drag(F(w[1]), int.Parse(w[2])); break;
+            case "tap": Tap(w.Length > 2 ? new Vector3(ParseFloat(w[1]), ParseFloat(w[2]), 0) : Named(w[1]).transform.position); break;
+            case "drag": Drag(ParseFloat(w[1]), int.Parse(w[2])); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); break;
             case "add": Root(w[1], null, Find(w[1])); break;
             case "prefs": Prefs(w.Skip(1).ToArray()); break;
@@ -137,7 +137,7 @@ public static class Host
         }
     }
 
-    private static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+    private static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
     private static GameObject Named(string name)
     {
