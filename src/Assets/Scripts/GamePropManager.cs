@@ -94,9 +94,9 @@ public class GamePropManager : MonoBehaviour
                 }
                 else
                 {
-                    int[] Backpacknums=BackpackNums;
-                    Backpacknums[i] -= num;
-                    BackpackNums= Backpacknums;
+                    int[] nums=BackpackNums;
+                    nums[i] -= num;
+                    BackpackNums= nums;
                 }
                 break;
             }
@@ -115,9 +115,9 @@ public class GamePropManager : MonoBehaviour
             if(propId.Equals(BackpackIds[i]))
             {
                 find=true;
-                int[] Backpacknums=BackpackNums;
-                Backpacknums[i] += num;
-                BackpackNums= Backpacknums;
+                int[] nums=BackpackNums;
+                nums[i] += num;
+                BackpackNums= nums;
                 Debug.Log("add propId="+propId+",current num="+BackpackNums[i]);
                 break;
             }
@@ -145,53 +145,53 @@ public class GamePropManager : MonoBehaviour
     /// </summary>
     public int[] setSuit()
     {
-        int[] theOutParm=new int[6];//所穿装备的套装ID
+        int[] wornSuitIds=new int[6];//所穿装备的套装ID
         int j=0;
         for(int i=0;i<WearDecorationIds.Length;i++)
         {
             if(ReadConfigureInfo.getPropInfo(WearDecorationIds[i]).DecorationID<7)
             {
-                theOutParm[j++]=ReadConfigureInfo.getPropInfo(WearDecorationIds[i]).SuitId;
+                wornSuitIds[j++]=ReadConfigureInfo.getPropInfo(WearDecorationIds[i]).SuitId;
             }
         }
 
-        List<int> newList=new List<int>();
-        for(int i=0;i<theOutParm.Length;i++)
+        List<int> distinctSuitIds=new List<int>();
+        for(int i=0;i<wornSuitIds.Length;i++)
         {
-            if(theOutParm[i]!=0)
+            if(wornSuitIds[i]!=0)
             {
-                if(newList.Count>0)
+                if(distinctSuitIds.Count>0)
                 {
-                    bool hasExit=false;
-                    for(int k=0;k<newList.Count;k++)
+                    bool alreadyAdded=false;
+                    for(int k=0;k<distinctSuitIds.Count;k++)
                     {
-                        if(newList[k]==theOutParm[i])
+                        if(distinctSuitIds[k]==wornSuitIds[i])
                         {
-                            hasExit=true;
+                            alreadyAdded=true;
                             break;
                         }
                     }
-                    if(!hasExit)
+                    if(!alreadyAdded)
                     {
-                        newList.Add(theOutParm[i]);
+                        distinctSuitIds.Add(wornSuitIds[i]);
                     }
                 }
                 else
                 {
-                    newList.Add(theOutParm[i]);
+                    distinctSuitIds.Add(wornSuitIds[i]);
                 }
             }
         }
 
-        int[] theBackTemp=new int[5];//套装增加的属性值
+        int[] suitAddValues=new int[5];//套装增加的属性值
         List<int> saveSuitId=new List<int>();
         List<int> saveSuitCount=new List<int>();
-        for (int i = 0; i < newList.Count; i++)
+        for (int i = 0; i < distinctSuitIds.Count; i++)
         {
             int countNum=0;//统计出现次数
-            for(int k=0;k<theOutParm.Length;k++)
+            for(int k=0;k<wornSuitIds.Length;k++)
             {
-                if(theOutParm[k]==newList[i])
+                if(wornSuitIds[k]==distinctSuitIds[i])
                 {
                     countNum++;
                 }
@@ -199,25 +199,25 @@ public class GamePropManager : MonoBehaviour
             if(countNum>1)
             {
              
-                SuitInfo suitInfo=ReadConfigureInfo.ReadSuitInfo(newList[i]);
+                SuitInfo suitInfo=ReadConfigureInfo.ReadSuitInfo(distinctSuitIds[i]);
                 if(countNum==6)
                 {
                     /// 添加六件套效果
                     for (int k=0;k<suitInfo.SixIds.Length;k++)
                     {
-                        theBackTemp[suitInfo.SixIds[k]-1]+=suitInfo.SixAddNums[k];
+                        suitAddValues[suitInfo.SixIds[k]-1]+=suitInfo.SixAddNums[k];
                     } 
                     /// 添加四件套效果
                     for (int k=0;k<suitInfo.FourIds.Length;k++)
                     {
-                        theBackTemp[suitInfo.FourIds[k]-1]+=suitInfo.FourAddNums[k];
+                        suitAddValues[suitInfo.FourIds[k]-1]+=suitInfo.FourAddNums[k];
                     } 
                     /// 添加两件套效果
                     for (int k=0;k<suitInfo.TwoIds.Length;k++)
                     {
-                        theBackTemp[suitInfo.TwoIds[k]-1]+=suitInfo.TwoAddNums[k];
+                        suitAddValues[suitInfo.TwoIds[k]-1]+=suitInfo.TwoAddNums[k];
                     } 
-                    saveSuitId.Add(newList[i]);
+                    saveSuitId.Add(distinctSuitIds[i]);
                     saveSuitCount.Add(6);
                 }
                 else if(countNum>=4)
@@ -225,14 +225,14 @@ public class GamePropManager : MonoBehaviour
                     /// 添加四件套效果
                     for (int k=0;k<suitInfo.FourIds.Length;k++)
                     {
-                        theBackTemp[suitInfo.FourIds[k]-1]+=suitInfo.FourAddNums[k];
+                        suitAddValues[suitInfo.FourIds[k]-1]+=suitInfo.FourAddNums[k];
                     } 
                     /// 添加两件套效果
                     for (int k=0;k<suitInfo.TwoIds.Length;k++)
                     {
-                        theBackTemp[suitInfo.TwoIds[k]-1]+=suitInfo.TwoAddNums[k];
+                        suitAddValues[suitInfo.TwoIds[k]-1]+=suitInfo.TwoAddNums[k];
                     } 
-                    saveSuitId.Add(newList[i]);
+                    saveSuitId.Add(distinctSuitIds[i]);
                     saveSuitCount.Add(4);
                 }
                 else if(countNum>=2)
@@ -240,17 +240,17 @@ public class GamePropManager : MonoBehaviour
                     /// 添加两件套效果
                     for (int k=0;k<suitInfo.TwoIds.Length;k++)
                     {
-                        theBackTemp[suitInfo.TwoIds[k]-1]+=suitInfo.TwoAddNums[k];
+                        suitAddValues[suitInfo.TwoIds[k]-1]+=suitInfo.TwoAddNums[k];
                     } 
-                    saveSuitId.Add(newList[i]);
+                    saveSuitId.Add(distinctSuitIds[i]);
                     saveSuitCount.Add(2);
                 }
             }
         }
         PrefsUtil.SetArrayInt("WearSuitIds", saveSuitId.ToArray());
         PrefsUtil.SetArrayInt("WearSuitCounts", saveSuitCount.ToArray());
-        PrefsUtil.SetArrayInt("SuitAddValue", theBackTemp);
-        return theBackTemp;
+        PrefsUtil.SetArrayInt("SuitAddValue", suitAddValues);
+        return suitAddValues;
     }
     /// <summary>
     /// 刷新天使当前属性值
