@@ -259,7 +259,7 @@ public class GamePropManager : MonoBehaviour
     {
         /// 玩家增加的属性值：攻击，防守，血，暴击，闪避
         int[] tempAdd=new int[5]{0,0,0,0,0};
-        PropInfo propInfo=new PropInfo();
+        PropInfo propInfo;
 
         /// 所穿装备增加的属性
         for(int i=0;i<WearDecorationIds.Length;i++)
