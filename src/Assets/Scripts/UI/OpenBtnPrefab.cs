@@ -49,7 +49,7 @@ public class OpenBtnPrefab : MonoBehaviour
 		yield return 0;
 		float i = 0f;
 		float time = 0.2f;
-		double rate = 1.0 / (double)time;
+		double rate = 1.0 / time;
 		Vector3 endPos = new Vector3(358.6f, -246f, 0f);
 		if (this.type.Equals(0))
 		{
@@ -73,9 +73,9 @@ public class OpenBtnPrefab : MonoBehaviour
 				endPos = new Vector3(360f, 203.5f, 0f);
 			}
 		}
-		while ((double)i < 1.0)
+		while (i < 1.0)
 		{
-			i += (float)((double)Time.deltaTime * rate);
+			i += (float)(Time.deltaTime * rate);
 			this.gameObject.GetComponent<RectTransform>().localScale = Vector3.Lerp(Vector3.zero, new Vector3(1f, 1f, 1f), Tween.easeOutBack(0f, 1f, i));
 			yield return 0;
 		}
@@ -83,10 +83,10 @@ public class OpenBtnPrefab : MonoBehaviour
 		yield return new WaitForSeconds(0.8f);
 		i = 0f;
 		time = 0.5f;
-		rate = 1.0 / (double)time;
-		while ((double)i < 1.0)
+		rate = 1.0 / time;
+		while (i < 1.0)
 		{
-			i += (float)((double)Time.deltaTime * rate);
+			i += (float)(Time.deltaTime * rate);
 			this.gameObject.GetComponent<RectTransform>().localScale = Vector3.Lerp(new Vector3(1f, 1f, 1f), new Vector3(1.2f, 1.2f, 1f), Tween.easeOutBack(0f, 1f, i));
 			this.gameObject.GetComponent<RectTransform>().localPosition = Vector3.Lerp(new Vector3(-3f, -3f, 0f), new Vector3(-3f, 100f, 0f), Tween.easeOutBack(0f, 1f, i));
 			yield return 0;
@@ -95,10 +95,10 @@ public class OpenBtnPrefab : MonoBehaviour
 		this.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(-3f, 100f, 0f);
 		i = 0f;
 		time = 0.5f;
-		rate = 1.0 / (double)time;
-		while ((double)i < 1.0)
+		rate = 1.0 / time;
+		while (i < 1.0)
 		{
-			i += (float)((double)Time.deltaTime * rate);
+			i += (float)(Time.deltaTime * rate);
 			this.gameObject.GetComponent<RectTransform>().localScale = Vector3.Lerp(new Vector3(1.2f, 1.2f, 1f), new Vector3(1f, 1f, 1f), Tween.easeOutBack(0f, 1f, i));
 			this.gameObject.GetComponent<RectTransform>().localPosition = Vector3.Lerp(new Vector3(-3f, 100f, 0f), endPos, Tween.easeOutBack(0f, 1f, i));
 			yield return 0;
