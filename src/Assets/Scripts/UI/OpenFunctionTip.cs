@@ -46,7 +46,7 @@ public class OpenFunctionTip : MonoBehaviour
 	private IEnumerator moveOpenBtn()
 	{
 		yield return new WaitForSeconds(1.5f);
-		this.openBtn = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/MapPool/OpenBtnPrefab"), Vector3.zero, Quaternion.identity);
+		this.openBtn = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/MapPool/OpenBtnPrefab"), Vector3.zero, Quaternion.identity);
 		this.openBtn.transform.parent = base.transform;
 		this.openBtn.GetComponent<RectTransform>().localPosition = new Vector3(-3f, -3f, -1f);
 		this.openBtn.GetComponent<RectTransform>().localScale = new Vector3(0f, 0f, 0f);
@@ -59,11 +59,11 @@ public class OpenFunctionTip : MonoBehaviour
 		if (this.type.Equals(0))
 		{
 			Singleton<MapPrefabPoolManager>.Instance.addPool("LotteryTip");
-			GameObject gameObject = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("LotteryTip").gameObject;
-			gameObject.transform.parent = base.transform.parent;
-			gameObject.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-			gameObject.GetComponent<RectTransform>().localPosition = Vector3.zero;
-			gameObject.GetComponent<Lotterydiamond>().initInfo(this.mapManager);
+			GameObject lotteryTip = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("LotteryTip").gameObject;
+			lotteryTip.transform.parent = base.transform.parent;
+			lotteryTip.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+			lotteryTip.GetComponent<RectTransform>().localPosition = Vector3.zero;
+			lotteryTip.GetComponent<Lotterydiamond>().initInfo(this.mapManager);
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
 		else if (this.type.Equals(1))
@@ -89,11 +89,11 @@ public class OpenFunctionTip : MonoBehaviour
 			}
 			this.mapManager.dealPayTip();
 			Singleton<MapPrefabPoolManager>.Instance.addPool("SkillView");
-			GameObject gameObject = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("SkillView").gameObject;
-			gameObject.transform.parent = base.transform.parent.parent;
-			gameObject.GetComponent<RectTransform>().localPosition = Vector3.zero;
-			gameObject.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-			gameObject.GetComponent<SkillViewManager>().initInfo();
+			GameObject skillView = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("SkillView").gameObject;
+			skillView.transform.parent = base.transform.parent.parent;
+			skillView.GetComponent<RectTransform>().localPosition = Vector3.zero;
+			skillView.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+			skillView.GetComponent<SkillViewManager>().initInfo();
 		}
 	}
 
