@@ -65,15 +65,15 @@ public class GlobalManager : MonoBehaviour {
 		string resPath = "RoleAnimations/"+npcRes;
 		TextAsset skeletonText = (TextAsset)Resources.Load(resPath+"/skeleton", typeof(TextAsset));
 		TextReader reader = new StringReader(skeletonText.text);
-		var json1 = Com.Viperstudio.Utils.Json.Deserialize(reader) as Dictionary<string, object>;
-		var skeleData = ObjectDataParser.ParseSkeletonData(json1);
+		var skeletonJson = Com.Viperstudio.Utils.Json.Deserialize(reader) as Dictionary<string, object>;
+		var skeleData = ObjectDataParser.ParseSkeletonData(skeletonJson);
 
 		Texture texture = Resources.Load<Texture>(resPath+"/texture");
 
 		TextAsset textureText = (TextAsset)Resources.Load(resPath+"/texture", typeof(TextAsset));
 		reader = new StringReader(textureText.text);
-		var json2 = Com.Viperstudio.Utils.Json.Deserialize(reader) as Dictionary<string, object>;
-		var atlasData = AtlasDataParser.ParseAtlasData(json2);
+		var atlasJson = Com.Viperstudio.Utils.Json.Deserialize(reader) as Dictionary<string, object>;
+		var atlasData = AtlasDataParser.ParseAtlasData(atlasJson);
 		var textureAtlas = new DragonBones.Textures.TextureAtlas(texture, atlasData);
 
 		factory.AddSkeletonData(skeleData,skeleData.Name);
