@@ -10,13 +10,13 @@ public class GUIButtonEvent : UIBehaviour {
 	public ClickStyle style;
 
 	void Start (){
-		GameTriggerListener.Get(gameObject).onDown = new EventTriggerListener.VoidDelegate(OnButtonDown);
-		GameTriggerListener.Get(gameObject).onEnter = new EventTriggerListener.VoidDelegate(OnButtonEnter);
+		GameTriggerListener.Get(gameObject).onDown = OnButtonDown;
+		GameTriggerListener.Get(gameObject).onEnter = OnButtonEnter;
 		
-		GameTriggerListener.Get(gameObject).onExit = new EventTriggerListener.VoidDelegate(OnButtonExit);
-		GameTriggerListener.Get(gameObject).onUp = new EventTriggerListener.VoidDelegate(OnButtonUp);
+		GameTriggerListener.Get(gameObject).onExit = OnButtonExit;
+		GameTriggerListener.Get(gameObject).onUp = OnButtonUp;
 		
-		GameTriggerListener.Get(gameObject).onClick = new EventTriggerListener.VoidDelegate(OnButtonClick);
+		GameTriggerListener.Get(gameObject).onClick = OnButtonClick;
 	}
 
 	private void OnButtonDown(GameObject btn){
