@@ -14,10 +14,6 @@ public class OpenBtnPrefab : MonoBehaviour
 	public GameObject guideTip;
 	public Text showTest;
 
-	public OpenBtnPrefab()
-	{
-	}
-
 	public void initInfo(int type, OpenFunctionTip functionTip)
 	{
 		this.functionTip = functionTip;

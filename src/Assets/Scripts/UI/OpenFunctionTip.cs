@@ -13,10 +13,6 @@ public class OpenFunctionTip : MonoBehaviour
 	private OpenFunctionTip functionTip;
 	private int type;
 
-	public OpenFunctionTip()
-	{
-	}
-
 	public void initInfo(int type, MapManager mapManager)
 	{
 		this.mapManager = mapManager;

@@ -7,10 +7,6 @@ public class PausePanel : MonoBehaviour
 	public UnityEngine.UI.Image voiceImg;
 	public Sprite[] voiceSprites;
 
-	public PausePanel()
-	{
-	}
-
 	public void init()
 	{
 		if (PlayerPrefs.GetInt("BgVoice").Equals(1))

@@ -10,10 +10,6 @@ public class PropGUIView : UIBehaviour
 	public Image iconBg;
 	public GameObject tag;
 
-	public PropGUIView()
-	{
-	}
-
 	public void initInfo(PropInfo info)
 	{
 		this.icon.sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/" + info.IconPath).sprite;
