@@ -6,8 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class GamePropManager : MonoBehaviour
 {
-    private int[] wearDecorationIds;
-
     #region
     private static GamePropManager instance = new GamePropManager();
     /// <summary>
