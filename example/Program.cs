@@ -84,7 +84,7 @@ public static class Host
                 Component owner = Named(w[0]).GetComponent(Find(w[0]));
                 FieldInfo f = owner.GetType().GetField(w[1]);
                 GameObject target = Named(w[2]);
-                f.SetValue(owner, f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
+                f.SetValue(owner, f.FieldType == typeof(GameObject) ? target : target.GetComponent(f.FieldType));
             }
     }
 
