@@ -560,7 +560,7 @@ public class AngleManager : MonoBehaviour {
                 GameBgLayerManager.move_style = 1;
                 if (faceRight)
                 {
-                    GameBgLayerManager.moveSpeed = -3.5f;
+                    GameBgLayerManager.moveSpeed = -DEFAULT_WALK_SPACE;
                 }
                 else
                 {
@@ -628,7 +628,7 @@ public class AngleManager : MonoBehaviour {
                 GameBgLayerManager.moveTime = 0.9f;
                 if (faceRight)
                 {
-                    GameBgLayerManager.moveDistance = -3.5f;
+                    GameBgLayerManager.moveDistance = -DEFAULT_WALK_SPACE;
                 }
                 else
                 {
@@ -1461,7 +1461,7 @@ public class AngleManager : MonoBehaviour {
                 Attack_Request_Buffer = 1;
             }
             //如果在移动范围内，则小小地往前挪挪(0.6)
-            if (anglePosition.x > -3.5f && anglePosition.x < DEFAULT_WALK_SPACE)
+            if (anglePosition.x > -DEFAULT_WALK_SPACE && anglePosition.x < DEFAULT_WALK_SPACE)
             {
                 if (faceRight)
                 {
