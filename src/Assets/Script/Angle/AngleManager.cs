@@ -159,7 +159,7 @@ public class AngleManager : MonoBehaviour {
     /// <summary>
     /// 精灵朝右时，特效的旋转值
     /// </summary>
-    private Vector3 rightAbgles = new Vector3(0, 180f, 0);
+    private Vector3 rightAngles = new Vector3(0, 180f, 0);
     /// <summary>
     /// 旧动画的序号
     /// </summary>
@@ -1268,7 +1268,7 @@ public class AngleManager : MonoBehaviour {
         effectTransform = attackEffects[i].transform;
         if (faceRight)
         {
-            effectTransform.localEulerAngles = rightAbgles;
+            effectTransform.localEulerAngles = rightAngles;
         }
         else
         {
@@ -1303,7 +1303,7 @@ public class AngleManager : MonoBehaviour {
         effectTransform = skillEffects[i].transform;
         if (!faceRight && !i.Equals(2))
         {
-            effectTransform.localEulerAngles = rightAbgles;
+            effectTransform.localEulerAngles = rightAngles;
         }
         else
         {
@@ -1362,7 +1362,7 @@ public class AngleManager : MonoBehaviour {
         effectTransform = otherEffects[i].transform;
         if (!faceRight)
         {
-            effectTransform.localEulerAngles = rightAbgles;
+            effectTransform.localEulerAngles = rightAngles;
         }
         else
         {
