@@ -272,7 +272,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
     {
         if (!gameState.Equals(GameState.Playing))
             return;
-        if (taskInfo.Type.Equals(2))
+        if (taskInfo.Type.Equals(Init_Resource.TaskType.DistanceTask))
         {
             taskCounts[seq] = addCount;
         }
