@@ -489,7 +489,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
                 off_y = 0.01f;
             }
             zhenDongTime += Time.deltaTime;
-            float y = (float)(off_y * Math.Sin(25.132741228718345 * zhenDongTime * 2));
+            float y = (float)(off_y * Math.Sin(Math.PI * 8 * zhenDongTime * 2));
             cam.transform.position += new Vector3(0, y, 0);
             yield return 0;
         }
