@@ -8,10 +8,10 @@ public class HurtNum : MonoBehaviour {
 	IEnumerator moveNum(){
 		float num = 0;
 		float time = 2;
-		double v = 1f / time;
+		float v = 1f / time;
 		Vector3 startPos = transform.localPosition;
 		while(num < 1){
-			num = num + (float)(Time.deltaTime * v);
+			num = num + Time.deltaTime * v;
 			transform.localPosition = Vector3.Lerp(startPos, startPos + new Vector3(0, 1.5f, 0), Tween.easeOutBack(0, 1, num));
 			Color c = Color.Lerp(new Color(1, 1, 1, 1), new Color(1, 1, 1, 0), Tween.easeOutBack(0, 1, num));
 			numObjects[0].color = numObjects[1].color = numObjects[2].color = numObjects[3].color = numObjects[4].color = c;

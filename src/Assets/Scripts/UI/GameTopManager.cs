@@ -277,7 +277,7 @@ public class GameTopManager : UIBehaviour {
         }
 
 
-        float oneBlood = (float)(((double)bossTotalBlood) / 7.0d);
+        float oneBlood = (float)(bossTotalBlood / 7.0d);
      
         if(currentHealth>= (oneBlood* 6))
         {
