@@ -427,10 +427,10 @@ public class GameButtonController : UIBehaviour
             if (seq.Equals(1))
             {
                 skill1_img.sprite = skillIcons[GameSceneManager.Instance.currentSkillIds[0] - 200011];
-                RectTransform uplightRect = rotationLight.GetComponent<RectTransform>();
+                RectTransform rotationLightRect = rotationLight.GetComponent<RectTransform>();
                 tempPos = skill1_img.GetComponent<RectTransform>().position;
                 upLight.GetComponent<RectTransform>().position = tempPos;
-                uplightRect.position = tempPos;
+                rotationLightRect.position = tempPos;
                 
                 upSkill.transform.parent = btn_skill1.transform;
                 upSkill.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -438,10 +438,10 @@ public class GameButtonController : UIBehaviour
             else if (seq.Equals(2))
             {
                 skill2_img.sprite = skillIcons[GameSceneManager.Instance.currentSkillIds[1] - 200011];
-                RectTransform uplightRect = rotationLight.GetComponent<RectTransform>();
+                RectTransform rotationLightRect = rotationLight.GetComponent<RectTransform>();
                 tempPos = skill2_img.GetComponent<RectTransform>().position;
                 upLight.GetComponent<RectTransform>().position = tempPos;
-                uplightRect.position = tempPos;
+                rotationLightRect.position = tempPos;
 
                 upSkill.transform.parent = btn_skill2.transform;
                 upSkill.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -449,10 +449,10 @@ public class GameButtonController : UIBehaviour
             else if (seq.Equals(3))
             {
                 skill3_img.sprite = skillIcons[GameSceneManager.Instance.currentSkillIds[2] - 200011];
-                RectTransform uplightRect = rotationLight.GetComponent<RectTransform>();
+                RectTransform rotationLightRect = rotationLight.GetComponent<RectTransform>();
                 tempPos = skill3_img.GetComponent<RectTransform>().position;
                 upLight.GetComponent<RectTransform>().position = tempPos;
-                uplightRect.position = tempPos;
+                rotationLightRect.position = tempPos;
 
                 upSkill.transform.parent = btn_skill3.transform;
                 upSkill.GetComponent<RectTransform>().localPosition = Vector3.zero;
