@@ -318,7 +318,7 @@ public class GameButtonController : UIBehaviour
     IEnumerator startCDTime()
     {
         float time = 0f;
-        float time1 = 0;
+        float secondTime = 0;
         int countDown = (int)GameSceneManager.CDTime;
         cd_duration = true;
         GameSceneManager.Instance.angleManager.touch_request = -1;
@@ -340,11 +340,11 @@ public class GameButtonController : UIBehaviour
                 if (openState[i])
                     skill_masks[i].localPosition = new Vector3(0, -58 * (time / GameSceneManager.CDTime), 0);
             }
-            time1 += Time.deltaTime;
+            secondTime += Time.deltaTime;
 
-            if (time1 >= 1)
+            if (secondTime >= 1)
             {
-                time1 = 0;
+                secondTime = 0;
                 countDown--;
                 for (int i = 0; i < countDowns.Length - 1;i++ )
                 {
