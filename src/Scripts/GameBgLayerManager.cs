@@ -423,11 +423,11 @@ public class GameBgLayerManager : MonoBehaviour
         for (int i = 0; i < info.MutexPorps.Count; i++)//计算互斥型道具是否掉落
         {
             int randomTime = Random.Range(0, 10000);
-            int temp = 0;
+            int currentProb = 0;
             for (int j = 0; j < info.MutexPorps[i].Length; j++)
             {
-                temp += info.MutexPorps[i][j].DropProbability;
-                if (randomTime < temp)
+                currentProb += info.MutexPorps[i][j].DropProbability;
+                if (randomTime < currentProb)
                 {
                     return info.MutexPorps[i][j].Id;
                 }
