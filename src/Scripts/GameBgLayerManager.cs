@@ -56,7 +56,7 @@ public class GameBgLayerManager : MonoBehaviour
     bool onMoveTime;
     bool moveInterupt;
     bool skillMoveInterupt;
-    float i;
+    float moveStep;
     public static bool onSkillMove;
     int currentbg;
     #endregion
@@ -103,40 +103,40 @@ public class GameBgLayerManager : MonoBehaviour
         {
             onMoveTime = true;
             onSkillMove = true;
-            i = Time.deltaTime * moveSpeed;
-            if (Mathf.Abs(i) > Mathf.Abs(moveDistance))
-                i = moveDistance;   //最后一步只走剩下的距离
+            moveStep = Time.deltaTime * moveSpeed;
+            if (Mathf.Abs(moveStep) > Mathf.Abs(moveDistance))
+                moveStep = moveDistance;   //最后一步只走剩下的距离
             float distanceOff = AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x;
-            if (Map_Move_Distance - i >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
-                Map_Move_Distance - i <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
+            if (Map_Move_Distance - moveStep >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
+                Map_Move_Distance - moveStep <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
             {
                 if ((moveSpeed > 0 && distanceOff > 0) ||
                     (moveSpeed < 0 && distanceOff < 0))
                 {
-                    angleMove(i);
+                    angleMove(moveStep);
                 }
                 else
                 {
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 }
             }
-            else if (Map_Move_Distance - i < 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1))
+            else if (Map_Move_Distance - moveStep < 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1))
             {
-                if (distanceOff - i >= -4.5f &&
-                    distanceOff - i < 0)
-                    angleMove(i);
+                if (distanceOff - moveStep >= -4.5f &&
+                    distanceOff - moveStep < 0)
+                    angleMove(moveStep);
                 else if (moveSpeed < 0)
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 else
                     noMove();
             }
-            else if (Map_Move_Distance - i > 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
+            else if (Map_Move_Distance - moveStep > 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
             {
-                if (distanceOff - i <= 4.5f &&
-                    distanceOff - i > 0)
-                    angleMove(i);
+                if (distanceOff - moveStep <= 4.5f &&
+                    distanceOff - moveStep > 0)
+                    angleMove(moveStep);
                 else if (moveSpeed > 0)
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 else
                     noMove();
             }
@@ -235,35 +235,35 @@ public class GameBgLayerManager : MonoBehaviour
         while (moveSpeed != 0 && !moveInterupt)//移动状态下可变更方向和形态
         {
             onMoveTime = true;
-            i = Time.deltaTime * moveSpeed;
-            if (Map_Move_Distance - i >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
-                Map_Move_Distance - i <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
+            moveStep = Time.deltaTime * moveSpeed;
+            if (Map_Move_Distance - moveStep >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
+                Map_Move_Distance - moveStep <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
             {
                 if ((moveSpeed > 0 && AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x > 0) ||
                     (moveSpeed < 0 && AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x < 0))
-                    angleMove(i);
+                    angleMove(moveStep);
                 else
                 {
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 }
             }
-            else if (Map_Move_Distance - i < 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1))
+            else if (Map_Move_Distance - moveStep < 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1))
             {
-                if (AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - i >= -4.5f &&
-                    AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - i < 0)
-                    angleMove(i);
+                if (AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - moveStep >= -4.5f &&
+                    AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - moveStep < 0)
+                    angleMove(moveStep);
                 else if (moveSpeed < 0)
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 else
                     noMove();
             }
-            else if (Map_Move_Distance - i > 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
+            else if (Map_Move_Distance - moveStep > 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
             {
-                if (AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - i <= 4.5f &&
-                    AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - i > 0)
-                    angleMove(i);
+                if (AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - moveStep <= 4.5f &&
+                    AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - moveStep > 0)
+                    angleMove(moveStep);
                 else if (moveSpeed > 0)
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 else
                     noMove();
             }
