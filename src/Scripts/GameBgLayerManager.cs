@@ -326,11 +326,11 @@ public class GameBgLayerManager : MonoBehaviour
         }
     }
 
-    private void angleMove(float i)
+    private void angleMove(float step)
     {
         noMoveState = false;
-        AngleManager.anglePosition -= new Vector3(i, 0, 0);
-        moveDistance -= i;
+        AngleManager.anglePosition -= new Vector3(step, 0, 0);
+        moveDistance -= step;
         Map_Move_X = 0;
     }
     private void noMove()
@@ -340,20 +340,20 @@ public class GameBgLayerManager : MonoBehaviour
         Map_Move_X = 0;
     }
 
-    private void cameraMove(float i)
+    private void cameraMove(float step)
     {
         noMoveState = false;
-        updateScene(i);
-        Singleton<GameSceneManager>.Instance.camTransform.position -= new Vector3(i, 0, 0);
-        bgTransform.position -= new Vector3(i, 0, 0);
+        updateScene(step);
+        Singleton<GameSceneManager>.Instance.camTransform.position -= new Vector3(step, 0, 0);
+        bgTransform.position -= new Vector3(step, 0, 0);
         for (int j = 0; j < GameBgs2.Length; j++)
         {
-            GameBgs2[j].transform.position -= new Vector3(i * 3 / 10, 0, 0);
+            GameBgs2[j].transform.position -= new Vector3(step * 3 / 10, 0, 0);
         }
-        AngleManager.anglePosition -= new Vector3(i, 0, 0);
-        Map_Move_X = i;
-        Map_Move_Distance -= i;
-        moveDistance -= i;
+        AngleManager.anglePosition -= new Vector3(step, 0, 0);
+        Map_Move_X = step;
+        Map_Move_Distance -= step;
+        moveDistance -= step;
         if (Singleton<GameSceneManager>.Instance.taskInfo.Type == Init_Resource.TaskType.DistanceTask)
         {
             Singleton<GameSceneManager>.Instance.updateTaskProgress((int)(Map_Move_Distance * 100 / 11.36f), 0);
@@ -362,12 +362,12 @@ public class GameBgLayerManager : MonoBehaviour
     //地图循环
     private int comeScene;
     private int layer2Scene;
-    void updateScene(float i)
+    void updateScene(float step)
     {
-        if (i < 0)//向左移动
+        if (step < 0)//向左移动
         {
 
-            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - i > comeScene * 11.36f)//进入一个新的场景
+            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - step > comeScene * 11.36f)//进入一个新的场景
             {
                 comeScene++;
 
@@ -375,7 +375,7 @@ public class GameBgLayerManager : MonoBehaviour
                 layer1Scripts[comeScene % 2].updateResource(mapItems[(comeScene + mapItems.Length) % mapItems.Length]);
             }
 
-            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - i > Layer2Transform[(layer2Scene + 2) % 2].position.x)
+            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - step > Layer2Transform[(layer2Scene + 2) % 2].position.x)
             {
 
                 layer2Scene++;
@@ -383,10 +383,10 @@ public class GameBgLayerManager : MonoBehaviour
                 layer2Scripts[(layer2Scene + 2) % 2].updateResource(mapItems[(layer2Scene + mapItems.Length) % mapItems.Length]);
             }
         }
-        if (i > 0)//向右移动
+        if (step > 0)//向右移动
         {
 
-            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - i < comeScene * 11.36f)//进入一个新的场景
+            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - step < comeScene * 11.36f)//进入一个新的场景
             {
                 comeScene--;
 
@@ -396,7 +396,7 @@ public class GameBgLayerManager : MonoBehaviour
                 layer1Scripts[(comeScene + 2) % 2].updateResource(mapItems[(comeScene + mapItems.Length) % mapItems.Length]);
             }
 
-            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - i < Layer2Transform[(layer2Scene + 2) % 2].position.x)
+            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - step < Layer2Transform[(layer2Scene + 2) % 2].position.x)
             {
 
                 layer2Scene--;
