@@ -586,14 +586,14 @@ public class GameSceneManager : Singleton<GameSceneManager>
             }
             ResultManager.resultInfo.RewardGold = currentLevelInfo.RewardGold;
             ResultManager.resultInfo.RewardScore = this.currentScore;
-            List<int> proindex = new List<int>();
-            List<int> pronums = new List<int>();
+            List<int> propIds = new List<int>();
+            List<int> propNums = new List<int>();
             if (currentLevelInfo.DropConfigureId != 0)
             {
-                setDropPropInfo(currentLevelInfo.DropConfigureId, proindex, pronums);
+                setDropPropInfo(currentLevelInfo.DropConfigureId, propIds, propNums);
             }
-            ResultManager.resultInfo.PropNums = pronums.ToArray();
-            ResultManager.resultInfo.PropIds = proindex.ToArray();
+            ResultManager.resultInfo.PropNums = propNums.ToArray();
+            ResultManager.resultInfo.PropIds = propIds.ToArray();
 
             if (PlayerPrefs.GetInt("OpenLevelId").Equals(currentLevelInfo.Id))
             {
