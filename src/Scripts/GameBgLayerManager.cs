@@ -56,7 +56,7 @@ public class GameBgLayerManager : MonoBehaviour
     bool onMoveTime;
     bool moveInterupt;
     bool skillMoveInterupt;
-    float i;
+    float moveStep;
     public static bool onSkillMove;
     int currentbg;
     #endregion
@@ -103,40 +103,40 @@ public class GameBgLayerManager : MonoBehaviour
         {
             onMoveTime = true;
             onSkillMove = true;
-            i = Time.deltaTime * moveSpeed;
-            if (Mathf.Abs(i) > Mathf.Abs(moveDistance))
-                i = moveDistance;   //最后一步只走剩下的距离
+            moveStep = Time.deltaTime * moveSpeed;
+            if (Mathf.Abs(moveStep) > Mathf.Abs(moveDistance))
+                moveStep = moveDistance;   //最后一步只走剩下的距离
             float distanceOff = AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x;
-            if (Map_Move_Distance - i >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
-                Map_Move_Distance - i <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
+            if (Map_Move_Distance - moveStep >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
+                Map_Move_Distance - moveStep <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
             {
                 if ((moveSpeed > 0 && distanceOff > 0) ||
                     (moveSpeed < 0 && distanceOff < 0))
                 {
-                    angleMove(i);
+                    angleMove(moveStep);
                 }
                 else
                 {
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 }
             }
-            else if (Map_Move_Distance - i < 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1))
+            else if (Map_Move_Distance - moveStep < 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1))
             {
-                if (distanceOff - i >= -4.5f &&
-                    distanceOff - i < 0)
-                    angleMove(i);
+                if (distanceOff - moveStep >= -4.5f &&
+                    distanceOff - moveStep < 0)
+                    angleMove(moveStep);
                 else if (moveSpeed < 0)
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 else
                     noMove();
             }
-            else if (Map_Move_Distance - i > 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
+            else if (Map_Move_Distance - moveStep > 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
             {
-                if (distanceOff - i <= 4.5f &&
-                    distanceOff - i > 0)
-                    angleMove(i);
+                if (distanceOff - moveStep <= 4.5f &&
+                    distanceOff - moveStep > 0)
+                    angleMove(moveStep);
                 else if (moveSpeed > 0)
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 else
                     noMove();
             }
@@ -235,35 +235,35 @@ public class GameBgLayerManager : MonoBehaviour
         while (moveSpeed != 0 && !moveInterupt)//移动状态下可变更方向和形态
         {
             onMoveTime = true;
-            i = Time.deltaTime * moveSpeed;
-            if (Map_Move_Distance - i >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
-                Map_Move_Distance - i <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
+            moveStep = Time.deltaTime * moveSpeed;
+            if (Map_Move_Distance - moveStep >= 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1) &&
+                Map_Move_Distance - moveStep <= 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
             {
                 if ((moveSpeed > 0 && AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x > 0) ||
                     (moveSpeed < 0 && AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x < 0))
-                    angleMove(i);
+                    angleMove(moveStep);
                 else
                 {
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 }
             }
-            else if (Map_Move_Distance - i < 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1))
+            else if (Map_Move_Distance - moveStep < 11.36f * (Singleton<GameSceneManager>.Instance.levelDistance[0] - 1))
             {
-                if (AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - i >= -4.5f &&
-                    AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - i < 0)
-                    angleMove(i);
+                if (AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - moveStep >= -4.5f &&
+                    AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - moveStep < 0)
+                    angleMove(moveStep);
                 else if (moveSpeed < 0)
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 else
                     noMove();
             }
-            else if (Map_Move_Distance - i > 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
+            else if (Map_Move_Distance - moveStep > 11.36f * Singleton<GameSceneManager>.Instance.levelDistance[1])
             {
-                if (AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - i <= 4.5f &&
-                    AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - i > 0)
-                    angleMove(i);
+                if (AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - moveStep <= 4.5f &&
+                    AngleManager.anglePosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x - moveStep > 0)
+                    angleMove(moveStep);
                 else if (moveSpeed > 0)
-                    cameraMove(i);
+                    cameraMove(moveStep);
                 else
                     noMove();
             }
@@ -326,11 +326,11 @@ public class GameBgLayerManager : MonoBehaviour
         }
     }
 
-    private void angleMove(float i)
+    private void angleMove(float step)
     {
         noMoveState = false;
-        AngleManager.anglePosition -= new Vector3(i, 0, 0);
-        moveDistance -= i;
+        AngleManager.anglePosition -= new Vector3(step, 0, 0);
+        moveDistance -= step;
         Map_Move_X = 0;
     }
     private void noMove()
@@ -340,20 +340,20 @@ public class GameBgLayerManager : MonoBehaviour
         Map_Move_X = 0;
     }
 
-    private void cameraMove(float i)
+    private void cameraMove(float step)
     {
         noMoveState = false;
-        updateScene(i);
-        Singleton<GameSceneManager>.Instance.camTransform.position -= new Vector3(i, 0, 0);
-        bgTransform.position -= new Vector3(i, 0, 0);
+        updateScene(step);
+        Singleton<GameSceneManager>.Instance.camTransform.position -= new Vector3(step, 0, 0);
+        bgTransform.position -= new Vector3(step, 0, 0);
         for (int j = 0; j < GameBgs2.Length; j++)
         {
-            GameBgs2[j].transform.position -= new Vector3(i * 3 / 10, 0, 0);
+            GameBgs2[j].transform.position -= new Vector3(step * 3 / 10, 0, 0);
         }
-        AngleManager.anglePosition -= new Vector3(i, 0, 0);
-        Map_Move_X = i;
-        Map_Move_Distance -= i;
-        moveDistance -= i;
+        AngleManager.anglePosition -= new Vector3(step, 0, 0);
+        Map_Move_X = step;
+        Map_Move_Distance -= step;
+        moveDistance -= step;
         if (Singleton<GameSceneManager>.Instance.taskInfo.Type == Init_Resource.TaskType.DistanceTask)
         {
             Singleton<GameSceneManager>.Instance.updateTaskProgress((int)(Map_Move_Distance * 100 / 11.36f), 0);
@@ -362,12 +362,12 @@ public class GameBgLayerManager : MonoBehaviour
     //地图循环
     private int comeScene;
     private int layer2Scene;
-    void updateScene(float i)
+    void updateScene(float step)
     {
-        if (i < 0)//向左移动
+        if (step < 0)//向左移动
         {
 
-            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - i > comeScene * 11.36f)//进入一个新的场景
+            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - step > comeScene * 11.36f)//进入一个新的场景
             {
                 comeScene++;
 
@@ -375,7 +375,7 @@ public class GameBgLayerManager : MonoBehaviour
                 layer1Scripts[comeScene % 2].updateResource(mapItems[(comeScene + mapItems.Length) % mapItems.Length]);
             }
 
-            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - i > Layer2Transform[(layer2Scene + 2) % 2].position.x)
+            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - step > Layer2Transform[(layer2Scene + 2) % 2].position.x)
             {
 
                 layer2Scene++;
@@ -383,10 +383,10 @@ public class GameBgLayerManager : MonoBehaviour
                 layer2Scripts[(layer2Scene + 2) % 2].updateResource(mapItems[(layer2Scene + mapItems.Length) % mapItems.Length]);
             }
         }
-        if (i > 0)//向右移动
+        if (step > 0)//向右移动
         {
 
-            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - i < comeScene * 11.36f)//进入一个新的场景
+            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - step < comeScene * 11.36f)//进入一个新的场景
             {
                 comeScene--;
 
@@ -396,7 +396,7 @@ public class GameBgLayerManager : MonoBehaviour
                 layer1Scripts[(comeScene + 2) % 2].updateResource(mapItems[(comeScene + mapItems.Length) % mapItems.Length]);
             }
 
-            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - i < Layer2Transform[(layer2Scene + 2) % 2].position.x)
+            if (Singleton<GameSceneManager>.Instance.camTransform.position.x - step < Layer2Transform[(layer2Scene + 2) % 2].position.x)
             {
 
                 layer2Scene--;
@@ -423,11 +423,11 @@ public class GameBgLayerManager : MonoBehaviour
         for (int i = 0; i < info.MutexPorps.Count; i++)//计算互斥型道具是否掉落
         {
             int randomTime = Random.Range(0, 10000);
-            int temp = 0;
+            int currentProb = 0;
             for (int j = 0; j < info.MutexPorps[i].Length; j++)
             {
-                temp += info.MutexPorps[i][j].DropProbability;
-                if (randomTime < temp)
+                currentProb += info.MutexPorps[i][j].DropProbability;
+                if (randomTime < currentProb)
                 {
                     return info.MutexPorps[i][j].Id;
                 }

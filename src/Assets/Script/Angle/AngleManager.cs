@@ -159,7 +159,7 @@ public class AngleManager : MonoBehaviour {
     /// <summary>
     /// 精灵朝右时，特效的旋转值
     /// </summary>
-    private Vector3 rightAbgles = new Vector3(0, 180f, 0);
+    private Vector3 rightAngles = new Vector3(0, 180f, 0);
     /// <summary>
     /// 旧动画的序号
     /// </summary>
@@ -560,7 +560,7 @@ public class AngleManager : MonoBehaviour {
                 GameBgLayerManager.move_style = 1;
                 if (faceRight)
                 {
-                    GameBgLayerManager.moveSpeed = -3.5f;
+                    GameBgLayerManager.moveSpeed = -DEFAULT_WALK_SPACE;
                 }
                 else
                 {
@@ -628,7 +628,7 @@ public class AngleManager : MonoBehaviour {
                 GameBgLayerManager.moveTime = 0.9f;
                 if (faceRight)
                 {
-                    GameBgLayerManager.moveDistance = -3.5f;
+                    GameBgLayerManager.moveDistance = -DEFAULT_WALK_SPACE;
                 }
                 else
                 {
@@ -1268,7 +1268,7 @@ public class AngleManager : MonoBehaviour {
         effectTransform = attackEffects[i].transform;
         if (faceRight)
         {
-            effectTransform.localEulerAngles = rightAbgles;
+            effectTransform.localEulerAngles = rightAngles;
         }
         else
         {
@@ -1303,7 +1303,7 @@ public class AngleManager : MonoBehaviour {
         effectTransform = skillEffects[i].transform;
         if (!faceRight && !i.Equals(2))
         {
-            effectTransform.localEulerAngles = rightAbgles;
+            effectTransform.localEulerAngles = rightAngles;
         }
         else
         {
@@ -1362,7 +1362,7 @@ public class AngleManager : MonoBehaviour {
         effectTransform = otherEffects[i].transform;
         if (!faceRight)
         {
-            effectTransform.localEulerAngles = rightAbgles;
+            effectTransform.localEulerAngles = rightAngles;
         }
         else
         {
@@ -1461,7 +1461,7 @@ public class AngleManager : MonoBehaviour {
                 Attack_Request_Buffer = 1;
             }
             //如果在移动范围内，则小小地往前挪挪(0.6)
-            if (anglePosition.x > -3.5f && anglePosition.x < DEFAULT_WALK_SPACE)
+            if (anglePosition.x > -DEFAULT_WALK_SPACE && anglePosition.x < DEFAULT_WALK_SPACE)
             {
                 if (faceRight)
                 {

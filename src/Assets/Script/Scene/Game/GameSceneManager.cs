@@ -272,7 +272,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
     {
         if (!gameState.Equals(GameState.Playing))
             return;
-        if (taskInfo.Type.Equals(2))
+        if (taskInfo.Type.Equals(Init_Resource.TaskType.DistanceTask))
         {
             taskCounts[seq] = addCount;
         }
@@ -489,7 +489,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
                 off_y = 0.01f;
             }
             zhenDongTime += Time.deltaTime;
-            float y = (float)(off_y * Math.Sin(25.132741228718345 * zhenDongTime * 2));
+            float y = (float)(off_y * Math.Sin(Math.PI * 8 * zhenDongTime * 2));
             cam.transform.position += new Vector3(0, y, 0);
             yield return 0;
         }
@@ -586,14 +586,14 @@ public class GameSceneManager : Singleton<GameSceneManager>
             }
             ResultManager.resultInfo.RewardGold = currentLevelInfo.RewardGold;
             ResultManager.resultInfo.RewardScore = this.currentScore;
-            List<int> proindex = new List<int>();
-            List<int> pronums = new List<int>();
+            List<int> propIds = new List<int>();
+            List<int> propNums = new List<int>();
             if (currentLevelInfo.DropConfigureId != 0)
             {
-                setDropPropInfo(currentLevelInfo.DropConfigureId, proindex, pronums);
+                setDropPropInfo(currentLevelInfo.DropConfigureId, propIds, propNums);
             }
-            ResultManager.resultInfo.PropNums = pronums.ToArray();
-            ResultManager.resultInfo.PropIds = proindex.ToArray();
+            ResultManager.resultInfo.PropNums = propNums.ToArray();
+            ResultManager.resultInfo.PropIds = propIds.ToArray();
 
             if (PlayerPrefs.GetInt("OpenLevelId").Equals(currentLevelInfo.Id))
             {

@@ -318,7 +318,7 @@ public class GameButtonController : UIBehaviour
     IEnumerator startCDTime()
     {
         float time = 0f;
-        float time1 = 0;
+        float secondTime = 0;
         int countDown = (int)GameSceneManager.CDTime;
         cd_duration = true;
         GameSceneManager.Instance.angleManager.touch_request = -1;
@@ -340,11 +340,11 @@ public class GameButtonController : UIBehaviour
                 if (openState[i])
                     skill_masks[i].localPosition = new Vector3(0, -58 * (time / GameSceneManager.CDTime), 0);
             }
-            time1 += Time.deltaTime;
+            secondTime += Time.deltaTime;
 
-            if (time1 >= 1)
+            if (secondTime >= 1)
             {
-                time1 = 0;
+                secondTime = 0;
                 countDown--;
                 for (int i = 0; i < countDowns.Length - 1;i++ )
                 {
@@ -427,10 +427,10 @@ public class GameButtonController : UIBehaviour
             if (seq.Equals(1))
             {
                 skill1_img.sprite = skillIcons[GameSceneManager.Instance.currentSkillIds[0] - 200011];
-                RectTransform uplightRect = rotationLight.GetComponent<RectTransform>();
+                RectTransform rotationLightRect = rotationLight.GetComponent<RectTransform>();
                 tempPos = skill1_img.GetComponent<RectTransform>().position;
                 upLight.GetComponent<RectTransform>().position = tempPos;
-                uplightRect.position = tempPos;
+                rotationLightRect.position = tempPos;
                 
                 upSkill.transform.parent = btn_skill1.transform;
                 upSkill.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -438,10 +438,10 @@ public class GameButtonController : UIBehaviour
             else if (seq.Equals(2))
             {
                 skill2_img.sprite = skillIcons[GameSceneManager.Instance.currentSkillIds[1] - 200011];
-                RectTransform uplightRect = rotationLight.GetComponent<RectTransform>();
+                RectTransform rotationLightRect = rotationLight.GetComponent<RectTransform>();
                 tempPos = skill2_img.GetComponent<RectTransform>().position;
                 upLight.GetComponent<RectTransform>().position = tempPos;
-                uplightRect.position = tempPos;
+                rotationLightRect.position = tempPos;
 
                 upSkill.transform.parent = btn_skill2.transform;
                 upSkill.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -449,10 +449,10 @@ public class GameButtonController : UIBehaviour
             else if (seq.Equals(3))
             {
                 skill3_img.sprite = skillIcons[GameSceneManager.Instance.currentSkillIds[2] - 200011];
-                RectTransform uplightRect = rotationLight.GetComponent<RectTransform>();
+                RectTransform rotationLightRect = rotationLight.GetComponent<RectTransform>();
                 tempPos = skill3_img.GetComponent<RectTransform>().position;
                 upLight.GetComponent<RectTransform>().position = tempPos;
-                uplightRect.position = tempPos;
+                rotationLightRect.position = tempPos;
 
                 upSkill.transform.parent = btn_skill3.transform;
                 upSkill.GetComponent<RectTransform>().localPosition = Vector3.zero;
