@@ -91,7 +91,7 @@ public class NPCDispense : MonoBehaviour {
             }
             else
             {
-                bossObj = Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                bossObj = Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"), new Vector3(0, 0, 0), Quaternion.identity);
                 BossController npcScript = bossObj.GetComponent<BossController>();
                 npcScript.initNpcInfo(npcProperty, GlobalManager.getNpcFactory(ReadConfigureInfo.ReadNpcInfo(hasIds[p]).ResPath));
             }

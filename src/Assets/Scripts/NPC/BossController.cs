@@ -118,18 +118,15 @@ public class BossController : MonoBehaviour
         }
 
         bossAiInfo = ReadConfigureInfo.getBossAiInfo(npcInfo.Id);
-        effects[0] = Instantiate(Resources.Load<GameObject>("Effect/Prefab/" + npcInfo.ResPath + "/l_attack"), Vector3.zero, Quaternion.identity)
-                           as GameObject;
+        effects[0] = Instantiate(Resources.Load<GameObject>("Effect/Prefab/" + npcInfo.ResPath + "/l_attack"), Vector3.zero, Quaternion.identity);
         effects[0].transform.position = new Vector3(transform.position.x, 10f, -5f);
         if (npcInfo.ResPath.Equals("boss_30010"))
         {
-            effects[1] = Instantiate(Resources.Load<GameObject>("Effect/Prefab/" + npcInfo.ResPath + "/l_skill1"), Vector3.zero, Quaternion.identity)
-                           as GameObject;
+            effects[1] = Instantiate(Resources.Load<GameObject>("Effect/Prefab/" + npcInfo.ResPath + "/l_skill1"), Vector3.zero, Quaternion.identity);
         }
         else
         {
-            effects[1] = Instantiate(Resources.Load<GameObject>("Effect/Prefab/" + npcInfo.ResPath + "/l_skill"), Vector3.zero, Quaternion.identity)
-                           as GameObject;
+            effects[1] = Instantiate(Resources.Load<GameObject>("Effect/Prefab/" + npcInfo.ResPath + "/l_skill"), Vector3.zero, Quaternion.identity);
         }
 
         effects[1].transform.position = new Vector3(transform.position.x, 10f, -5f);
@@ -915,7 +912,7 @@ public class BossController : MonoBehaviour
 
                 hurtNpc = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn("HurtNumPre").gameObject;
                 hurtNpc.transform.position = new Vector3(npcPosition.x, 0f, -2f);
-                hitScript = (HurtNum)hurtNpc.GetComponent("HurtNum");
+                hitScript = hurtNpc.GetComponent<HurtNum>();
                 hitScript.drawNum(casualty, 0f, Singleton<GameSceneManager>.Instance.npcDispense.hurtNums);
             }
         }

@@ -502,7 +502,7 @@ using DragonBones.Events;
 	}
 		
 	void drawBlood(int health){
-		float num = (float)health * 10f / (float)totalHealth;
+		float num = health * 10f / totalHealth;
 		booldNum = num;
 		if (num <= 0) {
 			bloodTransform.localScale = Vector3.zero;
@@ -691,7 +691,7 @@ using DragonBones.Events;
 						Singleton<GameSceneManager>.Instance.updateTaskProgress (showHurt,0);
 					hurtNpc = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("HurtNumPre").gameObject;
 					hurtNpc.transform.position = new Vector3 (npcPosition.x, 0, -2f);
-					hitScript = hurtNpc.GetComponent ("HurtNum") as HurtNum;
+					hitScript = hurtNpc.GetComponent<HurtNum> ();
 					hitScript.drawNum (showHurt, 0,Singleton<GameSceneManager>.Instance.npcDispense .hurtNums);
 				}
 				drawBlood (health);

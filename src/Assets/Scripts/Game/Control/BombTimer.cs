@@ -51,7 +51,7 @@ public class BombTimer : MonoBehaviour {
 			yield return new WaitForSeconds (1);			
 		}
 
-		GameObject xiaoguo = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/npc_bomb"), Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject xiaoguo = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/npc_bomb"), Vector3.zero, Quaternion.identity);
 		xiaoguo.transform.parent = transform;
 		xiaoguo.transform.position = new Vector3 (transform.position.x,transform.position.y-1.5f,0);
 		xiaoguo.transform.localScale = new Vector3 (1, 1, 1);

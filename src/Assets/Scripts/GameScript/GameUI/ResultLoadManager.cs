@@ -15,7 +15,7 @@ public class ResultLoadManager : MonoBehaviour
 	IEnumerator loadResource ()
 	{
 		yield return new WaitForSeconds( 0.3f);
-		GameObject resultMgr = Instantiate (Resources.Load<GameObject> ("Prefab/ViewPrefab/" + "ResultManager"), Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject resultMgr = Instantiate (Resources.Load<GameObject> ("Prefab/ViewPrefab/" + "ResultManager"), Vector3.zero, Quaternion.identity);
 		resultMgr.transform.parent = infoLayer.transform;
 		resultMgr.transform.localScale = new Vector3 (1, 1, 1);
 		resultMgr.transform.position = Vector3.zero;
