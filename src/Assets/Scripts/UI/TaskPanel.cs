@@ -16,7 +16,7 @@ public void initInfo(TaskInfo taskInfo)
 {
 	icon.sprite = Resources.Load<SpriteRenderer>("Prefab/taskPrefab/"+taskInfo.IconPath).sprite;
 
-	if(taskInfo.Type.Equals(4))
+	if(taskInfo.Type.Equals((int)TaskTipType.CooperateSkill))
 	{
 		icon.GetComponent<RectTransform>().sizeDelta = new Vector2(60, 60);
 	}

@@ -22,7 +22,7 @@ public class TaskTip:MonoBehaviour
 	{
 		icon.sprite = Resources.Load<SpriteRenderer>("Prefab/taskPrefab/"+taskInfo.IconPath).sprite;
 
-		if(taskInfo.Type.Equals(4))
+		if(taskInfo.Type.Equals((int)TaskTipType.CooperateSkill))
 		{
 
 			icon.GetComponent<RectTransform>().sizeDelta = new Vector2(60, 60);
