@@ -26,11 +26,11 @@ public class NPCDispense : MonoBehaviour {
 
     GameObject bossObj;                                       //存储Boss的对象
 
-    List<float> trggierPosition;                         //每波怪物的记载位置
+    List<float> triggerPosition;                         //每波怪物的记载位置
     List<float[]> standPositions;                       //每波怪物的站立位置
-    List<int[]> trggierIds;                                //每波每批怪物的ID
-    List<int[]> trggierNums;                             //每波每批怪物的数量
-    int trggierCount, hasTrggier;                      //目前怪物触发总数 、已经被触发的怪物批数
+    List<int[]> triggerIds;                                //每波每批怪物的ID
+    List<int[]> triggerNums;                             //每波每批怪物的数量
+    int triggerCount, hasTrigger;                      //目前怪物触发总数 、已经被触发的怪物批数
     int sqe;
     int waveNpcCount;
 
@@ -54,7 +54,7 @@ public class NPCDispense : MonoBehaviour {
         npcBirth();
         yield return new WaitForSeconds(2.5f);
         ReadWaveNpcInfo(1);
-        StartCoroutine(productTrggierNpc());
+        StartCoroutine(productTriggerNpc());
     }
 
     private void initStartInfo()
@@ -81,8 +81,8 @@ public class NPCDispense : MonoBehaviour {
                 for (int m = 0; m < 10; m++)
                 {
                     GameObject npc = GamePrefabPoolManager.Instance.spawnPool.Spawn("NPCPrefab").gameObject;
-                    NpcController npcScrip = npc.GetComponent<NpcController>();
-                    npcScrip.initNpcInfo(npcProperty, GlobalManager.getNpcFactory(ReadConfigureInfo.ReadNpcInfo(hasIds[p]).ResPath));
+                    NpcController npcScript = npc.GetComponent<NpcController>();
+                    npcScript.initNpcInfo(npcProperty, GlobalManager.getNpcFactory(ReadConfigureInfo.ReadNpcInfo(hasIds[p]).ResPath));
                     l.Add(npc);
                 }
                 npc_sleep.Add(l);
@@ -100,43 +100,43 @@ public class NPCDispense : MonoBehaviour {
 
     private void ReadWaveNpcInfo(int wave)  //每波怪的位置，种类，数量，出场要求
     {
-        trggierCount = 0;
-        hasTrggier = 0;
-        trggierPosition = new List<float>();
+        triggerCount = 0;
+        hasTrigger = 0;
+        triggerPosition = new List<float>();
         standPositions = new List<float[]>();
-        trggierIds = new List<int[]>();
-        trggierNums = new List<int[]>();
+        triggerIds = new List<int[]>();
+        triggerNums = new List<int[]>();
 
         for (int npc_C = 0; npc_C < GameSceneManager.Instance.waveInfos[wave - 1].TriggerPositions.Length; npc_C++)
         {
-            trggierPosition.Add(GameSceneManager.Instance.waveInfos[wave - 1].TriggerPositions[npc_C] + GameSceneManager.Instance.levelDistance[0] * 11.36f);
+            triggerPosition.Add(GameSceneManager.Instance.waveInfos[wave - 1].TriggerPositions[npc_C] + GameSceneManager.Instance.levelDistance[0] * 11.36f);
             int[] ids = GameSceneManager.Instance.waveInfos[wave - 1].NpcIds.ToArray()[npc_C];
             int[] nums = GameSceneManager.Instance.waveInfos[wave - 1].NpcNums.ToArray()[npc_C];
             float[] positionX = GameSceneManager.Instance.waveInfos[wave - 1].NpcPositionX.ToArray()[npc_C];
-            trggierIds.Add(ids);
-            trggierNums.Add(nums);
+            triggerIds.Add(ids);
+            triggerNums.Add(nums);
             standPositions.Add(positionX);
         }
     }
 
-    private IEnumerator productTrggierNpc()
+    private IEnumerator productTriggerNpc()
     {
-        trggierCount += 1;
-        if (hasTrggier < trggierCount)
+        triggerCount += 1;
+        if (hasTrigger < triggerCount)
         {
-            hasTrggier = trggierCount;
-            int batch = trggierCount - 1;      //本批序号(走过下一个触发点时 trggierCount 会变)
+            hasTrigger = triggerCount;
+            int batch = triggerCount - 1;      //本批序号(走过下一个触发点时 triggerCount 会变)
             waveNpcCount++;                    //本批出完之前这一波不算打完
-            for (int j = 0; j < trggierIds[batch].Length; j++)
+            for (int j = 0; j < triggerIds[batch].Length; j++)
             {
                 for (int i = 0; i < hasIds.Length; i++)
                 {
-                    if (trggierIds[batch][j].Equals(hasIds[i]))
+                    if (triggerIds[batch][j].Equals(hasIds[i]))
                     {
-                        int npcType = NPCPropertyInfo.getNPCPropertyInfo(trggierIds[batch][j]).Type;
+                        int npcType = NPCPropertyInfo.getNPCPropertyInfo(triggerIds[batch][j]).Type;
                         if (npcType.Equals(0))
                         {
-                            for (int k = 0; k < trggierNums[batch][j]; k++)
+                            for (int k = 0; k < triggerNums[batch][j]; k++)
                             {
                                 waveNpcCount++;
                                 for (int n = 0; n < npc_id.Count; n++)
@@ -151,7 +151,7 @@ public class NPCDispense : MonoBehaviour {
                                         npc_active[n].Add(npc_sleep[n][0]);
                                         npc_sleep[n].Remove(npc_sleep[n][0]);
                                         NpcController npcScript = npc_active[n][npc_active[n].Count - 1].GetComponent<NpcController>();
-                                        npcScript.setNpcInfo(standPositions[batch][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, trggierPosition[batch], sqe++, n, npc_active[n].Count - 1);
+                                        npcScript.setNpcInfo(standPositions[batch][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, triggerPosition[batch], sqe++, n, npc_active[n].Count - 1);
                                         while(GameBgLayerManager.moveSpeed != 0)
                                         {
                                             yield return 1;
@@ -175,7 +175,7 @@ public class NPCDispense : MonoBehaviour {
         }
         else
         {
-            trggierCount -= 1;
+            triggerCount -= 1;
         }
     }
 
@@ -185,13 +185,13 @@ public class NPCDispense : MonoBehaviour {
         npc_sleep[npcListKind].Add(npc_active[npcListKind][npcListCount]);
     }
 
-    private void trggierListener()
+    private void triggerListener()
     {
-        if (trggierCount < trggierPosition.Count)
+        if (triggerCount < triggerPosition.Count)
         {
-            if (AngleManager.anglePosition.x >= trggierPosition[trggierCount])
+            if (AngleManager.anglePosition.x >= triggerPosition[triggerCount])
             {
-                StartCoroutine(productTrggierNpc());
+                StartCoroutine(productTriggerNpc());
             }
         }
     }
@@ -204,7 +204,7 @@ public class NPCDispense : MonoBehaviour {
         {
             return;
         }
-        if (trggierCount.Equals(trggierPosition.Count) && this.waveNpcCount.Equals(0))
+        if (triggerCount.Equals(triggerPosition.Count) && this.waveNpcCount.Equals(0))
         {
             nextWave();
         }
@@ -212,7 +212,7 @@ public class NPCDispense : MonoBehaviour {
         {
             GoNextWave.transform.position = new Vector3(GameSceneManager.Instance.camTransform.position.x + 2, 0, 0);
         }
-        trggierListener();
+        triggerListener();
         if (DH_start)
         {
             if (DH_time <= 0)
@@ -259,7 +259,7 @@ public class NPCDispense : MonoBehaviour {
         GameSceneManager.Instance.levelDistance[0] += GameSceneManager.Instance.waveInfos[wave - 1].MapLength;
         GameSceneManager.Instance.levelDistance[1] += GameSceneManager.Instance.waveInfos[wave - 1].MapLength;
         ReadWaveNpcInfo(wave);
-        StartCoroutine(productTrggierNpc());
+        StartCoroutine(productTriggerNpc());
     }
 
     public static void getAngleAttack(SkillInfo skill, bool faceRight, int hitCount)      //当主角攻击到类似NPC的对象时调用
