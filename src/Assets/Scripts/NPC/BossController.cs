@@ -484,8 +484,8 @@ public class BossController : MonoBehaviour
         DropPropInfo dropPropInfo = ReadConfigureInfo.ReadDropInfo(id);
         for (int i = 0; i < dropPropInfo.NormalDrops.Length; i++)
         {
-            int pro = Random.Range(0, 10000);
-            if (pro < dropPropInfo.NormalDrops[i].DropProbability)
+            int roll = Random.Range(0, 10000);
+            if (roll < dropPropInfo.NormalDrops[i].DropProbability)
             {
                 propIds.Add(dropPropInfo.NormalDrops[i].Id);
                 propNums.Add(dropPropInfo.NormalDrops[i].DropNum);
@@ -494,12 +494,12 @@ public class BossController : MonoBehaviour
         }
         for (int j = 0; j < dropPropInfo.MutexPorps.Count; j++)
         {
-            int pro = Random.Range(0, 10000);
+            int roll = Random.Range(0, 10000);
             int probabilityAdd = 0;
             for (int i = 0; i < dropPropInfo.MutexPorps[j].Length; i++)
             {
                 probabilityAdd += dropPropInfo.MutexPorps[j][i].DropProbability;
-                if (pro < probabilityAdd)
+                if (roll < probabilityAdd)
                 {
                     propIds.Add(dropPropInfo.MutexPorps[j][i].Id);
                     propNums.Add(dropPropInfo.MutexPorps[j][i].DropNum);
@@ -745,33 +745,33 @@ public class BossController : MonoBehaviour
             }
             else//情况B，角色受到打击
             {
-                int casualty = 0;
-                int fireLevel = Random.Range(9, 12);
+                int damage = 0;
+                int roll = Random.Range(9, 12);
                 if (thisNpc.AttackLevel > AngleInfo.Angle.ProtectLevel / 2.5f + 1)
                 {
                     if (AngleInfo.Angle.Effective >= Singleton<GameSceneManager>.Instance.currentLevelInfo.FightValue)
                     {
-                        casualty = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * skillInfo.HurtRatio * fireLevel / 10 * 0.6f);
+                        damage = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * skillInfo.HurtRatio * roll / 10 * 0.6f);
                     }
                     else
                     {
-                        casualty = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * skillInfo.HurtRatio * fireLevel / 10);
+                        damage = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * skillInfo.HurtRatio * roll / 10);
                     }
 
                 }
                 else //保护等级越高，受到的伤害越少
                 {
-                    casualty = 1;
+                    damage = 1;
                 }
-                fireLevel = Random.Range(0, 100);
-                if (fireLevel < (thisNpc.Crit / 100)) //怪物进行暴击判定
+                roll = Random.Range(0, 100);
+                if (roll < (thisNpc.Crit / 100)) //怪物进行暴击判定
                 {
-                    casualty *= 2;
-                    Singleton<GameSceneManager>.Instance.angleManager.setHurtValue(casualty);
+                    damage *= 2;
+                    Singleton<GameSceneManager>.Instance.angleManager.setHurtValue(damage);
                 }
                 else
                 {
-                    Singleton<GameSceneManager>.Instance.angleManager.setHurtValue(casualty);
+                    Singleton<GameSceneManager>.Instance.angleManager.setHurtValue(damage);
 
                 }
             }
@@ -850,29 +850,29 @@ public class BossController : MonoBehaviour
             NPCDispense.DH_count = 1;
         }
 
-        int casualty = 0; //计算伤害值
+        int damage = 0; //计算伤害值
         if (AngleInfo.Angle.AttackLevel > (thisNpc.ProtectLevel / 2.5f + 1))
         {
-            int fireLevel = Random.Range(9, 12); //随机浮动系数
+            int roll = Random.Range(9, 12); //随机浮动系数
             if (AngleInfo.Angle.Effective >= Singleton<GameSceneManager>.Instance.currentLevelInfo.FightValue)
             {
-                casualty = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * fireLevel / 10);
+                damage = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * roll / 10);
             }
             else
             {
-                casualty = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * fireLevel / 10 * 0.6f);
+                damage = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * roll / 10 * 0.6f);
             }
 
         }
         else
         {
-            casualty = 1; //最低伤害
+            damage = 1; //最低伤害
         }
         if (PlayerPrefs.HasKey("IsGoldLevel") && PlayerPrefs.GetInt("IsGoldLevel") > 0)
         {
-            health -= casualty;
+            health -= damage;
             int goldFalls = Random.Range(1, 3);
-            for (int j = 0; j < goldFalls * casualty; j++)
+            for (int j = 0; j < goldFalls * damage; j++)
             {
 
                 Singleton<GamePrefabPoolManager>.Instance.addPool("BossDropGold");
@@ -883,12 +883,12 @@ public class BossController : MonoBehaviour
         }
         else
         {
-            int fireLevel = Random.Range(0, 100); //是否进行暴击
+            int roll = Random.Range(0, 100); //是否进行暴击
 
-            if (fireLevel < (AngleInfo.Angle.Crit / 100))
+            if (roll < (AngleInfo.Angle.Crit / 100))
             {
-                casualty *= 2;
-                health -= casualty;
+                damage *= 2;
+                health -= damage;
                 if (Singleton<GameSceneManager>.Instance.taskInfo.Type.Equals(9))
                 {
 
@@ -898,11 +898,11 @@ public class BossController : MonoBehaviour
                 baojiNpc = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn("BaojiPre").gameObject;
                 baojiNpc.transform.position = new Vector3(npcPosition.x, -0.6f, -2f);
 
-                baojiNpc.GetComponent<BaojiNumPre>().drawNum(casualty, -0.6f, Singleton<GameSceneManager>.Instance.npcDispense.critNums);
+                baojiNpc.GetComponent<BaojiNumPre>().drawNum(damage, -0.6f, Singleton<GameSceneManager>.Instance.npcDispense.critNums);
             }
             else
             {
-                health -= casualty;
+                health -= damage;
                 if (Singleton<GameSceneManager>.Instance.taskInfo.Type.Equals(8))
                 {
 
@@ -913,7 +913,7 @@ public class BossController : MonoBehaviour
                 hurtNpc = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn("HurtNumPre").gameObject;
                 hurtNpc.transform.position = new Vector3(npcPosition.x, 0f, -2f);
                 hitScript = hurtNpc.GetComponent<HurtNum>();
-                hitScript.drawNum(casualty, 0f, Singleton<GameSceneManager>.Instance.npcDispense.hurtNums);
+                hitScript.drawNum(damage, 0f, Singleton<GameSceneManager>.Instance.npcDispense.hurtNums);
             }
         }
 
