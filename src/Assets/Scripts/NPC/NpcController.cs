@@ -548,9 +548,9 @@ using DragonBones.Events;
 			SoundManager.getInstance ().Play (SoundInfo.getMusicName (17));
 		}
 
-		SkillInfo showSkill = ReadConfigureInfo.ReadSkillInfo(thisNpc.SkillIds[0]);
-		int rat = Random.Range (1, 100);
-		if (rat < AngleInfo.Angle.Sidestep / 100) {
+		SkillInfo skillInfo = ReadConfigureInfo.ReadSkillInfo(thisNpc.SkillIds[0]);
+		int chance = Random.Range (1, 100);
+		if (chance < AngleInfo.Angle.Sidestep / 100) {
 			Debug.Log ("ShanBiPre");
 
 			shanBiObj = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("ShanBiPre").gameObject;
@@ -558,24 +558,24 @@ using DragonBones.Events;
 		} else {
 			////怪物伤害公式=transform（终极攻击力-（主角保护力/2.5）*攻击技能系数*常数（10，11）/10）*常数（0.6）
 
-			int showHurt = 0;
-			int rat2 = Random.Range (9, 12);
+			int damage = 0;
+			int roll = Random.Range (9, 12);
 			if (thisNpc.AttackLevel > AngleInfo.Angle.ProtectLevel / 2.5f + 1) {
 				if (AngleInfo.Angle.Effective >= Singleton<GameSceneManager>.Instance.currentLevelInfo.FightValue) {
-					showHurt = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * showSkill.HurtRatio * rat2 / 10 * 0.6f);
+					damage = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * skillInfo.HurtRatio * roll / 10 * 0.6f);
 				} else {
-					showHurt = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * showSkill.HurtRatio * rat2 / 10);
+					damage = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * skillInfo.HurtRatio * roll / 10);
 				}
 			} else {
-				showHurt = 1;
+				damage = 1;
 			}
 
-			rat2 = Random.Range (0, 100);
-			if (rat2 < thisNpc.Crit / 100) {
-				showHurt *= 2;
-				Singleton<GameSceneManager>.Instance.angleManager.setHurtValue (showHurt);
+			roll = Random.Range (0, 100);
+			if (roll < thisNpc.Crit / 100) {
+				damage *= 2;
+				Singleton<GameSceneManager>.Instance.angleManager.setHurtValue (damage);
 			} else {				
-				Singleton<GameSceneManager>.Instance.angleManager.setHurtValue (showHurt);
+				Singleton<GameSceneManager>.Instance.angleManager.setHurtValue (damage);
 			}
 		}
 	}
@@ -637,8 +637,8 @@ using DragonBones.Events;
 	//受到伤害
 	private void beHurt(SkillInfo skill,int hitCount){
 			attackSkill = skill;
-			int rat = Random.Range (0, 100);
-			if (rat < thisNpc.Sidestep / 100) {
+			int chance = Random.Range (0, 100);
+			if (chance < thisNpc.Sidestep / 100) {
 				shanBiObj = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("ShanBiPre").gameObject;
 				shanBiObj.transform.position = new Vector3 (npcPosition.x, -0.6f, 0);
 			} else {
@@ -650,49 +650,49 @@ using DragonBones.Events;
 					//第一次计算时就置为1
 					NPCDispense.DH_count = 1;
 				}
-				int showHurt = 0;
+				int damage = 0;
 				//怪物伤害公式=transform（终极攻击力-（主角保护力/2.5）*攻击技能系数*常数（10，11）/10）*常数（0.6）
 				if (AngleInfo.Angle.AttackLevel > thisNpc.ProtectLevel / 2.5f + 1) {
-					int rat2 = Random.Range (9, 12);
+					int roll = Random.Range (9, 12);
 					if (AngleInfo.Angle.Effective >= Singleton<GameSceneManager>.Instance.currentLevelInfo.FightValue) {
-						showHurt = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * rat2 / 10);
+						damage = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * roll / 10);
 					} else {
-						showHurt = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * rat2 / 10 * 0.6f);
+						damage = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * roll / 10 * 0.6f);
 					}
-					if (showHurt < 1) {
-						showHurt = 1;
+					if (damage < 1) {
+						damage = 1;
 					}
 				} else {
-					showHurt = 1;
+					damage = 1;
 				}
 					
-				rat = Random.Range (0, 100);
-				if (rat < AngleInfo.Angle.Crit / 100) {
+				chance = Random.Range (0, 100);
+				if (chance < AngleInfo.Angle.Crit / 100) {
 					if (Singleton<GameSceneManager>.Instance.taskInfo.Type.Equals (9)) {
 						Singleton<GameSceneManager>.Instance.updateTaskProgress (1, 0);
 					}
-					showHurt *= 2;
-					health -= showHurt;
+					damage *= 2;
+					health -= damage;
 					if (health < 0) {
 						health = 0;
 					}
 					dealHit (skill, hitCount);
 					baojiNpc = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("BaojiPre").gameObject;
 					baojiNpc.transform.position = new Vector3 (npcPosition.x, 0, -2f);
-					baojiNpc.GetComponent<BaojiNumPre> ().drawNum (showHurt, -0.6f,Singleton<GameSceneManager>.Instance.npcDispense .critNums);
+					baojiNpc.GetComponent<BaojiNumPre> ().drawNum (damage, -0.6f,Singleton<GameSceneManager>.Instance.npcDispense .critNums);
 				} else {
-					health -= showHurt;
+					health -= damage;
 					if (health < 0) {
 						health = 0;
 					}
 					dealHit (skill, hitCount);
 					//玩家造成伤害数值任务
 					if (Singleton<GameSceneManager>.Instance.taskInfo.Type.Equals (8))
-						Singleton<GameSceneManager>.Instance.updateTaskProgress (showHurt,0);
+						Singleton<GameSceneManager>.Instance.updateTaskProgress (damage,0);
 					hurtNpc = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("HurtNumPre").gameObject;
 					hurtNpc.transform.position = new Vector3 (npcPosition.x, 0, -2f);
 					hitScript = hurtNpc.GetComponent<HurtNum> ();
-					hitScript.drawNum (showHurt, 0,Singleton<GameSceneManager>.Instance.npcDispense .hurtNums);
+					hitScript.drawNum (damage, 0,Singleton<GameSceneManager>.Instance.npcDispense .hurtNums);
 				}
 				drawBlood (health);
 			}
@@ -754,8 +754,8 @@ using DragonBones.Events;
 			}
 
 			//受伤表现
-			int ra = Random.Range (0, 100);
-			if (ra < 30) {
+			int chance = Random.Range (0, 100);
+			if (chance < 30) {
 				npcBeHurt = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("NpcBeHit").gameObject;
 				npcBeHurt.transform.position = new Vector3 (npcPosition.x, npcPosition.y +0.6f, 0);
 			}
@@ -863,19 +863,19 @@ using DragonBones.Events;
 	void setDropPropInfo(int id, List<int> propIds, List<int> propNums){
 		DropPropInfo dp = ReadConfigureInfo.ReadDropInfo (id);
 		for (int i = 0; i < dp.NormalDrops.Length; i++) {
-			int rat = Random.Range (0, 10000);
-			if (rat < dp.NormalDrops [i].DropProbability) {
+			int roll = Random.Range (0, 10000);
+			if (roll < dp.NormalDrops [i].DropProbability) {
 				propIds.Add (dp.NormalDrops [i].Id);
 				propNums.Add (dp.NormalDrops [i].DropNum);
 				break;
 			}
 		}
 		for (int i = 0; i < dp.MutexPorps.Count; i++) {
-			int rat = Random.Range (0, 10000);
-			int ratNum = 0;
+			int roll = Random.Range (0, 10000);
+			int probabilityAdd = 0;
 			for (int j = 0; j < dp.MutexPorps[i].Length; j++) {
-				ratNum += dp.MutexPorps[i][j].DropProbability;
-				if (rat < ratNum) {
+				probabilityAdd += dp.MutexPorps[i][j].DropProbability;
+				if (roll < probabilityAdd) {
 					propIds.Add (dp.MutexPorps[i][j].Id);
 					propNums.Add (dp.MutexPorps[i][j].DropNum);
 					break;
