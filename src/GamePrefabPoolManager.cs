@@ -99,7 +99,7 @@ public class GamePrefabPoolManager : Singleton<GamePrefabPoolManager> {
 			addBaoji ("Prefab/Pool/" + name);
 			break;
 		case "NpcBeHit":
-			addNpcGetHuet ("Prefab/Pool/" + name);
+			addNpcGetHurt ("Prefab/Pool/" + name);
 			break;
 		case "ShanBiPre":
 			addSideStep ("Prefab/Pool/" + name);
@@ -167,7 +167,7 @@ public class GamePrefabPoolManager : Singleton<GamePrefabPoolManager> {
 		}
 	}
 
-	private void addNpcGetHuet(string path) {
+	private void addNpcGetHurt(string path) {
 		if (!spawnPool._perPrefabPoolOptions.Contains (npcGetHurtPool)) {
 			npcGetHurtPool = new PrefabPool (Resources.Load<Transform> (path));
 			npcGetHurtPool.preloadAmount = 1;

@@ -1044,7 +1044,7 @@ public class BossController : MonoBehaviour
         }
     }
 
-    private void changeDirctory()
+    private void changeDirection()
     {
         if (!faceRight)
         {
@@ -1131,7 +1131,7 @@ public class BossController : MonoBehaviour
         }
         else if (requestState.Equals(6))
         {
-            changeDirctory();
+            changeDirection();
         }
 
     }

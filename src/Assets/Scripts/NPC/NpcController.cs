@@ -45,7 +45,7 @@ using DragonBones.Events;
 	private int npcListKind;
 	private int npcListCount;
 	private NpcController npcController;
-	private float booldNum = 10f;
+	private float bloodNum = 10f;
 
 	//骨骼动画监听
 	Com.Viperstudio.Events.EventDispatcher.EventHandler eventHandler;
@@ -98,7 +98,7 @@ using DragonBones.Events;
 	}
 
 	//设置npc信息
-	public void setNpcInfo(float positionX, float traggerPositionX, int sqe, int npcKind, int listCount){
+	public void setNpcInfo(float positionX, float triggerPositionX, int sqe, int npcKind, int listCount){
 		isActive = true;
 		alreadyDeath = false;
 		npcListKind = npcKind;
@@ -127,7 +127,7 @@ using DragonBones.Events;
 
 		camPositionX = Singleton<GameSceneManager>.Instance.camTransform.position.x;
 
-		if (positionX < traggerPositionX) {
+		if (positionX < triggerPositionX) {
 			faceRight = true;
 			if (positionX + 6f > camPositionX) {
 				positionX = camPositionX - 6f;
@@ -309,7 +309,7 @@ using DragonBones.Events;
 	}
 	//npc处于飞行表现时移动的特效
 	private bool canMove = false;
-	void dealNpcBehaverPos(){
+	void dealNpcBehaviorPos(){
 		if (canMove) {
 			if (currentArmature.Equals ("l_fly")) {
 				npcPosition += new Vector3 (Time.deltaTime * 6, 0, 0);
@@ -321,14 +321,14 @@ using DragonBones.Events;
 
 	//跟随场景移动
 	void followPosition(){
-		dealNpcBehaverPos ();
+		dealNpcBehaviorPos ();
 		npcPosition += new Vector3 (walkSpeed *Time.deltaTime * 40f, 0, 0); 
 		if (npcBeHurt != null) {
 			npcBeHurt.transform.position = new Vector3 (npcPosition.x, npcPosition.y + 0.6f, 0);
 		}
 		transform.position = npcPosition;
 
-		bloodTransform.position = new Vector3 (npcPosition.x + (0.3f - booldNum * 0.03f), npcPosition.y + 1.7f, npcPosition.z);
+		bloodTransform.position = new Vector3 (npcPosition.x + (0.3f - bloodNum * 0.03f), npcPosition.y + 1.7f, npcPosition.z);
 		bloodBgTransform.position = new Vector3 (npcPosition.x, npcPosition.y + 1.7f, npcPosition.z);
 		(armatures [oldOne].Display as UnityArmatureDisplay).Display.transform.position = npcPosition;
 	}
@@ -503,7 +503,7 @@ using DragonBones.Events;
 		
 	void drawBlood(int health){
 		float num = health * 10f / totalHealth;
-		booldNum = num;
+		bloodNum = num;
 		if (num <= 0) {
 			bloodTransform.localScale = Vector3.zero;
 		} else if (num < 10) {
@@ -617,7 +617,7 @@ using DragonBones.Events;
 		}else if(requestState.Equals(6)){
 			doFly ();
 		}else if(requestState.Equals(7)){
-			changeDirctory ();
+			changeDirection ();
 		}
 	}
 	//受到技能的攻击
@@ -839,7 +839,7 @@ using DragonBones.Events;
 	}
 
 	//改变方向
-	void changeDirctory(){
+	void changeDirection(){
 		if (!faceRight) {
 			if (currentArmature != "l_walk") {
 				walkSpeed = -thisNpc.WalkSpeed / 100f;

@@ -10,7 +10,7 @@ public Text desc;
 //完成情况
 public Text info;
 //总数
-private int totle;
+private int total;
 
 public void initInfo(TaskInfo taskInfo)
 {
@@ -21,14 +21,14 @@ public void initInfo(TaskInfo taskInfo)
 		icon.GetComponent<RectTransform>().sizeDelta = new Vector2(60, 60);
 	}
 	desc.text = taskInfo.Desc;
-	totle = taskInfo.Amounts[0];
-	info.text = "0" + "/" + totle;
+	total = taskInfo.Amounts[0];
+	info.text = "0" + "/" + total;
 }
 
 
 public  void updateInfo(int currentNum)
 {
-	info.text = currentNum+"/"+totle;
+	info.text = currentNum+"/"+total;
 }
 
 }

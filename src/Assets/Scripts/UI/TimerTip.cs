@@ -103,12 +103,12 @@ private void doTimer()
 	if(timer>=1)
 	{
 		timer = 0;
-		refrashInfo();
+		refreshInfo();
 	}
 }
 
 
-private void refrashInfo()
+private void refreshInfo()
 {
 
 	gameTimer++;

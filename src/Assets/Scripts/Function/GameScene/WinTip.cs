@@ -47,7 +47,7 @@ public class WinTip:MonoBehaviour {
 		} else {
 			manualPart.SetActive(true);
 		}
-		StartCoroutine (loadResourse ());
+		StartCoroutine (loadResource ());
 	}
 
 	IEnumerator playBgSound() {
@@ -228,7 +228,7 @@ public class WinTip:MonoBehaviour {
 	/// 请求资源（开盒子的效果）
 	/// </summary>
 	/// <returns></returns>
-	IEnumerator loadResourse() {
+	IEnumerator loadResource() {
 		yield return new WaitForSeconds(0.8f);
 		//显示黑太阳效果
 		MapPrefabPoolManager.Instance.addPool("ResultLight");

@@ -16,10 +16,10 @@ public class BombTimer : MonoBehaviour {
 		this.npcController = npcController;
 		totleTime = time;
 		trigger = false;
-		setBomoTime ();
+		setBombTime ();
 	}
 
-	void setBomoTime()
+	void setBombTime()
 	{
 		if (totleTime < 10) {
 			times [0].sprite = timeSprites [0];
@@ -46,7 +46,7 @@ public class BombTimer : MonoBehaviour {
 		while(totleTime > 0){	
 			if (GameSceneManager.gameState.Equals (GameState.Playing)) {
 				totleTime--;
-				setBomoTime ();	
+				setBombTime ();	
 			}
 			yield return new WaitForSeconds (1);			
 		}
