@@ -6,7 +6,7 @@ public class BombTimer : MonoBehaviour {
 
 	public SpriteRenderer[] times;
 	public Sprite[] timeSprites;
-	private int totleTime;
+	private int timeLeft;
 	private NpcController npcController;
 
 	private bool trigger;
@@ -14,19 +14,19 @@ public class BombTimer : MonoBehaviour {
 	public void initInfo(int time,NpcController npcController)
 	{
 		this.npcController = npcController;
-		totleTime = time;
+		timeLeft = time;
 		trigger = false;
 		setBombTime ();
 	}
 
 	void setBombTime()
 	{
-		if (totleTime < 10) {
+		if (timeLeft < 10) {
 			times [0].sprite = timeSprites [0];
-			times [1].sprite = timeSprites [totleTime];
+			times [1].sprite = timeSprites [timeLeft];
 		} else {
-			times [0].sprite = timeSprites [totleTime / 10];
-			times [1].sprite = timeSprites [totleTime % 10];
+			times [0].sprite = timeSprites [timeLeft / 10];
+			times [1].sprite = timeSprites [timeLeft % 10];
 		}	
 	}
 	void Update () {
@@ -43,18 +43,18 @@ public class BombTimer : MonoBehaviour {
 
 	public IEnumerator doTimer()
 	{
-		while(totleTime > 0){	
+		while(timeLeft > 0){	
 			if (GameSceneManager.gameState.Equals (GameState.Playing)) {
-				totleTime--;
+				timeLeft--;
 				setBombTime ();	
 			}
 			yield return new WaitForSeconds (1);			
 		}
 
-		GameObject xiaoguo = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/npc_bomb"), Vector3.zero, Quaternion.identity);
-		xiaoguo.transform.parent = transform;
-		xiaoguo.transform.position = new Vector3 (transform.position.x,transform.position.y-1.5f,0);
-		xiaoguo.transform.localScale = new Vector3 (1, 1, 1);
+		GameObject bombEffect = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/npc_bomb"), Vector3.zero, Quaternion.identity);
+		bombEffect.transform.parent = transform;
+		bombEffect.transform.position = new Vector3 (transform.position.x,transform.position.y-1.5f,0);
+		bombEffect.transform.localScale = new Vector3 (1, 1, 1);
 	
 		StartCoroutine (DestroyEvent ());
 	}
