@@ -266,7 +266,7 @@ public class NPCDispense : MonoBehaviour {
     {
         NpcController tempNPC;
         Vector3 angle = AngleManager.anglePosition;
-        float[] ARG = skill.Range;
+        float[] range = skill.Range;
         GameObject boss = GameObject.FindGameObjectWithTag("BOSS");
         if (boss != null)
         {
@@ -275,14 +275,14 @@ public class NPCDispense : MonoBehaviour {
             {
                 if (faceRight)
                 {
-                    if (bossTemp.npcPosition.x - angle.x <= ARG[1] + 0.2f && bossTemp.npcPosition.x - angle.x >= ARG[0] - 0.2f)
+                    if (bossTemp.npcPosition.x - angle.x <= range[1] + 0.2f && bossTemp.npcPosition.x - angle.x >= range[0] - 0.2f)
                     {
                         bossTemp.beHurt(skill);
                     }
                 }
                 else
                 {
-                    if (bossTemp.npcPosition.x - angle.x <= -ARG[0] + 0.2f && bossTemp.npcPosition.x - angle.x >= -ARG[1] - 0.2f)
+                    if (bossTemp.npcPosition.x - angle.x <= -range[0] + 0.2f && bossTemp.npcPosition.x - angle.x >= -range[1] - 0.2f)
                     {
                         bossTemp.beHurt(skill);
                     }
