@@ -17,7 +17,7 @@ public class GamePrefabPoolManager : Singleton<GamePrefabPoolManager> {
 	private PrefabPool critPool;
 	private PrefabPool sidestepPool;
 	private PrefabPool npcGetHurtPool;
-	private PrefabPool ReviveTip;
+	private PrefabPool reviveTip;
 	private PrefabPool gameBgLayer;
 	private PrefabPool dropObj;
 	private PrefabPool goNextWave;
@@ -238,14 +238,14 @@ public class GamePrefabPoolManager : Singleton<GamePrefabPoolManager> {
 	}
 
 	private void addReviveTip(string path) {
-		if (!spawnPool._perPrefabPoolOptions.Contains (ReviveTip)) {
-			ReviveTip = new PrefabPool (Resources.Load<Transform> (path));
-			ReviveTip.preloadAmount = 1;
-			ReviveTip.limitInstances = false;
-			ReviveTip.limitFIFO = true;
-			ReviveTip.limitAmount = 1;
-			spawnPool._perPrefabPoolOptions.Add (ReviveTip);
-			PoolManager.Pools ["GamePool"].CreatePrefabPool (ReviveTip);
+		if (!spawnPool._perPrefabPoolOptions.Contains (reviveTip)) {
+			reviveTip = new PrefabPool (Resources.Load<Transform> (path));
+			reviveTip.preloadAmount = 1;
+			reviveTip.limitInstances = false;
+			reviveTip.limitFIFO = true;
+			reviveTip.limitAmount = 1;
+			spawnPool._perPrefabPoolOptions.Add (reviveTip);
+			PoolManager.Pools ["GamePool"].CreatePrefabPool (reviveTip);
 		}
 	}
 
