@@ -31,7 +31,7 @@ public class NPCDispense : MonoBehaviour {
     List<int[]> triggerIds;                                //每波每批怪物的ID
     List<int[]> triggerNums;                             //每波每批怪物的数量
     int triggerCount, hasTrigger;                      //目前怪物触发总数 、已经被触发的怪物批数
-    int sqe;
+    int seq;
     int waveNpcCount;
 
     
@@ -151,7 +151,7 @@ public class NPCDispense : MonoBehaviour {
                                         npc_active[n].Add(npc_sleep[n][0]);
                                         npc_sleep[n].Remove(npc_sleep[n][0]);
                                         NpcController npcScript = npc_active[n][npc_active[n].Count - 1].GetComponent<NpcController>();
-                                        npcScript.setNpcInfo(standPositions[batch][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, triggerPosition[batch], sqe++, n, npc_active[n].Count - 1);
+                                        npcScript.setNpcInfo(standPositions[batch][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, triggerPosition[batch], seq++, n, npc_active[n].Count - 1);
                                         while(GameBgLayerManager.moveSpeed != 0)
                                         {
                                             yield return 1;
@@ -165,7 +165,7 @@ public class NPCDispense : MonoBehaviour {
                         else
                         {
                             BossController npcScript = bossObj.GetComponent<BossController>();
-                            npcScript.setNpcInfo(standPositions[batch][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, sqe++);
+                            npcScript.setNpcInfo(standPositions[batch][j] + GameSceneManager.Instance.levelDistance[0] * 11.36f, seq++);
                         }
                         break;
                     }
@@ -248,7 +248,7 @@ public class NPCDispense : MonoBehaviour {
         }
         wave += 1;
 
-        sqe = 0;
+        seq = 0;
         for (int i = 0; i < npc_active.Count; i++)
         {
             npc_active[i].RemoveRange(0, npc_active[i].Count);

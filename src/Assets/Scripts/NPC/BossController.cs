@@ -136,7 +136,7 @@ public class BossController : MonoBehaviour
 
     }
 
-    public void setNpcInfo(float positionX, int sqe)
+    public void setNpcInfo(float positionX, int seq)
     {
         isActive = true;
         attack_Type = 0;
@@ -148,7 +148,7 @@ public class BossController : MonoBehaviour
             positionX = Singleton<GameSceneManager>.Instance.camTransform.position.x + 6;
         }
 
-        npcPosition = new Vector3(positionX + sqe, -2f, 20f);
+        npcPosition = new Vector3(positionX + seq, -2f, 20f);
         transform.position = npcPosition;
         walkSpeed = -thisNpc.WalkSpeed / 100f;
 

@@ -24,7 +24,7 @@ using DragonBones.Events;
 	private float camPositionX;
 
 	//npc出场扰动
-	private int npcSqeNum;
+	private int npcSeqNum;
 
 	//骨骼动画
 	private Armature[] armatures;
@@ -98,13 +98,13 @@ using DragonBones.Events;
 	}
 
 	//设置npc信息
-	public void setNpcInfo(float positionX, float triggerPositionX, int sqe, int npcKind, int listCount){
+	public void setNpcInfo(float positionX, float triggerPositionX, int seq, int npcKind, int listCount){
 		isActive = true;
 		alreadyDeath = false;
 		npcListKind = npcKind;
 		npcListCount = listCount;
 		//扰动
-		npcSqeNum = sqe;
+		npcSeqNum = seq;
 		atkTime = thisNpc.AtkTime;
 		health = thisNpc.Health;
 		totalHealth = thisNpc.Health;
@@ -132,7 +132,7 @@ using DragonBones.Events;
 			if (positionX + 6f > camPositionX) {
 				positionX = camPositionX - 6f;
 			}
-			npcPosition = new Vector3(positionX-sqe, -2f, sqe+5);
+			npcPosition = new Vector3(positionX-seq, -2f, seq+5);
 			transform.position = npcPosition;
 
 			bloodTransform.position = new Vector3 (positionX, -0.3f, 0);
@@ -145,7 +145,7 @@ using DragonBones.Events;
 			if (positionX < camPositionX + 6f) {
 				positionX = camPositionX + 6f;
 			}
-			npcPosition = new Vector3(positionX+sqe, -2f, sqe+5);
+			npcPosition = new Vector3(positionX+seq, -2f, seq+5);
 			transform.position = npcPosition;
 
 			bloodTransform.position = new Vector3 (positionX, -0.3f, 0);
@@ -263,7 +263,7 @@ using DragonBones.Events;
 	}
 
 	IEnumerator moveObj(){
-		while (npcPosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x > 7 + npcSqeNum) {
+		while (npcPosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x > 7 + npcSeqNum) {
 			if (GameBgLayerManager.moveSpeed.Equals (0f)) {
 				float speed = (npcPosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x) / 1;
 				float i = Time.deltaTime * speed;
@@ -352,10 +352,10 @@ using DragonBones.Events;
 			} 
 		}
 
-		float off = npcSqeNum *0.3f + Random.Range (-5, 6) / 20f;
+		float off = npcSeqNum *0.3f + Random.Range (-5, 6) / 20f;
 
 		if (off > 1) {
-			off = Random.Range (-5, 6) / 20f + npcSqeNum / 20f;
+			off = Random.Range (-5, 6) / 20f + npcSeqNum / 20f;
 		}
 		if (faceRight) {
 			npcPosition.x = AngleManager.anglePosition.x - 2.5f - off;
