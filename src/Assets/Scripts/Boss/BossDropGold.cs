@@ -25,14 +25,14 @@ public class BossDropGold : MonoBehaviour {
 	/// <returns>The left.</returns>
 	IEnumerator moveLeft(){
 
-		int rom = Random.Range (1, 10);
+		int roll = Random.Range (1, 10);
 		float i = 0; 
 		float time = 0.8f;
 
 		double rate = 1 / time;
 		while (i < 0.4f) {
 			i += (float)(Time.deltaTime * rate);
-			transform.position = new Vector3(transform.position.x - 0.04f * (1 + rom / 10f),
+			transform.position = new Vector3(transform.position.x - 0.04f * (1 + roll / 10f),
 				Vector3.Lerp (transform.position, new Vector3 (0, 0.5f, 0), Tween.easeOutBack (0, 1, i)).y, 
 				transform.position.z);
 			yield return 0;
@@ -44,7 +44,7 @@ public class BossDropGold : MonoBehaviour {
 		Vector3 startPosition = transform.position;
 		while (i < 1) {
 			i += (float)(Time.deltaTime * rate);
-			transform.position = new Vector3(transform.position.x - 0.04f * (1 + rom / 10f),
+			transform.position = new Vector3(transform.position.x - 0.04f * (1 + roll / 10f),
 				Vector3.Lerp (startPosition, new Vector3 (0, -2.5f, 0), Tween.easeOutBounceStyle1 (0, 1, i)).y, 
 				transform.position.z);
 			yield return 0;
@@ -73,9 +73,9 @@ public class BossDropGold : MonoBehaviour {
 		}
 		transform.position = new Vector3(3.44f + Singleton<GameSceneManager>.Instance.camTransform.position.x, 2.93f, startPosition.z);
 		yield return 0;
-		rom = Random.Range (40, 61);
-		AngleInfo.Angle.Gold += rom;
-		Singleton<GameSceneManager>.Instance.UpdateGetGold (rom);
+		roll = Random.Range (40, 61);
+		AngleInfo.Angle.Gold += roll;
+		Singleton<GameSceneManager>.Instance.UpdateGetGold (roll);
 		Singleton<GamePrefabPoolManager>.Instance.spawnPool.Despawn (transform);
 	}
 
@@ -86,14 +86,14 @@ public class BossDropGold : MonoBehaviour {
 	/// <returns>The right.</returns>
 	IEnumerator moveRight(){
 
-		int rom = Random.Range (1, 10);
+		int roll = Random.Range (1, 10);
 		float i = 0; 
 		float time = 0.8f;
 
 		double rate = 1 / time;
 		while (i < 0.5f) {
 			i += (float)(Time.deltaTime * rate);
-			transform.position = new Vector3(transform.position.x + 0.04f * (1 + rom / 10f),
+			transform.position = new Vector3(transform.position.x + 0.04f * (1 + roll / 10f),
 				Vector3.Lerp (transform.position, new Vector3 (0, 0.5f, 0), Tween.easeOutBack (0, 1, i)).y, 
 				transform.position.z);
 			yield return 0;
@@ -105,7 +105,7 @@ public class BossDropGold : MonoBehaviour {
 		Vector3 startPosition = transform.position;
 		while (i < 1) {
 			i += (float)(Time.deltaTime * rate);
-			transform.position = new Vector3(transform.position.x + 0.04f * (1 + rom / 10f),
+			transform.position = new Vector3(transform.position.x + 0.04f * (1 + roll / 10f),
 				Vector3.Lerp (startPosition, new Vector3 (0, -2.5f, 0), Tween.easeOutBounceStyle1 (0, 1, i)).y, 
 				transform.position.z);
 			yield return 0;
@@ -133,9 +133,9 @@ public class BossDropGold : MonoBehaviour {
 			yield return 0;
 		}
 		transform.position = new Vector3(3.44f + Singleton<GameSceneManager>.Instance.camTransform.position.x, 2.93f, startPosition.z);
-		rom = Random.Range (40, 61);
-		AngleInfo.Angle.Gold += rom;
-		Singleton<GameSceneManager>.Instance.UpdateGetGold (rom);
+		roll = Random.Range (40, 61);
+		AngleInfo.Angle.Gold += roll;
+		Singleton<GameSceneManager>.Instance.UpdateGetGold (roll);
 		Singleton<GamePrefabPoolManager>.Instance.spawnPool.Despawn (transform);
 	}
 }
