@@ -12,11 +12,11 @@ public class BaojiNumPre : MonoBehaviour {
 	{
 		float temp = 0f;
 		float dur = 0.7f;
-		double rater = 1 / dur;
+		double rate = 1 / dur;
 
 		while (temp < 1)
 		{
-			temp = temp + (float)(Time.deltaTime * rater);
+			temp = temp + (float)(Time.deltaTime * rate);
 			transform.localScale = Vector3.Lerp (Vector3.zero,new Vector3(1.2f,1.2f,1),Tween.easeOutBounceStyle1 (0, 1, temp));
 			yield return 0;
 		}
@@ -24,10 +24,10 @@ public class BaojiNumPre : MonoBehaviour {
 		transform.localScale = new Vector3 (1.2f, 1.2f, 1f);
 		temp = 0f;
 		dur = 0.3f;
-		rater = 1 / dur;
+		rate = 1 / dur;
 		while (temp < 1)
 		{
-			temp = temp + (float)(Time.deltaTime * rater);
+			temp = temp + (float)(Time.deltaTime * rate);
 			transform.localScale = Vector3.Lerp (new Vector3(1.2f,1.2f,1),new Vector3(1,1,1),Tween.easeOutBounceStyle1 (0, 1, temp));
 			yield return 0;
 		}
@@ -35,12 +35,12 @@ public class BaojiNumPre : MonoBehaviour {
 
 		temp = 0f;
 		dur = 1.5f;
-		rater = 1 / dur;
+		rate = 1 / dur;
 
 		Vector3 startPosition = transform.localPosition;
 		while (temp < 1)
 		{
-			temp = temp + (float)(Time.deltaTime * rater);
+			temp = temp + (float)(Time.deltaTime * rate);
 			transform.localPosition = Vector3.Lerp (startPosition,startPosition + new Vector3(0,1.5f,0),Tween.easeOutBack(0,1, temp));
 			spriteRenderer.color = numObjects [0].color = numObjects [4].color = numObjects [3].color = numObjects [2].color = numObjects [1].color = Color.Lerp (new Color (1, 1, 1, 1), new Color (1, 1, 1, 0), Tween.easeOutBack (0, 1, temp));
 			yield return 0;
