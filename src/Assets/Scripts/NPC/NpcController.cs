@@ -24,7 +24,7 @@ using DragonBones.Events;
 	private float camPositionX;
 
 	//npc出场扰动
-	private int npcSqeNum;
+	private int npcSeqNum;
 
 	//骨骼动画
 	private Armature[] armatures;
@@ -45,7 +45,7 @@ using DragonBones.Events;
 	private int npcListKind;
 	private int npcListCount;
 	private NpcController npcController;
-	private float booldNum = 10f;
+	private float bloodNum = 10f;
 
 	//骨骼动画监听
 	Com.Viperstudio.Events.EventDispatcher.EventHandler eventHandler;
@@ -98,13 +98,13 @@ using DragonBones.Events;
 	}
 
 	//设置npc信息
-	public void setNpcInfo(float positionX, float traggerPositionX, int sqe, int npcKind, int listCount){
+	public void setNpcInfo(float positionX, float triggerPositionX, int seq, int npcKind, int listCount){
 		isActive = true;
 		alreadyDeath = false;
 		npcListKind = npcKind;
 		npcListCount = listCount;
 		//扰动
-		npcSqeNum = sqe;
+		npcSeqNum = seq;
 		atkTime = thisNpc.AtkTime;
 		health = thisNpc.Health;
 		totalHealth = thisNpc.Health;
@@ -127,12 +127,12 @@ using DragonBones.Events;
 
 		camPositionX = Singleton<GameSceneManager>.Instance.camTransform.position.x;
 
-		if (positionX < traggerPositionX) {
+		if (positionX < triggerPositionX) {
 			faceRight = true;
 			if (positionX + 6f > camPositionX) {
 				positionX = camPositionX - 6f;
 			}
-			npcPosition = new Vector3(positionX-sqe, -2f, sqe+5);
+			npcPosition = new Vector3(positionX-seq, -2f, seq+5);
 			transform.position = npcPosition;
 
 			bloodTransform.position = new Vector3 (positionX, -0.3f, 0);
@@ -145,7 +145,7 @@ using DragonBones.Events;
 			if (positionX < camPositionX + 6f) {
 				positionX = camPositionX + 6f;
 			}
-			npcPosition = new Vector3(positionX+sqe, -2f, sqe+5);
+			npcPosition = new Vector3(positionX+seq, -2f, seq+5);
 			transform.position = npcPosition;
 
 			bloodTransform.position = new Vector3 (positionX, -0.3f, 0);
@@ -263,7 +263,7 @@ using DragonBones.Events;
 	}
 
 	IEnumerator moveObj(){
-		while (npcPosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x > 7 + npcSqeNum) {
+		while (npcPosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x > 7 + npcSeqNum) {
 			if (GameBgLayerManager.moveSpeed.Equals (0f)) {
 				float speed = (npcPosition.x - Singleton<GameSceneManager>.Instance.camTransform.position.x) / 1;
 				float i = Time.deltaTime * speed;
@@ -309,7 +309,7 @@ using DragonBones.Events;
 	}
 	//npc处于飞行表现时移动的特效
 	private bool canMove = false;
-	void dealNpcBehaverPos(){
+	void dealNpcBehaviorPos(){
 		if (canMove) {
 			if (currentArmature.Equals ("l_fly")) {
 				npcPosition += new Vector3 (Time.deltaTime * 6, 0, 0);
@@ -321,14 +321,14 @@ using DragonBones.Events;
 
 	//跟随场景移动
 	void followPosition(){
-		dealNpcBehaverPos ();
+		dealNpcBehaviorPos ();
 		npcPosition += new Vector3 (walkSpeed *Time.deltaTime * 40f, 0, 0); 
 		if (npcBeHurt != null) {
 			npcBeHurt.transform.position = new Vector3 (npcPosition.x, npcPosition.y + 0.6f, 0);
 		}
 		transform.position = npcPosition;
 
-		bloodTransform.position = new Vector3 (npcPosition.x + (0.3f - booldNum * 0.03f), npcPosition.y + 1.7f, npcPosition.z);
+		bloodTransform.position = new Vector3 (npcPosition.x + (0.3f - bloodNum * 0.03f), npcPosition.y + 1.7f, npcPosition.z);
 		bloodBgTransform.position = new Vector3 (npcPosition.x, npcPosition.y + 1.7f, npcPosition.z);
 		(armatures [oldOne].Display as UnityArmatureDisplay).Display.transform.position = npcPosition;
 	}
@@ -352,10 +352,10 @@ using DragonBones.Events;
 			} 
 		}
 
-		float off = npcSqeNum *0.3f + Random.Range (-5, 6) / 20f;
+		float off = npcSeqNum *0.3f + Random.Range (-5, 6) / 20f;
 
 		if (off > 1) {
-			off = Random.Range (-5, 6) / 20f + npcSqeNum / 20f;
+			off = Random.Range (-5, 6) / 20f + npcSeqNum / 20f;
 		}
 		if (faceRight) {
 			npcPosition.x = AngleManager.anglePosition.x - 2.5f - off;
@@ -502,8 +502,8 @@ using DragonBones.Events;
 	}
 		
 	void drawBlood(int health){
-		float num = (float)health * 10f / (float)totalHealth;
-		booldNum = num;
+		float num = health * 10f / totalHealth;
+		bloodNum = num;
 		if (num <= 0) {
 			bloodTransform.localScale = Vector3.zero;
 		} else if (num < 10) {
@@ -548,9 +548,9 @@ using DragonBones.Events;
 			SoundManager.getInstance ().Play (SoundInfo.getMusicName (17));
 		}
 
-		SkillInfo showSkill = ReadConfigureInfo.ReadSkillInfo(thisNpc.SkillIds[0]);
-		int rat = Random.Range (1, 100);
-		if (rat < AngleInfo.Angle.Sidestep / 100) {
+		SkillInfo skillInfo = ReadConfigureInfo.ReadSkillInfo(thisNpc.SkillIds[0]);
+		int chance = Random.Range (1, 100);
+		if (chance < AngleInfo.Angle.Sidestep / 100) {
 			Debug.Log ("ShanBiPre");
 
 			shanBiObj = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("ShanBiPre").gameObject;
@@ -558,24 +558,24 @@ using DragonBones.Events;
 		} else {
 			////怪物伤害公式=transform（终极攻击力-（主角保护力/2.5）*攻击技能系数*常数（10，11）/10）*常数（0.6）
 
-			int showHurt = 0;
-			int rat2 = Random.Range (9, 12);
+			int damage = 0;
+			int roll = Random.Range (9, 12);
 			if (thisNpc.AttackLevel > AngleInfo.Angle.ProtectLevel / 2.5f + 1) {
 				if (AngleInfo.Angle.Effective >= Singleton<GameSceneManager>.Instance.currentLevelInfo.FightValue) {
-					showHurt = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * showSkill.HurtRatio * rat2 / 10 * 0.6f);
+					damage = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * skillInfo.HurtRatio * roll / 10 * 0.6f);
 				} else {
-					showHurt = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * showSkill.HurtRatio * rat2 / 10);
+					damage = (int)((thisNpc.AttackLevel - AngleInfo.Angle.ProtectLevel / 2.5f) * skillInfo.HurtRatio * roll / 10);
 				}
 			} else {
-				showHurt = 1;
+				damage = 1;
 			}
 
-			rat2 = Random.Range (0, 100);
-			if (rat2 < thisNpc.Crit / 100) {
-				showHurt *= 2;
-				Singleton<GameSceneManager>.Instance.angleManager.setHurtValue (showHurt);
+			roll = Random.Range (0, 100);
+			if (roll < thisNpc.Crit / 100) {
+				damage *= 2;
+				Singleton<GameSceneManager>.Instance.angleManager.setHurtValue (damage);
 			} else {				
-				Singleton<GameSceneManager>.Instance.angleManager.setHurtValue (showHurt);
+				Singleton<GameSceneManager>.Instance.angleManager.setHurtValue (damage);
 			}
 		}
 	}
@@ -617,7 +617,7 @@ using DragonBones.Events;
 		}else if(requestState.Equals(6)){
 			doFly ();
 		}else if(requestState.Equals(7)){
-			changeDirctory ();
+			changeDirection ();
 		}
 	}
 	//受到技能的攻击
@@ -637,8 +637,8 @@ using DragonBones.Events;
 	//受到伤害
 	private void beHurt(SkillInfo skill,int hitCount){
 			attackSkill = skill;
-			int rat = Random.Range (0, 100);
-			if (rat < thisNpc.Sidestep / 100) {
+			int chance = Random.Range (0, 100);
+			if (chance < thisNpc.Sidestep / 100) {
 				shanBiObj = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("ShanBiPre").gameObject;
 				shanBiObj.transform.position = new Vector3 (npcPosition.x, -0.6f, 0);
 			} else {
@@ -650,49 +650,49 @@ using DragonBones.Events;
 					//第一次计算时就置为1
 					NPCDispense.DH_count = 1;
 				}
-				int showHurt = 0;
+				int damage = 0;
 				//怪物伤害公式=transform（终极攻击力-（主角保护力/2.5）*攻击技能系数*常数（10，11）/10）*常数（0.6）
 				if (AngleInfo.Angle.AttackLevel > thisNpc.ProtectLevel / 2.5f + 1) {
-					int rat2 = Random.Range (9, 12);
+					int roll = Random.Range (9, 12);
 					if (AngleInfo.Angle.Effective >= Singleton<GameSceneManager>.Instance.currentLevelInfo.FightValue) {
-						showHurt = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * rat2 / 10);
+						damage = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * roll / 10);
 					} else {
-						showHurt = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * rat2 / 10 * 0.6f);
+						damage = (int)((AngleInfo.Angle.AttackLevel - thisNpc.ProtectLevel / 2.5f) * attackSkill.HurtRatio * roll / 10 * 0.6f);
 					}
-					if (showHurt < 1) {
-						showHurt = 1;
+					if (damage < 1) {
+						damage = 1;
 					}
 				} else {
-					showHurt = 1;
+					damage = 1;
 				}
 					
-				rat = Random.Range (0, 100);
-				if (rat < AngleInfo.Angle.Crit / 100) {
+				chance = Random.Range (0, 100);
+				if (chance < AngleInfo.Angle.Crit / 100) {
 					if (Singleton<GameSceneManager>.Instance.taskInfo.Type.Equals (9)) {
 						Singleton<GameSceneManager>.Instance.updateTaskProgress (1, 0);
 					}
-					showHurt *= 2;
-					health -= showHurt;
+					damage *= 2;
+					health -= damage;
 					if (health < 0) {
 						health = 0;
 					}
 					dealHit (skill, hitCount);
 					baojiNpc = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("BaojiPre").gameObject;
 					baojiNpc.transform.position = new Vector3 (npcPosition.x, 0, -2f);
-					baojiNpc.GetComponent<BaojiNumPre> ().drawNum (showHurt, -0.6f,Singleton<GameSceneManager>.Instance.npcDispense .critNums);
+					baojiNpc.GetComponent<BaojiNumPre> ().drawNum (damage, -0.6f,Singleton<GameSceneManager>.Instance.npcDispense .critNums);
 				} else {
-					health -= showHurt;
+					health -= damage;
 					if (health < 0) {
 						health = 0;
 					}
 					dealHit (skill, hitCount);
 					//玩家造成伤害数值任务
 					if (Singleton<GameSceneManager>.Instance.taskInfo.Type.Equals (8))
-						Singleton<GameSceneManager>.Instance.updateTaskProgress (showHurt,0);
+						Singleton<GameSceneManager>.Instance.updateTaskProgress (damage,0);
 					hurtNpc = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("HurtNumPre").gameObject;
 					hurtNpc.transform.position = new Vector3 (npcPosition.x, 0, -2f);
-					hitScript = hurtNpc.GetComponent ("HurtNum") as HurtNum;
-					hitScript.drawNum (showHurt, 0,Singleton<GameSceneManager>.Instance.npcDispense .hurtNums);
+					hitScript = hurtNpc.GetComponent<HurtNum> ();
+					hitScript.drawNum (damage, 0,Singleton<GameSceneManager>.Instance.npcDispense .hurtNums);
 				}
 				drawBlood (health);
 			}
@@ -754,8 +754,8 @@ using DragonBones.Events;
 			}
 
 			//受伤表现
-			int ra = Random.Range (0, 100);
-			if (ra < 30) {
+			int chance = Random.Range (0, 100);
+			if (chance < 30) {
 				npcBeHurt = Singleton<GamePrefabPoolManager>.Instance.spawnPool.Spawn ("NpcBeHit").gameObject;
 				npcBeHurt.transform.position = new Vector3 (npcPosition.x, npcPosition.y +0.6f, 0);
 			}
@@ -839,7 +839,7 @@ using DragonBones.Events;
 	}
 
 	//改变方向
-	void changeDirctory(){
+	void changeDirection(){
 		if (!faceRight) {
 			if (currentArmature != "l_walk") {
 				walkSpeed = -thisNpc.WalkSpeed / 100f;
@@ -863,19 +863,19 @@ using DragonBones.Events;
 	void setDropPropInfo(int id, List<int> propIds, List<int> propNums){
 		DropPropInfo dp = ReadConfigureInfo.ReadDropInfo (id);
 		for (int i = 0; i < dp.NormalDrops.Length; i++) {
-			int rat = Random.Range (0, 10000);
-			if (rat < dp.NormalDrops [i].DropProbability) {
+			int roll = Random.Range (0, 10000);
+			if (roll < dp.NormalDrops [i].DropProbability) {
 				propIds.Add (dp.NormalDrops [i].Id);
 				propNums.Add (dp.NormalDrops [i].DropNum);
 				break;
 			}
 		}
 		for (int i = 0; i < dp.MutexPorps.Count; i++) {
-			int rat = Random.Range (0, 10000);
-			int ratNum = 0;
+			int roll = Random.Range (0, 10000);
+			int probabilityAdd = 0;
 			for (int j = 0; j < dp.MutexPorps[i].Length; j++) {
-				ratNum += dp.MutexPorps[i][j].DropProbability;
-				if (rat < ratNum) {
+				probabilityAdd += dp.MutexPorps[i][j].DropProbability;
+				if (roll < probabilityAdd) {
 					propIds.Add (dp.MutexPorps[i][j].Id);
 					propNums.Add (dp.MutexPorps[i][j].DropNum);
 					break;
