@@ -40,11 +40,11 @@ public class ManualTip : MonoBehaviour
 	{
 		while( PlayerPrefs.GetInt("startRevivorManual") > 0)
 		{
-			if(MapManager.temp <= 10 * 60)
+			if(MapManager.manualElapsed <= 10 * 60)
 			{
 				if(PlayerPrefs.GetInt("AngelManual") < 5)
 				{
-					updateManualTime( 10*60  - MapManager.temp);
+					updateManualTime( 10*60  - MapManager.manualElapsed);
 				}
 				else initManulInfo();
 			}

@@ -41,7 +41,7 @@ public class MapManager : MonoBehaviour
     //当前战力值   
     public static int fightValue;
     private int loadProgress;
-    public static int temp;
+    public static int manualElapsed;
     /*滑动*/
     private float/*惯性*/ scrollPositionX = 0f, scrollVelocity = 0f;//上一帧与当前帧滑动的距离
     private float timeTouchPhaseEnded = 0f;//滑动的到位时间
@@ -462,20 +462,20 @@ public class MapManager : MonoBehaviour
     }
     public IEnumerator updateManual()
     {
-        int nowTime = 0, startTime = int.Parse(PlayerPrefs.GetString("ReviveManulTime")); temp = 0;
+        int nowTime = 0, startTime = int.Parse(PlayerPrefs.GetString("ReviveManulTime")); manualElapsed = 0;
         while (PlayerPrefs.GetInt("startRevivorManual") > 0)
         {
             nowTime = int.Parse(DateTime.Now.ToString("ddHHmmss"));
-            temp = ((nowTime / 1000000) - (startTime / 1000000) + (nowTime < startTime ? DateTime.Now.AddDays(-DateTime.Now.Day).Day : 0)) * 24 * 3600 //日, 跨月时加上上个月的天数
+            manualElapsed = ((nowTime / 1000000) - (startTime / 1000000) + (nowTime < startTime ? DateTime.Now.AddDays(-DateTime.Now.Day).Day : 0)) * 24 * 3600 //日, 跨月时加上上个月的天数
                                            + ((nowTime % 1000000 / 10000) - (startTime % 1000000 / 10000)) * 3600//时
                                            + ((nowTime % 1000000 % 10000 / 100) - (startTime % 1000000 % 10000 / 100)) * 60//分
                                            + (nowTime % 1000000 % 10000 % 100 - startTime % 1000000 % 10000 % 100);//秒
-            temp += PlayerPrefs.GetInt("AlreadyCountTime");//已经过去的秒数加上现在的秒数
-            if (temp <= 600)
+            manualElapsed += PlayerPrefs.GetInt("AlreadyCountTime");//已经过去的秒数加上现在的秒数
+            if (manualElapsed <= 600)
             {
                 if (PlayerPrefs.GetInt("AngelManual") < 5)
                 {
-                    topMgr.updateManualTime(600 - temp);
+                    topMgr.updateManualTime(600 - manualElapsed);
                 }
                 else
                 {
@@ -485,14 +485,14 @@ public class MapManager : MonoBehaviour
             }
             else
             {
-                if ((PlayerPrefs.GetInt("AngelManual") + temp / 600) > 5)
+                if ((PlayerPrefs.GetInt("AngelManual") + manualElapsed / 600) > 5)
                 {
                     PlayerPrefs.SetInt("AngelManual", 5);
                 }
                 else
                 {
-                    PlayerPrefs.SetInt("AngelManual", PlayerPrefs.GetInt("AngelManual") + (temp / 600));
-                    PlayerPrefs.SetInt("AlreadyCountTime", temp % 600);
+                    PlayerPrefs.SetInt("AngelManual", PlayerPrefs.GetInt("AngelManual") + (manualElapsed / 600));
+                    PlayerPrefs.SetInt("AlreadyCountTime", manualElapsed % 600);
                 }
                 topMgr.initManulInfo();
                 if (PlayerPrefs.GetInt("AngelManual") < 5)
