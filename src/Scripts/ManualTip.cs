@@ -91,11 +91,11 @@ public class ManualTip : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.3f);
 		Singleton<MapPrefabPoolManager>.Instance.addPool("GetDropDesc");
-		GameObject inviteErrorTip =Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("GetDropDesc").gameObject;
-		inviteErrorTip.transform.parent = this.transform.parent;	
-		inviteErrorTip.GetComponent<RectTransform>().localPosition = Vector3.zero;
-		inviteErrorTip.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
-		inviteErrorTip.GetComponent<GetDropDesc>().initInfo(choice_type > 0 ? "获得体力5点":"获得体力1点");
+		GameObject dropDesc =Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("GetDropDesc").gameObject;
+		dropDesc.transform.parent = this.transform.parent;	
+		dropDesc.GetComponent<RectTransform>().localPosition = Vector3.zero;
+		dropDesc.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+		dropDesc.GetComponent<GetDropDesc>().initInfo(choice_type > 0 ? "获得体力5点":"获得体力1点");
 	}
 	public void BtnBuyClick()
 	{
@@ -113,11 +113,11 @@ public class ManualTip : MonoBehaviour
 				else 
 					dimaonsCount.color = ColorUtil._waite;
 				currentDiamons.text = AngleInfo.Angle.Diamonds + "";
-				GameObject assignment =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity ) as GameObject;
-				assignment.transform.parent = this.transform.parent;
-				assignment.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
-				assignment.GetComponent<RectTransform>().localPosition = Vector3.zero;
-				assignment.GetComponent<SignRewardTip>().initInfo(9);
+				GameObject rewardTip =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity ) as GameObject;
+				rewardTip.transform.parent = this.transform.parent;
+				rewardTip.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+				rewardTip.GetComponent<RectTransform>().localPosition = Vector3.zero;
+				rewardTip.GetComponent<SignRewardTip>().initInfo(9);
 				StartCoroutine(showDesc());
 				
 			}
@@ -147,11 +147,11 @@ public class ManualTip : MonoBehaviour
 				else 
 					dimaonsCount.color = ColorUtil._waite;
 				currentDiamons.text = AngleInfo.Angle.Diamonds + "";
-				GameObject assignment =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity ) as GameObject;
-				assignment.transform.parent = this.transform.parent;
-				assignment.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
-				assignment.GetComponent<RectTransform>().localPosition = Vector3.zero;
-				assignment.GetComponent<SignRewardTip>().initInfo(8);
+				GameObject rewardTip =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity ) as GameObject;
+				rewardTip.transform.parent = this.transform.parent;
+				rewardTip.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+				rewardTip.GetComponent<RectTransform>().localPosition = Vector3.zero;
+				rewardTip.GetComponent<SignRewardTip>().initInfo(8);
 				StartCoroutine(showDesc());
 				//获得体力1点
 			}
