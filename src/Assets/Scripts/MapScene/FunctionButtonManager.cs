@@ -277,10 +277,10 @@ public class FunctionButtonManager : MonoBehaviour{
 	}
 
 	public void onAboutClick(){
-		GameObject wingTip=(GameObject)Instantiate(
+		GameObject aboutTip=(GameObject)Instantiate(
 				Resources.Load<GameObject>("Prefab/AboutTip"), Vector3.zero, Quaternion.identity) as GameObject;
-		wingTip.transform.parent = this.transform.parent;
-		wingTip.GetComponent<RectTransform>().localPosition = Vector3.zero;
-		wingTip.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+		aboutTip.transform.parent = this.transform.parent;
+		aboutTip.GetComponent<RectTransform>().localPosition = Vector3.zero;
+		aboutTip.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 	}
 }
