@@ -277,7 +277,7 @@ public class FunctionButtonManager : MonoBehaviour{
 	}
 
 	public void onAboutClick(){
-		GameObject aboutTip=(GameObject)Instantiate(
+		GameObject aboutTip=Instantiate(
 				Resources.Load<GameObject>("Prefab/AboutTip"), Vector3.zero, Quaternion.identity) as GameObject;
 		aboutTip.transform.parent = this.transform.parent;
 		aboutTip.GetComponent<RectTransform>().localPosition = Vector3.zero;
