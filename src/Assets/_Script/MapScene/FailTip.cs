@@ -23,7 +23,7 @@ public class FailTip : MonoBehaviour
         {
             if (!PlayerPrefs.HasKey("showFailTip"))
             {
-                StartCoroutine(showHealthTip());
+                StartCoroutine(showGuideTip());
             }
             btnObj1.SetActive(true);
             btnObj2.SetActive(true);
@@ -47,8 +47,8 @@ public class FailTip : MonoBehaviour
         AudioManager.getInstance().Play(SoundInfo.getMusicName(2));
     }
 
-    //显示饮食引导提示
-    private IEnumerator showHealthTip()
+    //显示失败引导提示
+    private IEnumerator showGuideTip()
     {
         yield return new WaitForSeconds(1.5f);
         PlayerPrefs.SetInt("showFailTip",1);
