@@ -14,10 +14,10 @@ public class BoxTipManager : MonoBehaviour {
 	public void OnButtonClick(){
 		boxObj.SetActive (false);
 		propObj.SetActive (true);
-		StartCoroutine (wati ());
+		StartCoroutine (wait ());
 	}
 
-	IEnumerator wati(){
+	IEnumerator wait(){
 		yield return new WaitForSeconds (1f);
 		propObj.SetActive (false);
 		Application.LoadLevel ("ResultScene");
