@@ -14,7 +14,7 @@ public class TipLineAnim : MonoBehaviour {
 	
 	IEnumerator anim(){
 	yield return new WaitForSeconds(0.3f);
-		float tempNum = 0.2f;
+		float alphaStep = 0.2f;
 		while(true){
 			if (off_set > 1.4) {
 				off_set = 0.6f;
@@ -23,20 +23,20 @@ public class TipLineAnim : MonoBehaviour {
 					lineRenderer[i].color = new Color(1,1,1,off_set);
 				}
 			} else if (off_set >= 1) {
-				off_set += tempNum;
+				off_set += alphaStep;
 				for(int i=0;i<lineRenderer.Length;i++)
 				{
 					lineRenderer[i].color = new Color(1,1,1,1.8f-off_set);
 				}
 			} else if(off_set > 0.4f) {
-				off_set += tempNum;
+				off_set += alphaStep;
 				for(int i=0;i<lineRenderer.Length;i++)
 				{
 					lineRenderer[i].color = new Color(1,1,1,off_set);
 				}
 			} else {
 
-				off_set += tempNum;
+				off_set += alphaStep;
 				for(int i=0;i<lineRenderer.Length;i++)
 				{
 					lineRenderer[i].color = new Color(1,1,1,off_set);
