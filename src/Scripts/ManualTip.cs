@@ -169,7 +169,7 @@ public class ManualTip : MonoBehaviour
 		{
 			MapTopInfo.onTipState = false;
 		}
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn(this.transform);
 	}
 
@@ -181,7 +181,7 @@ public class ManualTip : MonoBehaviour
 			dimaonsCount.color = ColorUtil._red;
 		else 
 			dimaonsCount.color = ColorUtil._waite;
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		choiceImg.GetComponent<RectTransform>().localPosition = new Vector3(-110,4,0);
 	}
 
@@ -193,7 +193,7 @@ public class ManualTip : MonoBehaviour
 			dimaonsCount.color = ColorUtil._red;
 		else
 			dimaonsCount.color = ColorUtil._waite;
-        SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
+        SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		choiceImg.GetComponent<RectTransform>().localPosition = new Vector3(172,4,0);
 	}
 }

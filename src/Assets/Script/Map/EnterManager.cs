@@ -71,7 +71,7 @@ public class EnterManager : MonoBehaviour
     /// </summary>
     public void BtnCloseClick()
     {
-        SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
+        SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
         MapManager.canTouch = true;
         Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn(this.transform);
     }
