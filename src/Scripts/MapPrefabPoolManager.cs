@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using System.Collections.Generic;
 using PathologicalGames;
 
 public class MapPrefabPoolManager : Singleton<MapPrefabPoolManager> {
@@ -1718,6 +1717,4 @@ public class MapPrefabPoolManager : Singleton<MapPrefabPoolManager> {
     void Start () {
         spawnPool = PoolManager.Pools["MapPool"];
 	}
-
-    static Dictionary<string,int> dh;
 }
