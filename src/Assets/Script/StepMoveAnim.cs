@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class StepMoveAnim : MonoBehaviour {
-    float off = 0.1f,startTime,time,start_y,rom,off_y;
+    float off = 0.1f,startTime,time,start_y,off_y;
 
     // Use this for initialization
     void Start () {
