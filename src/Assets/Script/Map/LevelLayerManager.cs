@@ -16,7 +16,6 @@ public class LevelLayerManager : MonoBehaviour {
 	public GameObject loadPart;
 	float offY;
 
-	GameObject guideObj;
 	GameObject arrow_down;
 
 	bool onload_status;

@@ -13,7 +13,6 @@ public class MapTopInfo : MonoBehaviour
     public static bool updateInfo = false;   //金钱发生变化的时候需要更新
 
     private GameObject buyGoldMgr;
-    private GameObject shopView;
 
 
     void Start()

@@ -3,9 +3,6 @@ using System.Collections;
 
 public class MovieManager : MonoBehaviour
 {
-    RaycastHit2D hit;
-    Vector3 inputPos;
-
     void Start()
     {
         StartCoroutine(playMovie());
