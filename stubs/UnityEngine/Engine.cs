@@ -83,18 +83,6 @@ namespace UnityEngine
             }
         }
 
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t;
-                try { t = a.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x)); }
-                catch (ReflectionTypeLoadException) { continue; }
-                if (t != null) return t;
-            }
-            return null;
-        }
-
         // ---- messages ----
 
         private static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();

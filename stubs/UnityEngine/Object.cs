@@ -107,18 +107,6 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (c.GetType().Name == type && !c.destroyed) return c;
-            if (placeholder)
-            {
-                Type t = Engine.FindType(type);
-                if (t != null) return AddComponent(t);
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
