@@ -80,7 +80,7 @@ public class BossLevelManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// post Lovel the pass animation
+	/// 过关动画: 底座上的过关特效, 再依次打开三个小台阶
 	/// </summary>
 	/// <returns>The animation.</returns>
 	IEnumerator passAnim(){
@@ -126,7 +126,7 @@ public class BossLevelManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Globles the light anim.
+	/// 灯光动画: 胜利回来时先放过关特效, 再点亮, 并放上当前关卡标记
 	/// </summary>
 	/// <returns>The light anim.</returns>
 	IEnumerator lightAnim(){
