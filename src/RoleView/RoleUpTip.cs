@@ -140,7 +140,7 @@ public class RoleUpTip : MonoBehaviour {
 		{
 			PlayerPrefs.DeleteKey("RoleUpTip");
 			GameObject tipClick = Instantiate (Resources.Load<GameObject> ("Prefab/MapPool/RoleUpTipClick"), Vector3.zero,
-	                                         Quaternion.identity) as GameObject;
+	                                         Quaternion.identity);
 			tipClick.transform.parent = this.transform.parent;
 
 			tipClick.transform.localScale = new Vector3 (1, 1, 1);

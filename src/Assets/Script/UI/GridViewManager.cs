@@ -128,7 +128,7 @@ public class GridViewManager : MonoBehaviour {
 		if(PlayerPrefs.HasKey("guideProp")){
 			if(PlayerPrefs.GetInt("guideProp").Equals(1) && orderprops.Count > 0){
 				PlayerPrefs.DeleteKey("guideProp");
-				GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/PropLookGuide"), Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/PropLookGuide"), Vector3.zero, Quaternion.identity);
 				tip.transform.parent = viewContent.transform.parent.parent.parent;
 				tip.transform.localScale = new Vector3(1f, 1f, 1f);
 				tip.transform.localPosition = new Vector3(-4, 5, 0);

@@ -82,7 +82,7 @@ public class AngelInfoPart : MonoBehaviour
             if (PlayerPrefs.GetInt("guideRoleUp").Equals(1))
             {
                 PlayerPrefs.DeleteKey("guideRoleUp");
-                GameObject tip = (GameObject)Instantiate((GameObject)Resources.Load<GameObject>("Prefab/MapPool/RoleUpClickGuide"), Vector3.zero, Quaternion.identity);
+                GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/RoleUpClickGuide"), Vector3.zero, Quaternion.identity);
                 tip.transform.parent = this.transform.parent.parent;
                 tip.transform.localScale = new Vector3(1, 1, 1);
                 tip.transform.localPosition = Vector3.zero;
@@ -265,7 +265,7 @@ public class AngelInfoPart : MonoBehaviour
             if (wear)
             {
                 initDecorationData();
-                GameObject tipObj = (GameObject)Instantiate((GameObject)Resources.Load<GameObject>("Prefab/AnimPrefab/wearDecorationPre"), new Vector3(0, 0, 0), Quaternion.identity);
+                GameObject tipObj = Instantiate(Resources.Load<GameObject>("Prefab/AnimPrefab/wearDecorationPre"), new Vector3(0, 0, 0), Quaternion.identity);
                 tipObj.transform.parent = btn_props[propInfo.DecorationID - 1].transform;
                 tipObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                 tipObj.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
@@ -280,7 +280,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             initDecorationData();
             roleViewScript.gridViewScript.changeItem(propInfo, roleViewScript.clickSequence);
-            GameObject tipObj = (GameObject)Instantiate((GameObject)Resources.Load<GameObject>("Prefab/AnimPrefab/wearDecorationPre"), new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject tipObj = Instantiate(Resources.Load<GameObject>("Prefab/AnimPrefab/wearDecorationPre"), new Vector3(0, 0, 0), Quaternion.identity);
             tipObj.transform.parent = btn_props[propInfo.DecorationID - 1].transform;
             tipObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             tipObj.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);

@@ -138,7 +138,7 @@ public class SignTip : MonoBehaviour {
 		}
 
 		//加载奖励展示界面
-		GameObject obj = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity) as GameObject; 
+		GameObject obj = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity); 
 		obj.transform.parent = this.transform.parent;
 		obj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 		obj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -198,7 +198,7 @@ public class SignTip : MonoBehaviour {
 		PrefsUtil.SetArrayInt ("signMark", signMarks);
 
 		//加载奖励展示界面
-		GameObject obj = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity) as GameObject; 
+		GameObject obj = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity); 
 		obj.transform.parent = this.transform.parent;
 		obj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 		obj.GetComponent<RectTransform>().localPosition = Vector3.zero;

@@ -97,7 +97,7 @@ public class Lotterydiamond : MonoBehaviour
            
             arrow.GetComponent<RectTransform>().localPosition = new Vector3(-218, 254, 0);
 
-            btn_light = Instantiate(Resources.Load<GameObject>("Prefab/Pool/guide_button"), Vector3.zero, Quaternion.identity) as GameObject;
+            btn_light = Instantiate(Resources.Load<GameObject>("Prefab/Pool/guide_button"), Vector3.zero, Quaternion.identity);
             btn_light.transform.parent = goldNum.transform.parent;
             btn_light.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             btn_light.GetComponent<RectTransform>().localPosition = new Vector3(0, -117, 0);
