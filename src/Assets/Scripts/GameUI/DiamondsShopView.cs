@@ -31,7 +31,7 @@ public class DiamondsShopView : MonoBehaviour {
 	/// 关闭当前窗口
 	/// </summary>
 	public void OnBtnCloseClick() {
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
 		Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn(this.transform);
 	}
 }
