@@ -75,9 +75,9 @@ public class GridViewManager : MonoBehaviour {
 
 		//如果道具个数不是4的倍数，当做4，否则保持不变
 		if (this.orderprops.Count % 4 != 0) {
-			this.viewContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (this.viewContent.GetComponent<RectTransform> ().sizeDelta.x, (orderprops.Count / 4 + 1) * 92);
+			this.viewContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (this.viewContent.GetComponent<RectTransform> ().sizeDelta.x, (orderprops.Count / 4 + 1) * offY);
 		} else {
-			this.viewContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (this.viewContent.GetComponent<RectTransform> ().sizeDelta.x, (orderprops.Count / 4) * 92);
+			this.viewContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (this.viewContent.GetComponent<RectTransform> ().sizeDelta.x, (orderprops.Count / 4) * offY);
 		}
 	
 		StartCoroutine (waitLoad ());

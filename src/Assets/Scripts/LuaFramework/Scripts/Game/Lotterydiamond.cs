@@ -369,7 +369,7 @@ public class Lotterydiamond : MonoBehaviour
                 itemTransforms[i].localPosition = new Vector3(-240 + i * 120, 40, 0);
             }
         }
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < times; i++)
         {
             GameObject desc=MapPrefabPoolManager.Instance.spawnPool.Spawn("GetDropDesc").gameObject;
             desc.transform.parent=gameObject.transform;
