@@ -239,19 +239,19 @@ public class AngelInfoPart : MonoBehaviour
                 tags[i].SetActive(false);
             }
         }
-        for (int i = 0; i < wearDecorations.ToArray().Length; i++)
+        for (int i = 0; i < wearDecorations.Count; i++)
         {
-            btn_props[wearDecorations.ToArray()[i].DecorationID - 1].enabled = true;
-            prop_icons[wearDecorations.ToArray()[i].DecorationID - 1].gameObject.SetActive(true);
-            prop_qualitys[wearDecorations.ToArray()[i].DecorationID - 1].gameObject.SetActive(true);
-            prop_iconbgs[wearDecorations.ToArray()[i].DecorationID - 1].gameObject.SetActive(true);
-            prop_icons[wearDecorations.ToArray()[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/" + wearDecorations.ToArray()[i].IconPath).sprite;
-            prop_qualitys[wearDecorations.ToArray()[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/quality_" + wearDecorations.ToArray()[i].Quality).sprite;
-            prop_iconbgs[wearDecorations.ToArray()[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/bottom_" + wearDecorations.ToArray()[i].Quality).sprite;
-            if (wearDecorations.ToArray()[i].SuitId > 0) {
-                icon_lights[wearDecorations.ToArray()[i].DecorationID - 1].SetActive(true);
-            } else if (wearDecorations.ToArray()[i].DecorationID - 1 < 6) { 
-                icon_lights[wearDecorations.ToArray()[i].DecorationID - 1].SetActive(false);            
+            btn_props[wearDecorations[i].DecorationID - 1].enabled = true;
+            prop_icons[wearDecorations[i].DecorationID - 1].gameObject.SetActive(true);
+            prop_qualitys[wearDecorations[i].DecorationID - 1].gameObject.SetActive(true);
+            prop_iconbgs[wearDecorations[i].DecorationID - 1].gameObject.SetActive(true);
+            prop_icons[wearDecorations[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/" + wearDecorations[i].IconPath).sprite;
+            prop_qualitys[wearDecorations[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/quality_" + wearDecorations[i].Quality).sprite;
+            prop_iconbgs[wearDecorations[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/bottom_" + wearDecorations[i].Quality).sprite;
+            if (wearDecorations[i].SuitId > 0) {
+                icon_lights[wearDecorations[i].DecorationID - 1].SetActive(true);
+            } else if (wearDecorations[i].DecorationID - 1 < 6) { 
+                icon_lights[wearDecorations[i].DecorationID - 1].SetActive(false);            
             }
         }
     }
@@ -299,7 +299,7 @@ public class AngelInfoPart : MonoBehaviour
         if (!btn_props[0].enabled) return;
         for (int i = 0; i < wearDecorations.Count; i++) {
             if (wearDecorations[i].DecorationID - 1 == 0) {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -310,7 +310,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 1)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -321,7 +321,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 2)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -332,7 +332,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 3)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -343,7 +343,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 4)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -354,7 +354,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 5)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -365,7 +365,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 6)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
