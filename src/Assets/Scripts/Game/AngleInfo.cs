@@ -78,8 +78,7 @@ public class AngleInfo {
     {
         get
         {
-            int effective = (int)(Angle.AttackLevel * 2f + Angle.ProtectLevel * 0.8f + Angle.Health * 0.1f + Angle.Crit + Angle.Sidestep - 500f);
-            return effective;
+            return (int)(Angle.AttackLevel * 2f + Angle.ProtectLevel * 0.8f + Angle.Health * 0.1f + Angle.Crit + Angle.Sidestep - 500f);
         }
     }
 
