@@ -642,8 +642,7 @@ public class SuitInfoView : MonoBehaviour {
 			}
 		}
 
-		int monberCount = suitInfo.TwoIds.Length;
-		if(monberCount.Equals(1)) {
+		if(suitInfo.TwoIds.Length.Equals(1)) {
 			info0.text = prepory[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
 			info1.text = string.Empty;
 		} else {
