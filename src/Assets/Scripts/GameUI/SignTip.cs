@@ -168,11 +168,11 @@ public class SignTip : MonoBehaviour {
 		if(AngleInfo.Angle.Diamonds < 5)
 		{
 			Singleton<MapPrefabPoolManager>.Instance.addPool("DiamondsShopView");
-			GameObject mSkillShopView2 = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("DiamondsShopView").gameObject;
-			mSkillShopView2.transform.parent = this.transform.parent;
-			mSkillShopView2.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-			mSkillShopView2.GetComponent<RectTransform>().localPosition = Vector3.zero;
-			mSkillShopView2.GetComponent<DiamondsShopView>().initInfo(2);
+			GameObject shopView = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("DiamondsShopView").gameObject;
+			shopView.transform.parent = this.transform.parent;
+			shopView.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+			shopView.GetComponent<RectTransform>().localPosition = Vector3.zero;
+			shopView.GetComponent<DiamondsShopView>().initInfo(2);
 			clickProtect = false;
 			return ;
 		}
