@@ -190,10 +190,10 @@ public class RoleUpTip : MonoBehaviour {
 	IEnumerator doUpAnim()
 	{
 		Singleton<MapPrefabPoolManager>.Instance.addPool("role_up");
-		GameObject enterTip = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn ("role_up").gameObject;
-		enterTip.transform.parent = this.transform;
-		enterTip.GetComponent<RectTransform>().localScale = new Vector3 (1, 1, 1);
-		enterTip.GetComponent<RectTransform>().localPosition = new Vector3(-154 , 106);
+		GameObject upAnim = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn ("role_up").gameObject;
+		upAnim.transform.parent = this.transform;
+		upAnim.GetComponent<RectTransform>().localScale = new Vector3 (1, 1, 1);
+		upAnim.GetComponent<RectTransform>().localPosition = new Vector3(-154 , 106);
 		yield return new WaitForSeconds(1f);
 		string[] infos = {GlobalManager.desc[0] + addValue[0],GlobalManager.desc[1]+ addValue[2],GlobalManager.desc[2] + addValue[1] };
 
