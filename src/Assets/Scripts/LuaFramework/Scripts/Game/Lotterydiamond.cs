@@ -163,10 +163,10 @@ public class Lotterydiamond : MonoBehaviour
         showProps = new List<PropInfo>();
         for (int i = 0; i < GamePropManager.Instance.WearDecorationIds.Length; i++)
         {
-            PropInfo petrInfo=ReadConfigureInfo.getPropInfo(GamePropManager.Instance.WearDecorationIds[i]);
-            if (petrInfo.DecorationID != 7)
+            PropInfo wearOne=ReadConfigureInfo.getPropInfo(GamePropManager.Instance.WearDecorationIds[i]);
+            if (wearOne.DecorationID != 7)
             {
-                wearWorths[petrInfo.DecorationID - 1] = petrInfo.Worth;
+                wearWorths[wearOne.DecorationID - 1] = wearOne.Worth;
             }
         }
         Debug.Log("showLotteryTenText 2");
