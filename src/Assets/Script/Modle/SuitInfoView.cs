@@ -105,7 +105,7 @@ public class SuitInfoView : MonoBehaviour {
 		
 		int[] angelpreInfo = new int[]{AngleInfo.Angle.AttackLevel,AngleInfo.Angle.ProtectLevel,AngleInfo.Angle.Health,AngleInfo.Angle.Crit,AngleInfo.Angle.Sidestep};
 		bool isActive = true;
-		int[] isActiveIds = PrefsUtil.GetArrayInt("WearSuitIds");
+		int[] oldSuitIds = PrefsUtil.GetArrayInt("WearSuitIds");
 		int[] oldSuitCounts = PrefsUtil.GetArrayInt("WearSuitCounts");
 		
 		if (hasOne) {
@@ -145,8 +145,8 @@ public class SuitInfoView : MonoBehaviour {
 		
 		for (int i = 0; i<newIds.Length; i++) {
 			if (newIds[i].Equals(propInfo.SuitId)) {
-				for(int j = 0; j<isActiveIds.Length; j++) {
-					if (isActiveIds[j].Equals(propInfo.SuitId)) {
+				for(int j = 0; j<oldSuitIds.Length; j++) {
+					if (oldSuitIds[j].Equals(propInfo.SuitId)) {
 						Debug.Log("oldSuitCounts[k]="+oldSuitCounts[j]);
 						Debug.Log("suitCounts[k]="+newSuitCounts[j]);
 						if (oldSuitCounts[j] < newSuitCounts[i]) {
@@ -197,7 +197,7 @@ public class SuitInfoView : MonoBehaviour {
 			
 			int[] angelpreInfo = new int[]{AngleInfo.Angle.AttackLevel,AngleInfo.Angle.ProtectLevel,AngleInfo.Angle.Health,AngleInfo.Angle.Crit,AngleInfo.Angle.Sidestep};
 			bool isActive = true;
-			int[] isActiveIds = PrefsUtil.GetArrayInt("WearSuitIds");
+			int[] oldSuitIds = PrefsUtil.GetArrayInt("WearSuitIds");
 			int[] oldSuitCounts = PrefsUtil.GetArrayInt("WearSuitCounts");
 
 			int[] tempArray = new int[GamePropManager.Instance.WearDecorationIds.Length-1];
@@ -221,8 +221,8 @@ public class SuitInfoView : MonoBehaviour {
 			for (int i = 0; i<newIds.Length; i++) {
 				if (newIds[i].Equals(propInfo.SuitId)) {
 
-					for(int j = 0; j<isActiveIds.Length; j++) {
-						if (isActiveIds[j].Equals(propInfo.SuitId)) {
+					for(int j = 0; j<oldSuitIds.Length; j++) {
+						if (oldSuitIds[j].Equals(propInfo.SuitId)) {
 							
 							if (oldSuitCounts[j] < newSuitCounts[i]) {
 								isActive = true;
