@@ -43,7 +43,7 @@ public class SuitInfoView : MonoBehaviour {
 
 	public GameObject changePart;
 
-	private string[] prepory = new string[]{"攻击","防御","血量","暴击","闪避"};
+	private string[] propertyNames = new string[]{"攻击","防御","血量","暴击","闪避"};
 
 	private int[] prepAddValue = new int[5];
 
@@ -643,27 +643,27 @@ public class SuitInfoView : MonoBehaviour {
 		}
 
 		if(suitInfo.TwoIds.Length.Equals(1)) {
-			info0.text = prepory[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
+			info0.text = propertyNames[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
 			info1.text = string.Empty;
 		} else {
-			info0.text = prepory[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
-			info1.text = prepory[suitInfo.TwoIds[1] - 1] + ":+" + suitInfo.TwoAddNums[1];
+			info0.text = propertyNames[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
+			info1.text = propertyNames[suitInfo.TwoIds[1] - 1] + ":+" + suitInfo.TwoAddNums[1];
 		}
 		
 		if(suitInfo.FourIds.Length == 1) {
-			info2.text = prepory[suitInfo.FourIds[0] - 1] + ":+" + suitInfo.FourAddNums[0];
+			info2.text = propertyNames[suitInfo.FourIds[0] - 1] + ":+" + suitInfo.FourAddNums[0];
 			info3.text = string.Empty;
 		} else {
-			info2.text = prepory[suitInfo.FourIds[0] - 1] + ":+" + suitInfo.FourAddNums[0];
-			info3.text = prepory[suitInfo.FourIds[1] - 1] + ":+" + suitInfo.FourAddNums[1];
+			info2.text = propertyNames[suitInfo.FourIds[0] - 1] + ":+" + suitInfo.FourAddNums[0];
+			info3.text = propertyNames[suitInfo.FourIds[1] - 1] + ":+" + suitInfo.FourAddNums[1];
 		}
 		
 		if(suitInfo.SixIds.Length == 1) {
-			info4.text = prepory[suitInfo.SixIds[0] - 1] + ":+" + suitInfo.SixAddNums[0];
+			info4.text = propertyNames[suitInfo.SixIds[0] - 1] + ":+" + suitInfo.SixAddNums[0];
 			info5.text = string.Empty;
 		} else {
-			info4.text = prepory[suitInfo.SixIds[0] - 1] + ":+" + suitInfo.SixAddNums[0];
-			info5.text = prepory[suitInfo.SixIds[1] - 1] + ":+" + suitInfo.SixAddNums[1];
+			info4.text = propertyNames[suitInfo.SixIds[0] - 1] + ":+" + suitInfo.SixAddNums[0];
+			info5.text = propertyNames[suitInfo.SixIds[1] - 1] + ":+" + suitInfo.SixAddNums[1];
 		}
 		
 		twoTitle.text = suitInfo.Name + "2件效果";
