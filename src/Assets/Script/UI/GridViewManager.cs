@@ -113,8 +113,8 @@ public class GridViewManager : MonoBehaviour {
 			this.itemObjs[i].transform.parent = viewContent.transform;
 			this.itemObjs [i].transform.localScale = new Vector3 (1f, 1f, 1f);
 
-			int col_y = (int)(i / this.column);
-			this.itemObjs [i].GetComponent<RectTransform> ().localPosition = new Vector3 (this.startPosition.x + (i % this.column) * this.offX, this.startPosition.y - col_y * this.offY, 0);
+			int row = (int)(i / this.column);
+			this.itemObjs [i].GetComponent<RectTransform> ().localPosition = new Vector3 (this.startPosition.x + (i % this.column) * this.offX, this.startPosition.y - row * this.offY, 0);
 
 			itemScripts [i] = itemObjs [i].GetComponent<BackpackItem> ();
 			itemScripts [i].initInfo (orderprops [i], 1, i, roleViewScript.gridViewScript);
@@ -141,12 +141,12 @@ public class GridViewManager : MonoBehaviour {
 			if (i > 30) {
 				yield return 10;
 			}
-			int col_y = (int)(i / this.column);
+			int row = (int)(i / this.column);
 
 			this.itemObjs[i] = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("NullPropView").gameObject;
 			this.itemObjs[i].transform.parent = viewContent.transform;
 			this.itemObjs[i].transform.localScale = new Vector3(1f, 1f, 1f);
-			this.itemObjs[i].GetComponent<RectTransform>().localPosition = new Vector3(this.startPosition.x + (i % this.column) * this.offX, this.startPosition.y-col_y*this.offY, 0);
+			this.itemObjs[i].GetComponent<RectTransform>().localPosition = new Vector3(this.startPosition.x + (i % this.column) * this.offX, this.startPosition.y-row*this.offY, 0);
 
 			if(i > 60){
 				itemObjs[i].SetActive(false);
