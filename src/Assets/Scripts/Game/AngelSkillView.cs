@@ -7,7 +7,7 @@ public class AngelSkillView : MonoBehaviour
     private Vector3 inputPos;
     public GameObject play;
     string[] armatureNames;
-    string[] skilName;
+    string[] effectNames;
     GameObject effect;
     string currentEffet;
     GameObject Angle;
@@ -18,7 +18,7 @@ public class AngelSkillView : MonoBehaviour
     {
         skillId = currentSkillId;
         armatureNames = new string[]{"r_skill1","r_skill2","r_skill4","r_skill5","r_skill7","r_skill8","r_skill9"};
-        skilName = new string[] { "skill_01", "skill_02_1", "skill_04", "skill_05", "skill_07", "skill_08", "skill_09" };
+        effectNames = new string[] { "skill_01", "skill_02_1", "skill_04", "skill_05", "skill_07", "skill_08", "skill_09" };
         playSkill();
 
     }
@@ -26,16 +26,16 @@ public class AngelSkillView : MonoBehaviour
         play.SetActive(false);
         if (skillId < 200013)
         {
-            loadEffect(skilName[skillId - 200011]);
+            loadEffect(effectNames[skillId - 200011]);
             playBehavior(armatureNames[skillId - 200011], false);
         }
         else if (skillId < 200016)
         {
-            loadEffect(skilName[skillId - 200012]);
+            loadEffect(effectNames[skillId - 200012]);
             playBehavior(armatureNames[skillId - 200011 - 1], false);
         }
         else {
-            loadEffect(skilName[skillId - 200013]);
+            loadEffect(effectNames[skillId - 200013]);
             playBehavior(armatureNames[skillId - 200011 - 2], false);
         }
     }
