@@ -11,13 +11,13 @@ public class RewardTipManager : MonoBehaviour
 
 	public static bool RewardOnTip = false;
 
-	public void initInfo (PropInfo[] rewradProps)
+	public void initInfo (PropInfo[] rewardProps)
 	{
 		rewardTipMgr = gameObject.GetComponent<RewardTipManager> ();
 		RewardTipManager.RewardOnTip = true;
 		showProps = new List<PropInfo> ();
-		for (int i = 0; i < rewradProps.Length; i++) {
-			showProps.Add (rewradProps [i]);
+		for (int i = 0; i < rewardProps.Length; i++) {
+			showProps.Add (rewardProps [i]);
 		}
 		Singleton<MapPrefabPoolManager>.Instance.addPool ("RewardPropTip");
 		showPropTip ();
