@@ -180,18 +180,18 @@ public class GridViewManager : MonoBehaviour {
 	}
 
     //衣服的脱穿
-	public void removeItem(int itemSequeue){
-		itemScripts [itemSequeue].IsVisible = false;
-		itemScripts [itemSequeue].DestroyEvent ();
-		if (orderprops [itemSequeue].Type.Equals (1))
-			this.changeCanup (itemSequeue);
+	public void removeItem(int itemSequence){
+		itemScripts [itemSequence].IsVisible = false;
+		itemScripts [itemSequence].DestroyEvent ();
+		if (orderprops [itemSequence].Type.Equals (1))
+			this.changeCanup (itemSequence);
 	}
 
 	//可以换穿
-	void changeCanup(int itemSequeue){
+	void changeCanup(int itemSequence){
 		for(int i=0; i<GamePropManager.Instance.WearDecorationIds.Length; i++){
 			PropInfo p = ReadConfigureInfo.getPropInfo(GamePropManager.Instance.WearDecorationIds[i]);
-			if(orderprops[itemSequeue].DecorationID.Equals(p.DecorationID)){
+			if(orderprops[itemSequence].DecorationID.Equals(p.DecorationID)){
 				for(int j=0; j<orderprops.Count; j++){
 					if(orderprops[j].Type.Equals(1)){
 						if (orderprops [j].DecorationID.Equals (p.DecorationID)) {
@@ -209,10 +209,10 @@ public class GridViewManager : MonoBehaviour {
 	}
 
 	//改变item
-	public void changeItem(PropInfo newProp, int itemSequeue){
-		itemScripts[itemSequeue].updateInfo(newProp);
-		PropInfo oldProp = orderprops [itemSequeue];
-		orderprops [itemSequeue] = newProp;
+	public void changeItem(PropInfo newProp, int itemSequence){
+		itemScripts[itemSequence].updateInfo(newProp);
+		PropInfo oldProp = orderprops [itemSequence];
+		orderprops [itemSequence] = newProp;
 		if(newProp.Type.Equals(1)){//如果是装备的话
 			for(int i=0; i<orderprops.Count; i++){
 				if(orderprops[i].Type.Equals(1)){
