@@ -38,16 +38,16 @@ public class PropInfoView : MonoBehaviour
             if (hasOne)
             {
                 GamePropManager.Instance.addBackPackId(wearOne.Id, 1);
-                int[] newIntArr = GamePropManager.Instance.WearDecorationIds;
+                int[] wearIds = GamePropManager.Instance.WearDecorationIds;
                 for (int i = 0; i < GamePropManager.Instance.WearDecorationIds.Length; i++)
                 {
                     if (wearOne.Id.Equals(GamePropManager.Instance.WearDecorationIds[i]))
                     {
-                        newIntArr[i] = propInfo.Id;
+                        wearIds[i] = propInfo.Id;
                         break;
                     }
                 }
-                GamePropManager.Instance.WearDecorationIds = newIntArr;
+                GamePropManager.Instance.WearDecorationIds = wearIds;
                 GamePropManager.Instance.setSuit();
                 GamePropManager.Instance.refrashAnglePreprotyInfos();
                 roleView.angleInfoScript.updateGridView(wearOne, false, true);
@@ -55,13 +55,13 @@ public class PropInfoView : MonoBehaviour
             else
             {
                 Debug.Log("wear new one");
-                int[] newIntArr = new int[GamePropManager.Instance.WearDecorationIds.Length + 1];
+                int[] wearIds = new int[GamePropManager.Instance.WearDecorationIds.Length + 1];
                 for (int i = 0; i < GamePropManager.Instance.WearDecorationIds.Length; i++)
                 {
-                    newIntArr[i] = GamePropManager.Instance.WearDecorationIds[i];
+                    wearIds[i] = GamePropManager.Instance.WearDecorationIds[i];
                 }
-                newIntArr[GamePropManager.Instance.WearDecorationIds.Length] = propInfo.Id;
-                GamePropManager.Instance.WearDecorationIds = newIntArr;
+                wearIds[GamePropManager.Instance.WearDecorationIds.Length] = propInfo.Id;
+                GamePropManager.Instance.WearDecorationIds = wearIds;
                 GamePropManager.Instance.setSuit();
                 GamePropManager.Instance.refrashAnglePreprotyInfos();
                 roleView.angleInfoScript.updateGridView(propInfo, true, true);
@@ -93,16 +93,16 @@ public class PropInfoView : MonoBehaviour
     private void removeProp()
     {
         GamePropManager.Instance.addBackPackId(propInfo.Id, 1);
-        int[] newIntArr = new int[GamePropManager.Instance.WearDecorationIds.Length - 1];
+        int[] wearIds = new int[GamePropManager.Instance.WearDecorationIds.Length - 1];
         int x = 0;
         for (int i = 0; i < GamePropManager.Instance.WearDecorationIds.Length; i++)
         {
             if (propInfo.Id != GamePropManager.Instance.WearDecorationIds[i])
             {
-                newIntArr[x++] = GamePropManager.Instance.WearDecorationIds[i];
+                wearIds[x++] = GamePropManager.Instance.WearDecorationIds[i];
             }
         }
-        GamePropManager.Instance.WearDecorationIds = newIntArr;
+        GamePropManager.Instance.WearDecorationIds = wearIds;
         GamePropManager.Instance.refrashAnglePreprotyInfos();
         Debug.Log("effect=" + AngleInfo.Angle.Effective);
         roleView.angleInfoScript.updateAngelInfo();
