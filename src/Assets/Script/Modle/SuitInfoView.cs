@@ -125,12 +125,12 @@ public class SuitInfoView : MonoBehaviour {
 			
 		}else{
 
-			int[] tempArray = new int[GamePropManager.Instance.WearDecorationIds.Length+1];
+			int[] wearIds = new int[GamePropManager.Instance.WearDecorationIds.Length+1];
 			for(int i = 0;i<GamePropManager.Instance.WearDecorationIds.Length;i++){
-				tempArray[i] = GamePropManager.Instance.WearDecorationIds[i];
+				wearIds[i] = GamePropManager.Instance.WearDecorationIds[i];
 			}
-			tempArray[GamePropManager.Instance.WearDecorationIds.Length] = propInfo.Id;
-			GamePropManager.Instance.WearDecorationIds = tempArray ;
+			wearIds[GamePropManager.Instance.WearDecorationIds.Length] = propInfo.Id;
+			GamePropManager.Instance.WearDecorationIds = wearIds ;
 			GamePropManager.Instance.MinusBackPackId(propInfo.Id,1);
 			GamePropManager.Instance.setSuit();
 			GamePropManager.Instance.refrashAnglePreprotyInfos();
@@ -200,14 +200,14 @@ public class SuitInfoView : MonoBehaviour {
 			int[] oldSuitIds = PrefsUtil.GetArrayInt("WearSuitIds");
 			int[] oldSuitCounts = PrefsUtil.GetArrayInt("WearSuitCounts");
 
-			int[] tempArray = new int[GamePropManager.Instance.WearDecorationIds.Length-1];
+			int[] wearIds = new int[GamePropManager.Instance.WearDecorationIds.Length-1];
 			int index = 0;
 			for(int i = 0;i<GamePropManager.Instance.WearDecorationIds.Length;i++){
 				if(GamePropManager.Instance.WearDecorationIds[i] != propInfo.Id)
-				tempArray[index++] = GamePropManager.Instance.WearDecorationIds[i];
+				wearIds[index++] = GamePropManager.Instance.WearDecorationIds[i];
 			}
 			GamePropManager.Instance.addBackPackId(propInfo.Id,1);
-			GamePropManager.Instance.WearDecorationIds = tempArray ;
+			GamePropManager.Instance.WearDecorationIds = wearIds ;
 			GamePropManager.Instance.setSuit();
 			GamePropManager.Instance.refrashAnglePreprotyInfos();
 			roleView.angleInfoScript.updateAngelInfo();
