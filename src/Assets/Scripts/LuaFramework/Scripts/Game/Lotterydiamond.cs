@@ -210,7 +210,7 @@ public class Lotterydiamond : MonoBehaviour
             MapPrefabPoolManager.Instance.spawnPool.Despawn(openLight.transform);
         }
         int[] propIds = new int[times];
-        int rom = UnityEngine.Random.Range(0, 10000);
+        int roll = UnityEngine.Random.Range(0, 10000);
         int weight = 0;
         Debug.Log("lottery_type=" + lottery_type);
         if (lottery_type > 0)
@@ -222,14 +222,14 @@ public class Lotterydiamond : MonoBehaviour
                 for (int j = 0; j < diamondDropInfos.MutexPorps.Count; j++)
                 {
                    
-                    rom = UnityEngine.Random.Range(0, 10000);
+                    roll = UnityEngine.Random.Range(0, 10000);
                   
                     weight = 0;
                     for (int k = 0; k < diamondDropInfos.MutexPorps[j].Length; k++)
                     {
                         weight += diamondDropInfos.MutexPorps[j][k].DropProbability;
                        
-                        if (rom < weight)
+                        if (roll < weight)
                         {
                             weight = 0;
                             propIds[i] = diamondDropInfos.MutexPorps[j][k].Id;
@@ -249,13 +249,13 @@ public class Lotterydiamond : MonoBehaviour
                 for (int j = 0; j < spcailDrops.MutexPorps.Count; j++)
                 {
 
-                    rom = UnityEngine.Random.Range(0, 10000);
+                    roll = UnityEngine.Random.Range(0, 10000);
 
                     weight = 0;
                     for (int k = 0; k < spcailDrops.MutexPorps[j].Length; k++)
                     {
                         weight += spcailDrops.MutexPorps[j][k].DropProbability;
-                        if (rom < weight)
+                        if (roll < weight)
                         {
                             propIds[times-1] = spcailDrops.MutexPorps[j][k].Id;
                             Debug.Log("drop propIds " + (times-1) + "=" + propIds[times-1]);
@@ -277,12 +277,12 @@ public class Lotterydiamond : MonoBehaviour
             {
                 for (int j = 0; j < goldDropInfos.MutexPorps.Count; j++)
                 {
-                    rom = UnityEngine.Random.Range(0, 10000);
+                    roll = UnityEngine.Random.Range(0, 10000);
                     weight = 0;
                     for (int k = 0; k < goldDropInfos.MutexPorps[j].Length; k++)
                     {
                         weight += goldDropInfos.MutexPorps[j][k].DropProbability;
-                        if (rom < weight)
+                        if (roll < weight)
                         {
                             weight = 0;
                             propIds[i] = goldDropInfos.MutexPorps[j][k].Id;
