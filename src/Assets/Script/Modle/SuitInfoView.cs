@@ -43,7 +43,7 @@ public class SuitInfoView : MonoBehaviour {
 
 	public GameObject changePart;
 
-	private string[] prepory = new string[]{"攻击","防御","血量","暴击","闪避"};
+	private string[] propertyNames = new string[]{"攻击","防御","血量","暴击","闪避"};
 
 	private int[] prepAddValue = new int[5];
 
@@ -105,7 +105,7 @@ public class SuitInfoView : MonoBehaviour {
 		
 		int[] angelpreInfo = new int[]{AngleInfo.Angle.AttackLevel,AngleInfo.Angle.ProtectLevel,AngleInfo.Angle.Health,AngleInfo.Angle.Crit,AngleInfo.Angle.Sidestep};
 		bool isActive = true;
-		int[] isActiveIds = PrefsUtil.GetArrayInt("WearSuitIds");
+		int[] oldSuitIds = PrefsUtil.GetArrayInt("WearSuitIds");
 		int[] oldSuitCounts = PrefsUtil.GetArrayInt("WearSuitCounts");
 		
 		if (hasOne) {
@@ -125,12 +125,12 @@ public class SuitInfoView : MonoBehaviour {
 			
 		}else{
 
-			int[] tempArray = new int[GamePropManager.Instance.WearDecorationIds.Length+1];
+			int[] wearIds = new int[GamePropManager.Instance.WearDecorationIds.Length+1];
 			for(int i = 0;i<GamePropManager.Instance.WearDecorationIds.Length;i++){
-				tempArray[i] = GamePropManager.Instance.WearDecorationIds[i];
+				wearIds[i] = GamePropManager.Instance.WearDecorationIds[i];
 			}
-			tempArray[GamePropManager.Instance.WearDecorationIds.Length] = propInfo.Id;
-			GamePropManager.Instance.WearDecorationIds = tempArray ;
+			wearIds[GamePropManager.Instance.WearDecorationIds.Length] = propInfo.Id;
+			GamePropManager.Instance.WearDecorationIds = wearIds ;
 			GamePropManager.Instance.MinusBackPackId(propInfo.Id,1);
 			GamePropManager.Instance.setSuit();
 			GamePropManager.Instance.refrashAnglePreprotyInfos();
@@ -145,8 +145,8 @@ public class SuitInfoView : MonoBehaviour {
 		
 		for (int i = 0; i<newIds.Length; i++) {
 			if (newIds[i].Equals(propInfo.SuitId)) {
-				for(int j = 0; j<isActiveIds.Length; j++) {
-					if (isActiveIds[j].Equals(propInfo.SuitId)) {
+				for(int j = 0; j<oldSuitIds.Length; j++) {
+					if (oldSuitIds[j].Equals(propInfo.SuitId)) {
 						Debug.Log("oldSuitCounts[k]="+oldSuitCounts[j]);
 						Debug.Log("suitCounts[k]="+newSuitCounts[j]);
 						if (oldSuitCounts[j] < newSuitCounts[i]) {
@@ -197,17 +197,17 @@ public class SuitInfoView : MonoBehaviour {
 			
 			int[] angelpreInfo = new int[]{AngleInfo.Angle.AttackLevel,AngleInfo.Angle.ProtectLevel,AngleInfo.Angle.Health,AngleInfo.Angle.Crit,AngleInfo.Angle.Sidestep};
 			bool isActive = true;
-			int[] isActiveIds = PrefsUtil.GetArrayInt("WearSuitIds");
+			int[] oldSuitIds = PrefsUtil.GetArrayInt("WearSuitIds");
 			int[] oldSuitCounts = PrefsUtil.GetArrayInt("WearSuitCounts");
 
-			int[] tempArray = new int[GamePropManager.Instance.WearDecorationIds.Length-1];
+			int[] wearIds = new int[GamePropManager.Instance.WearDecorationIds.Length-1];
 			int index = 0;
 			for(int i = 0;i<GamePropManager.Instance.WearDecorationIds.Length;i++){
 				if(GamePropManager.Instance.WearDecorationIds[i] != propInfo.Id)
-				tempArray[index++] = GamePropManager.Instance.WearDecorationIds[i];
+				wearIds[index++] = GamePropManager.Instance.WearDecorationIds[i];
 			}
 			GamePropManager.Instance.addBackPackId(propInfo.Id,1);
-			GamePropManager.Instance.WearDecorationIds = tempArray ;
+			GamePropManager.Instance.WearDecorationIds = wearIds ;
 			GamePropManager.Instance.setSuit();
 			GamePropManager.Instance.refrashAnglePreprotyInfos();
 			roleView.angleInfoScript.updateAngelInfo();
@@ -221,8 +221,8 @@ public class SuitInfoView : MonoBehaviour {
 			for (int i = 0; i<newIds.Length; i++) {
 				if (newIds[i].Equals(propInfo.SuitId)) {
 
-					for(int j = 0; j<isActiveIds.Length; j++) {
-						if (isActiveIds[j].Equals(propInfo.SuitId)) {
+					for(int j = 0; j<oldSuitIds.Length; j++) {
+						if (oldSuitIds[j].Equals(propInfo.SuitId)) {
 							
 							if (oldSuitCounts[j] < newSuitCounts[i]) {
 								isActive = true;
@@ -642,29 +642,28 @@ public class SuitInfoView : MonoBehaviour {
 			}
 		}
 
-		int monberCount = suitInfo.TwoIds.Length;
-		if(monberCount.Equals(1)) {
-			info0.text = prepory[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
+		if(suitInfo.TwoIds.Length.Equals(1)) {
+			info0.text = propertyNames[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
 			info1.text = string.Empty;
 		} else {
-			info0.text = prepory[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
-			info1.text = prepory[suitInfo.TwoIds[1] - 1] + ":+" + suitInfo.TwoAddNums[1];
+			info0.text = propertyNames[suitInfo.TwoIds[0] - 1] + ":+" + suitInfo.TwoAddNums[0];
+			info1.text = propertyNames[suitInfo.TwoIds[1] - 1] + ":+" + suitInfo.TwoAddNums[1];
 		}
 		
 		if(suitInfo.FourIds.Length == 1) {
-			info2.text = prepory[suitInfo.FourIds[0] - 1] + ":+" + suitInfo.FourAddNums[0];
+			info2.text = propertyNames[suitInfo.FourIds[0] - 1] + ":+" + suitInfo.FourAddNums[0];
 			info3.text = string.Empty;
 		} else {
-			info2.text = prepory[suitInfo.FourIds[0] - 1] + ":+" + suitInfo.FourAddNums[0];
-			info3.text = prepory[suitInfo.FourIds[1] - 1] + ":+" + suitInfo.FourAddNums[1];
+			info2.text = propertyNames[suitInfo.FourIds[0] - 1] + ":+" + suitInfo.FourAddNums[0];
+			info3.text = propertyNames[suitInfo.FourIds[1] - 1] + ":+" + suitInfo.FourAddNums[1];
 		}
 		
 		if(suitInfo.SixIds.Length == 1) {
-			info4.text = prepory[suitInfo.SixIds[0] - 1] + ":+" + suitInfo.SixAddNums[0];
+			info4.text = propertyNames[suitInfo.SixIds[0] - 1] + ":+" + suitInfo.SixAddNums[0];
 			info5.text = string.Empty;
 		} else {
-			info4.text = prepory[suitInfo.SixIds[0] - 1] + ":+" + suitInfo.SixAddNums[0];
-			info5.text = prepory[suitInfo.SixIds[1] - 1] + ":+" + suitInfo.SixAddNums[1];
+			info4.text = propertyNames[suitInfo.SixIds[0] - 1] + ":+" + suitInfo.SixAddNums[0];
+			info5.text = propertyNames[suitInfo.SixIds[1] - 1] + ":+" + suitInfo.SixAddNums[1];
 		}
 		
 		twoTitle.text = suitInfo.Name + "2件效果";

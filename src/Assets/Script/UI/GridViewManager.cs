@@ -75,9 +75,9 @@ public class GridViewManager : MonoBehaviour {
 
 		//如果道具个数不是4的倍数，当做4，否则保持不变
 		if (this.orderprops.Count % 4 != 0) {
-			this.viewContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (this.viewContent.GetComponent<RectTransform> ().sizeDelta.x, (orderprops.Count / 4 + 1) * 92);
+			this.viewContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (this.viewContent.GetComponent<RectTransform> ().sizeDelta.x, (orderprops.Count / 4 + 1) * offY);
 		} else {
-			this.viewContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (this.viewContent.GetComponent<RectTransform> ().sizeDelta.x, (orderprops.Count / 4) * 92);
+			this.viewContent.GetComponent<RectTransform> ().sizeDelta = new Vector2 (this.viewContent.GetComponent<RectTransform> ().sizeDelta.x, (orderprops.Count / 4) * offY);
 		}
 	
 		StartCoroutine (waitLoad ());
@@ -113,8 +113,8 @@ public class GridViewManager : MonoBehaviour {
 			this.itemObjs[i].transform.parent = viewContent.transform;
 			this.itemObjs [i].transform.localScale = new Vector3 (1f, 1f, 1f);
 
-			int col_y = (int)(i / this.column);
-			this.itemObjs [i].GetComponent<RectTransform> ().localPosition = new Vector3 (this.startPosition.x + (i % this.column) * this.offX, this.startPosition.y - col_y * this.offY, 0);
+			int row = (int)(i / this.column);
+			this.itemObjs [i].GetComponent<RectTransform> ().localPosition = new Vector3 (this.startPosition.x + (i % this.column) * this.offX, this.startPosition.y - row * this.offY, 0);
 
 			itemScripts [i] = itemObjs [i].GetComponent<BackpackItem> ();
 			itemScripts [i].initInfo (orderprops [i], 1, i, roleViewScript.gridViewScript);
@@ -128,7 +128,7 @@ public class GridViewManager : MonoBehaviour {
 		if(PlayerPrefs.HasKey("guideProp")){
 			if(PlayerPrefs.GetInt("guideProp").Equals(1) && orderprops.Count > 0){
 				PlayerPrefs.DeleteKey("guideProp");
-				GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/PropLookGuide"), Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/PropLookGuide"), Vector3.zero, Quaternion.identity);
 				tip.transform.parent = viewContent.transform.parent.parent.parent;
 				tip.transform.localScale = new Vector3(1f, 1f, 1f);
 				tip.transform.localPosition = new Vector3(-4, 5, 0);
@@ -141,12 +141,12 @@ public class GridViewManager : MonoBehaviour {
 			if (i > 30) {
 				yield return 10;
 			}
-			int col_y = (int)(i / this.column);
+			int row = (int)(i / this.column);
 
 			this.itemObjs[i] = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("NullPropView").gameObject;
 			this.itemObjs[i].transform.parent = viewContent.transform;
 			this.itemObjs[i].transform.localScale = new Vector3(1f, 1f, 1f);
-			this.itemObjs[i].GetComponent<RectTransform>().localPosition = new Vector3(this.startPosition.x + (i % this.column) * this.offX, this.startPosition.y-col_y*this.offY, 0);
+			this.itemObjs[i].GetComponent<RectTransform>().localPosition = new Vector3(this.startPosition.x + (i % this.column) * this.offX, this.startPosition.y-row*this.offY, 0);
 
 			if(i > 60){
 				itemObjs[i].SetActive(false);
@@ -180,18 +180,18 @@ public class GridViewManager : MonoBehaviour {
 	}
 
     //衣服的脱穿
-	public void removeItem(int itemSequeue){
-		itemScripts [itemSequeue].IsVisible = false;
-		itemScripts [itemSequeue].DestroyEvent ();
-		if (orderprops [itemSequeue].Type.Equals (1))
-			this.changeCanup (itemSequeue);
+	public void removeItem(int itemSequence){
+		itemScripts [itemSequence].IsVisible = false;
+		itemScripts [itemSequence].DestroyEvent ();
+		if (orderprops [itemSequence].Type.Equals (1))
+			this.changeCanup (itemSequence);
 	}
 
 	//可以换穿
-	void changeCanup(int itemSequeue){
+	void changeCanup(int itemSequence){
 		for(int i=0; i<GamePropManager.Instance.WearDecorationIds.Length; i++){
 			PropInfo p = ReadConfigureInfo.getPropInfo(GamePropManager.Instance.WearDecorationIds[i]);
-			if(orderprops[itemSequeue].DecorationID.Equals(p.DecorationID)){
+			if(orderprops[itemSequence].DecorationID.Equals(p.DecorationID)){
 				for(int j=0; j<orderprops.Count; j++){
 					if(orderprops[j].Type.Equals(1)){
 						if (orderprops [j].DecorationID.Equals (p.DecorationID)) {
@@ -209,10 +209,10 @@ public class GridViewManager : MonoBehaviour {
 	}
 
 	//改变item
-	public void changeItem(PropInfo newProp, int itemSequeue){
-		itemScripts[itemSequeue].updateInfo(newProp);
-		PropInfo oldProp = orderprops [itemSequeue];
-		orderprops [itemSequeue] = newProp;
+	public void changeItem(PropInfo newProp, int itemSequence){
+		itemScripts[itemSequence].updateInfo(newProp);
+		PropInfo oldProp = orderprops [itemSequence];
+		orderprops [itemSequence] = newProp;
 		if(newProp.Type.Equals(1)){//如果是装备的话
 			for(int i=0; i<orderprops.Count; i++){
 				if(orderprops[i].Type.Equals(1)){

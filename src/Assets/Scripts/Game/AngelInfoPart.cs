@@ -82,7 +82,7 @@ public class AngelInfoPart : MonoBehaviour
             if (PlayerPrefs.GetInt("guideRoleUp").Equals(1))
             {
                 PlayerPrefs.DeleteKey("guideRoleUp");
-                GameObject tip = (GameObject)Instantiate((GameObject)Resources.Load<GameObject>("Prefab/MapPool/RoleUpClickGuide"), Vector3.zero, Quaternion.identity);
+                GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/RoleUpClickGuide"), Vector3.zero, Quaternion.identity);
                 tip.transform.parent = this.transform.parent.parent;
                 tip.transform.localScale = new Vector3(1, 1, 1);
                 tip.transform.localPosition = Vector3.zero;
@@ -239,19 +239,19 @@ public class AngelInfoPart : MonoBehaviour
                 tags[i].SetActive(false);
             }
         }
-        for (int i = 0; i < wearDecorations.ToArray().Length; i++)
+        for (int i = 0; i < wearDecorations.Count; i++)
         {
-            btn_props[wearDecorations.ToArray()[i].DecorationID - 1].enabled = true;
-            prop_icons[wearDecorations.ToArray()[i].DecorationID - 1].gameObject.SetActive(true);
-            prop_qualitys[wearDecorations.ToArray()[i].DecorationID - 1].gameObject.SetActive(true);
-            prop_iconbgs[wearDecorations.ToArray()[i].DecorationID - 1].gameObject.SetActive(true);
-            prop_icons[wearDecorations.ToArray()[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/" + wearDecorations.ToArray()[i].IconPath).sprite;
-            prop_qualitys[wearDecorations.ToArray()[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/quality_" + wearDecorations.ToArray()[i].Quality).sprite;
-            prop_iconbgs[wearDecorations.ToArray()[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/bottom_" + wearDecorations.ToArray()[i].Quality).sprite;
-            if (wearDecorations.ToArray()[i].SuitId > 0) {
-                icon_lights[wearDecorations.ToArray()[i].DecorationID - 1].SetActive(true);
-            } else if (wearDecorations.ToArray()[i].DecorationID - 1 < 6) { 
-                icon_lights[wearDecorations.ToArray()[i].DecorationID - 1].SetActive(false);            
+            btn_props[wearDecorations[i].DecorationID - 1].enabled = true;
+            prop_icons[wearDecorations[i].DecorationID - 1].gameObject.SetActive(true);
+            prop_qualitys[wearDecorations[i].DecorationID - 1].gameObject.SetActive(true);
+            prop_iconbgs[wearDecorations[i].DecorationID - 1].gameObject.SetActive(true);
+            prop_icons[wearDecorations[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/" + wearDecorations[i].IconPath).sprite;
+            prop_qualitys[wearDecorations[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/quality_" + wearDecorations[i].Quality).sprite;
+            prop_iconbgs[wearDecorations[i].DecorationID - 1].sprite = Resources.Load<SpriteRenderer>("Prefab/IconPrefab/bottom_" + wearDecorations[i].Quality).sprite;
+            if (wearDecorations[i].SuitId > 0) {
+                icon_lights[wearDecorations[i].DecorationID - 1].SetActive(true);
+            } else if (wearDecorations[i].DecorationID - 1 < 6) { 
+                icon_lights[wearDecorations[i].DecorationID - 1].SetActive(false);            
             }
         }
     }
@@ -265,7 +265,7 @@ public class AngelInfoPart : MonoBehaviour
             if (wear)
             {
                 initDecorationData();
-                GameObject tipObj = (GameObject)Instantiate((GameObject)Resources.Load<GameObject>("Prefab/AnimPrefab/wearDecorationPre"), new Vector3(0, 0, 0), Quaternion.identity);
+                GameObject tipObj = Instantiate(Resources.Load<GameObject>("Prefab/AnimPrefab/wearDecorationPre"), new Vector3(0, 0, 0), Quaternion.identity);
                 tipObj.transform.parent = btn_props[propInfo.DecorationID - 1].transform;
                 tipObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                 tipObj.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
@@ -280,7 +280,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             initDecorationData();
             roleViewScript.gridViewScript.changeItem(propInfo, roleViewScript.clickSequence);
-            GameObject tipObj = (GameObject)Instantiate((GameObject)Resources.Load<GameObject>("Prefab/AnimPrefab/wearDecorationPre"), new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject tipObj = Instantiate(Resources.Load<GameObject>("Prefab/AnimPrefab/wearDecorationPre"), new Vector3(0, 0, 0), Quaternion.identity);
             tipObj.transform.parent = btn_props[propInfo.DecorationID - 1].transform;
             tipObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             tipObj.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
@@ -299,7 +299,7 @@ public class AngelInfoPart : MonoBehaviour
         if (!btn_props[0].enabled) return;
         for (int i = 0; i < wearDecorations.Count; i++) {
             if (wearDecorations[i].DecorationID - 1 == 0) {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -310,7 +310,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 1)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -321,7 +321,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 2)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -332,7 +332,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 3)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -343,7 +343,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 4)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -354,7 +354,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 5)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }
@@ -365,7 +365,7 @@ public class AngelInfoPart : MonoBehaviour
         {
             if (wearDecorations[i].DecorationID - 1 == 6)
             {
-                showDecorationInfo(wearDecorations.ToArray()[i]);
+                showDecorationInfo(wearDecorations[i]);
                 break;
             }
         }

@@ -130,7 +130,7 @@ public class SignTip : MonoBehaviour {
 		signMarks[currentDay] = 1;
 		PrefsUtil.SetArrayInt ("signMark", signMarks);
 
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(4));	//按钮点击音效
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));	//按钮点击音效
 		MapManager.canTouch = true;
 		//如果是进入地图时判定领取的，执行回调逻辑
 		if (openType.Equals (2)) {
@@ -138,7 +138,7 @@ public class SignTip : MonoBehaviour {
 		}
 
 		//加载奖励展示界面
-		GameObject obj = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity) as GameObject; 
+		GameObject obj = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity); 
 		obj.transform.parent = this.transform.parent;
 		obj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 		obj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -168,11 +168,11 @@ public class SignTip : MonoBehaviour {
 		if(AngleInfo.Angle.Diamonds < 5)
 		{
 			Singleton<MapPrefabPoolManager>.Instance.addPool("DiamondsShopView");
-			GameObject mSkillShopView2 = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("DiamondsShopView").gameObject;
-			mSkillShopView2.transform.parent = this.transform.parent;
-			mSkillShopView2.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
-			mSkillShopView2.GetComponent<RectTransform>().localPosition = Vector3.zero;
-			mSkillShopView2.GetComponent<DiamondsShopView>().initInfo(2);
+			GameObject shopView = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn("DiamondsShopView").gameObject;
+			shopView.transform.parent = this.transform.parent;
+			shopView.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+			shopView.GetComponent<RectTransform>().localPosition = Vector3.zero;
+			shopView.GetComponent<DiamondsShopView>().initInfo(2);
 			clickProtect = false;
 			return ;
 		}
@@ -198,7 +198,7 @@ public class SignTip : MonoBehaviour {
 		PrefsUtil.SetArrayInt ("signMark", signMarks);
 
 		//加载奖励展示界面
-		GameObject obj = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity) as GameObject; 
+		GameObject obj = Instantiate (Resources.Load<GameObject> ("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity); 
 		obj.transform.parent = this.transform.parent;
 		obj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 		obj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -222,7 +222,7 @@ public class SignTip : MonoBehaviour {
 	/// 关闭窗口
 	/// </summary>
 	public void closeBtnClick(){
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(4));	//按钮点击音效
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));	//按钮点击音效
 		MapManager.canTouch = true;
 		//如果是进入地图时判定领取的，执行回调逻辑
 		if (openType.Equals (2)) {

@@ -97,7 +97,7 @@ public class Lotterydiamond : MonoBehaviour
            
             arrow.GetComponent<RectTransform>().localPosition = new Vector3(-218, 254, 0);
 
-            btn_light = Instantiate(Resources.Load<GameObject>("Prefab/Pool/guide_button"), Vector3.zero, Quaternion.identity) as GameObject;
+            btn_light = Instantiate(Resources.Load<GameObject>("Prefab/Pool/guide_button"), Vector3.zero, Quaternion.identity);
             btn_light.transform.parent = goldNum.transform.parent;
             btn_light.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             btn_light.GetComponent<RectTransform>().localPosition = new Vector3(0, -117, 0);
@@ -163,10 +163,10 @@ public class Lotterydiamond : MonoBehaviour
         showProps = new List<PropInfo>();
         for (int i = 0; i < GamePropManager.Instance.WearDecorationIds.Length; i++)
         {
-            PropInfo petrInfo=ReadConfigureInfo.getPropInfo(GamePropManager.Instance.WearDecorationIds[i]);
-            if (petrInfo.DecorationID != 7)
+            PropInfo wearOne=ReadConfigureInfo.getPropInfo(GamePropManager.Instance.WearDecorationIds[i]);
+            if (wearOne.DecorationID != 7)
             {
-                wearWorths[petrInfo.DecorationID - 1] = petrInfo.Worth;
+                wearWorths[wearOne.DecorationID - 1] = wearOne.Worth;
             }
         }
         Debug.Log("showLotteryTenText 2");
@@ -210,7 +210,7 @@ public class Lotterydiamond : MonoBehaviour
             MapPrefabPoolManager.Instance.spawnPool.Despawn(openLight.transform);
         }
         int[] propIds = new int[times];
-        int rom = UnityEngine.Random.Range(0, 10000);
+        int roll = UnityEngine.Random.Range(0, 10000);
         int weight = 0;
         Debug.Log("lottery_type=" + lottery_type);
         if (lottery_type > 0)
@@ -222,14 +222,14 @@ public class Lotterydiamond : MonoBehaviour
                 for (int j = 0; j < diamondDropInfos.MutexPorps.Count; j++)
                 {
                    
-                    rom = UnityEngine.Random.Range(0, 10000);
+                    roll = UnityEngine.Random.Range(0, 10000);
                   
                     weight = 0;
                     for (int k = 0; k < diamondDropInfos.MutexPorps[j].Length; k++)
                     {
                         weight += diamondDropInfos.MutexPorps[j][k].DropProbability;
                        
-                        if (rom < weight)
+                        if (roll < weight)
                         {
                             weight = 0;
                             propIds[i] = diamondDropInfos.MutexPorps[j][k].Id;
@@ -249,13 +249,13 @@ public class Lotterydiamond : MonoBehaviour
                 for (int j = 0; j < spcailDrops.MutexPorps.Count; j++)
                 {
 
-                    rom = UnityEngine.Random.Range(0, 10000);
+                    roll = UnityEngine.Random.Range(0, 10000);
 
                     weight = 0;
                     for (int k = 0; k < spcailDrops.MutexPorps[j].Length; k++)
                     {
                         weight += spcailDrops.MutexPorps[j][k].DropProbability;
-                        if (rom < weight)
+                        if (roll < weight)
                         {
                             propIds[times-1] = spcailDrops.MutexPorps[j][k].Id;
                             Debug.Log("drop propIds " + (times-1) + "=" + propIds[times-1]);
@@ -277,12 +277,12 @@ public class Lotterydiamond : MonoBehaviour
             {
                 for (int j = 0; j < goldDropInfos.MutexPorps.Count; j++)
                 {
-                    rom = UnityEngine.Random.Range(0, 10000);
+                    roll = UnityEngine.Random.Range(0, 10000);
                     weight = 0;
                     for (int k = 0; k < goldDropInfos.MutexPorps[j].Length; k++)
                     {
                         weight += goldDropInfos.MutexPorps[j][k].DropProbability;
-                        if (rom < weight)
+                        if (roll < weight)
                         {
                             weight = 0;
                             propIds[i] = goldDropInfos.MutexPorps[j][k].Id;
@@ -369,7 +369,7 @@ public class Lotterydiamond : MonoBehaviour
                 itemTransforms[i].localPosition = new Vector3(-240 + i * 120, 40, 0);
             }
         }
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < times; i++)
         {
             GameObject desc=MapPrefabPoolManager.Instance.spawnPool.Spawn("GetDropDesc").gameObject;
             desc.transform.parent=gameObject.transform;
@@ -384,7 +384,7 @@ public class Lotterydiamond : MonoBehaviour
     public void BtnCloseClick()
     {
         MapManager.canTouch = false;
-        SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
+        SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
         if (showResult)
         {
             if (openBox != null)
@@ -442,7 +442,7 @@ public class Lotterydiamond : MonoBehaviour
             MapPrefabPoolManager.Instance.spawnPool.Despawn(openLight.transform);
         }
         MapManager.canTouch = false;
-        SoundManager.getInstance().Play(SoundInfo.getMusicName(4));
+        SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
         
         for (int i = 0; canLotteryAngin && itemObjs != null && i < itemObjs.Length; i++)
         {
