@@ -44,7 +44,7 @@ public class RoleView : MonoBehaviour
     //关闭角色界面
     public void closeView()
     {
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		mapManager.dealPayTip();
         MapManager.canTouch = true;
         Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn(this.transform);

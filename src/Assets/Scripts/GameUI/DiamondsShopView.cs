@@ -31,7 +31,7 @@ public class DiamondsShopView : MonoBehaviour {
 	/// 关闭当前窗口
 	/// </summary>
 	public void OnBtnCloseClick() {
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn(this.transform);
 	}
 }

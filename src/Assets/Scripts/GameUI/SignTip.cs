@@ -130,7 +130,7 @@ public class SignTip : MonoBehaviour {
 		signMarks[currentDay] = 1;
 		PrefsUtil.SetArrayInt ("signMark", signMarks);
 
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));	//按钮点击音效
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));	//按钮点击音效
 		MapManager.canTouch = true;
 		//如果是进入地图时判定领取的，执行回调逻辑
 		if (openType.Equals (2)) {
@@ -222,7 +222,7 @@ public class SignTip : MonoBehaviour {
 	/// 关闭窗口
 	/// </summary>
 	public void closeBtnClick(){
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));	//按钮点击音效
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));	//按钮点击音效
 		MapManager.canTouch = true;
 		//如果是进入地图时判定领取的，执行回调逻辑
 		if (openType.Equals (2)) {

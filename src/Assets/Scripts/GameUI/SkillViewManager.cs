@@ -90,7 +90,7 @@ public class SkillViewManager : MonoBehaviour {
 	//关闭按钮点击
 	public void CloseClick(){
 		
-		SoundManager.getInstance ().Play (SoundInfo.getMusicName (MusicName.SFX_ClickButton));	//按钮点击音效
+		SoundManager.getInstance ().Play (SoundInfo.getMusicName (MusicName.按钮));	//按钮点击音效
 		MapManager.canTouch = true;
 		Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn (skillLeft.transform);
 		Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn (skillRight.transform);

@@ -61,7 +61,7 @@ public class RewardPropTip : MonoBehaviour {
 			return;
 		}
 		onClick = true;
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		int oldSuitCount = wornSuitCount(propInfo.SuitId);
 		if (wearOne != null) {
 			//替换身上的装备，换下的放入背包
@@ -108,7 +108,7 @@ public class RewardPropTip : MonoBehaviour {
 			return;
 		}
 		onClick = true;
-		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
+		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		GamePropManager.Instance.addBackPackId(propInfo.Id, 1);
 		Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn(this.transform);
 		rewardTipMgr.showNowDescTips();

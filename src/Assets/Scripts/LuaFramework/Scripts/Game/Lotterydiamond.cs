@@ -384,7 +384,7 @@ public class Lotterydiamond : MonoBehaviour
     public void BtnCloseClick()
     {
         MapManager.canTouch = false;
-        SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
+        SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
         if (showResult)
         {
             if (openBox != null)
@@ -442,7 +442,7 @@ public class Lotterydiamond : MonoBehaviour
             MapPrefabPoolManager.Instance.spawnPool.Despawn(openLight.transform);
         }
         MapManager.canTouch = false;
-        SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.SFX_ClickButton));
+        SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
         
         for (int i = 0; canLotteryAngin && itemObjs != null && i < itemObjs.Length; i++)
         {
