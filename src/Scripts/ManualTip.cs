@@ -113,7 +113,7 @@ public class ManualTip : MonoBehaviour
 				else 
 					dimaonsCount.color = ColorUtil._waite;
 				currentDiamons.text = AngleInfo.Angle.Diamonds + "";
-				GameObject rewardTip =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity ) as GameObject;
+				GameObject rewardTip =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity );
 				rewardTip.transform.parent = this.transform.parent;
 				rewardTip.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 				rewardTip.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -147,7 +147,7 @@ public class ManualTip : MonoBehaviour
 				else 
 					dimaonsCount.color = ColorUtil._waite;
 				currentDiamons.text = AngleInfo.Angle.Diamonds + "";
-				GameObject rewardTip =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity ) as GameObject;
+				GameObject rewardTip =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity );
 				rewardTip.transform.parent = this.transform.parent;
 				rewardTip.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 				rewardTip.GetComponent<RectTransform>().localPosition = Vector3.zero;

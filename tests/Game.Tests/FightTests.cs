@@ -366,7 +366,7 @@ public class FightTests
     // 按给的属性放一个怪物 (第一波的第一个位置)
     private static NpcController Spawn(NPCPropertyInfo info)
     {
-        NpcController npc = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCPrefab"))).GetComponent<NpcController>();
+        NpcController npc = Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCPrefab")).GetComponent<NpcController>();
         npc.initNpcInfo(info, GlobalManager.getNpcFactory(info.ResPath));
         npc.setNpcInfo(0, 10, 0, 0, 0);
         return npc;
@@ -376,7 +376,7 @@ public class FightTests
     private static BossController Boss()
     {
         NPCPropertyInfo row = ReadConfigureInfo.ReadNpcInfo(30001);
-        BossController boss = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab"))).GetComponent<BossController>();
+        BossController boss = Object.Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/BOSSPrefab")).GetComponent<BossController>();
         boss.initNpcInfo(row, GlobalManager.getNpcFactory(row.ResPath));
         return boss;
     }

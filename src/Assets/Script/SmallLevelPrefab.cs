@@ -144,23 +144,23 @@ public class SmallLevelPrefab : MonoBehaviour
     IEnumerator passAnim()
     {
         yield return new WaitForSeconds(0.6f);
-        GameObject guoguan = Instantiate(Resources.Load<GameObject>("Prefab/guoguan"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject guoguan = Instantiate(Resources.Load<GameObject>("Prefab/guoguan"), Vector3.zero, Quaternion.identity);
         guoguan.transform.parent = levelIcon.transform;
         guoguan.transform.localPosition = Vector3.zero;
         yield return new WaitForSeconds(0.4f);
 
         smallSteps[0].SetActive(true);
-        GameObject stepAnim0 = Instantiate(Resources.Load<GameObject>("Prefab/openSmallStep"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject stepAnim0 = Instantiate(Resources.Load<GameObject>("Prefab/openSmallStep"), Vector3.zero, Quaternion.identity);
         stepAnim0.transform.parent = smallSteps[0].transform;
         stepAnim0.transform.localPosition = Vector3.zero;
         yield return new WaitForSeconds(0.4f);
         smallSteps[1].SetActive(true);
-        GameObject stepAnim1 = Instantiate(Resources.Load<GameObject>("Prefab/openSmallStep"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject stepAnim1 = Instantiate(Resources.Load<GameObject>("Prefab/openSmallStep"), Vector3.zero, Quaternion.identity);
         stepAnim1.transform.parent = smallSteps[1].transform;
         stepAnim1.transform.localPosition = Vector3.zero;
         yield return new WaitForSeconds(0.4f);
         smallSteps[2].SetActive(true);
-        GameObject stepAnim2 = Instantiate(Resources.Load<GameObject>("Prefab/openSmallStep"), Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject stepAnim2 = Instantiate(Resources.Load<GameObject>("Prefab/openSmallStep"), Vector3.zero, Quaternion.identity);
         stepAnim2.transform.parent = smallSteps[2].transform;
         stepAnim2.transform.localPosition = Vector3.zero;
     }
@@ -172,7 +172,7 @@ public class SmallLevelPrefab : MonoBehaviour
         if (PlayerPrefs.GetString("LastScene").Equals("WinScene"))//上个关卡胜利
         {
             yield return new WaitForSeconds(2f);
-            GameObject guoguan = Instantiate(Resources.Load<GameObject>("Prefab/guoguan"), Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject guoguan = Instantiate(Resources.Load<GameObject>("Prefab/guoguan"), Vector3.zero, Quaternion.identity);
             guoguan.transform.parent = levelIcon.transform;
             guoguan.transform.localPosition = Vector3.zero;
         }

@@ -322,7 +322,7 @@ public class MapManager : MonoBehaviour
     levelMgr.levelObjs[levelMgr.levelObjs.Count - 1].SetActive(true);
     canTouch = true;
     levelMgr.setLevel1(false);
-    GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/Pool/LevelGuide"), Vector3.zero, Quaternion.identity) as GameObject;
+    GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/Pool/LevelGuide"), Vector3.zero, Quaternion.identity);
     prefabObj.transform.parent = guiLayer.transform;
     prefabObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
     prefabObj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -341,7 +341,7 @@ public class MapManager : MonoBehaviour
             && PrefsUtil.GetArrayInt("LevelRewardId")[PlayerPrefs.GetInt("levelRewardProgress")].Equals(PlayerPrefs.GetInt("OpenLevelId") - 1))
         {
             SoundManager.getInstance().Play(SoundInfo.getMusicName(3));
-            GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/LevelRewardTip"), Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/LevelRewardTip"), Vector3.zero, Quaternion.identity);
             prefabObj.transform.parent = guiLayer.transform;
             prefabObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             prefabObj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -353,7 +353,7 @@ public class MapManager : MonoBehaviour
             if (PlayerPrefs.HasKey("FirseChangeWear"))
             {
                 PlayerPrefs.DeleteKey("FirseChangeWear");
-                GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/RoleTip"), Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/RoleTip"), Vector3.zero, Quaternion.identity);
                 prefabObj.transform.parent = guiLayer.transform;
                 prefabObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                 prefabObj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -364,7 +364,7 @@ public class MapManager : MonoBehaviour
                 if (PlayerPrefs.HasKey("ShowRoleUpGuide") && AngleInfo.Angle.Rank < 100)
                 {
                     PlayerPrefs.DeleteKey("ShowRoleUpGuide");
-                    GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/RoleTip"), Vector3.zero, Quaternion.identity) as GameObject;
+                    GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/RoleTip"), Vector3.zero, Quaternion.identity);
                     prefabObj.transform.parent = guiLayer.transform;
                     prefabObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                     prefabObj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -375,7 +375,7 @@ public class MapManager : MonoBehaviour
                     if (PlayerPrefs.HasKey("showGoldLevelTip") && PlayerPrefs.GetInt("showGoldLevelTip").Equals(1))
                     {
                         PlayerPrefs.SetInt("showGoldLevelTip", 2);
-                        GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/OpenFunctoinTip"), Vector3.zero, Quaternion.identity) as GameObject;
+                        GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/OpenFunctoinTip"), Vector3.zero, Quaternion.identity);
                         prefabObj.transform.parent = guiLayer.transform;
                         prefabObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                         prefabObj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -386,7 +386,7 @@ public class MapManager : MonoBehaviour
                         if (PlayerPrefs.HasKey("showLotteryTip") && PlayerPrefs.GetInt("showLotteryTip").Equals(1))
                         {
                             PlayerPrefs.SetInt("showLotteryTip", 2);
-                            GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/OpenFunctoinTip"), Vector3.zero, Quaternion.identity) as GameObject;
+                            GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/OpenFunctoinTip"), Vector3.zero, Quaternion.identity);
                             prefabObj.transform.parent = guiLayer.transform;
                             prefabObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                             prefabObj.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -396,7 +396,7 @@ public class MapManager : MonoBehaviour
                         {
                             if (PlayerPrefs.GetInt("OpenSkillId") != 0)
                             {
-                                GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/OpenFunctoinTip"), Vector3.zero, Quaternion.identity) as GameObject;
+                                GameObject prefabObj = Instantiate(Resources.Load<GameObject>("Prefab/MapPool/OpenFunctoinTip"), Vector3.zero, Quaternion.identity);
                                 prefabObj.transform.parent = guiLayer.transform;
                                 prefabObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                                 prefabObj.GetComponent<RectTransform>().localPosition = Vector3.zero;

@@ -86,25 +86,25 @@ public class BossLevelManager : MonoBehaviour {
 	IEnumerator passAnim(){
 
 		yield return new WaitForSeconds (0.5f);
-		GameObject guoguan = Instantiate (Resources.Load <GameObject>("Prefab/guoguan"),Vector3.zero,Quaternion.identity) as GameObject;
+		GameObject guoguan = Instantiate (Resources.Load <GameObject>("Prefab/guoguan"),Vector3.zero,Quaternion.identity);
 		guoguan.transform.parent = dizuo.transform;
 		guoguan.transform.localPosition = new Vector3 (0, 0, -1);
 
 		yield return new WaitForSeconds (0.6f);
 		smallSteps [0].SetActive (true);
-		GameObject stepAnim0 = Instantiate (Resources.Load <GameObject>("Prefab/openSmallStep"),Vector3.zero,Quaternion.identity) as GameObject;
+		GameObject stepAnim0 = Instantiate (Resources.Load <GameObject>("Prefab/openSmallStep"),Vector3.zero,Quaternion.identity);
 		stepAnim0.transform.parent = smallSteps [0].transform;
 		stepAnim0.transform.localPosition = Vector3.zero;
 
 		yield return new WaitForSeconds (0.4f);
 		smallSteps [1].SetActive (true);
-		GameObject stepAnim1 = Instantiate (Resources.Load <GameObject>("Prefab/openSmallStep"),Vector3.zero,Quaternion.identity) as GameObject;
+		GameObject stepAnim1 = Instantiate (Resources.Load <GameObject>("Prefab/openSmallStep"),Vector3.zero,Quaternion.identity);
 		stepAnim1.transform.parent = smallSteps [1].transform;
 		stepAnim1.transform.localPosition = Vector3.zero;
 
 		yield return new WaitForSeconds (0.4f);
 		smallSteps [2].SetActive (true);
-		GameObject stepAnim2 = Instantiate (Resources.Load <GameObject>("Prefab/openSmallStep"),Vector3.zero,Quaternion.identity) as GameObject;
+		GameObject stepAnim2 = Instantiate (Resources.Load <GameObject>("Prefab/openSmallStep"),Vector3.zero,Quaternion.identity);
 		stepAnim2.transform.parent = smallSteps [2].transform;
 		stepAnim2.transform.localPosition = Vector3.zero;
 	}
@@ -135,7 +135,7 @@ public class BossLevelManager : MonoBehaviour {
 			yield return 0;
 		} else {
 			yield return new WaitForSeconds (2);
-			GameObject guoguan = Instantiate (Resources.Load <GameObject>("Prefab/guoguan"),Vector3.zero,Quaternion.identity) as GameObject;
+			GameObject guoguan = Instantiate (Resources.Load <GameObject>("Prefab/guoguan"),Vector3.zero,Quaternion.identity);
 			guoguan.transform.parent = dizuo.transform;
 			guoguan.transform.localPosition = new Vector3 (0, 0, -1);
 

@@ -20,7 +20,7 @@ public class SkillCDManager : MonoBehaviour {
 
 		for(int i=0; i<lines.Length; i++)
 		{
-			lines [i] = Instantiate (Resources.Load<GameObject> ("Prefab/SkillBtnLine"), this.transform.position, Quaternion.identity) as GameObject;
+			lines [i] = Instantiate (Resources.Load<GameObject> ("Prefab/SkillBtnLine"), this.transform.position, Quaternion.identity);
 			lines [i].transform.localEulerAngles = new Vector3 (lines [i].transform.localEulerAngles.x, lines [i].transform.localEulerAngles.y, i);
 		}
 

@@ -52,7 +52,7 @@ public class FailTip : MonoBehaviour
     {
         yield return new WaitForSeconds(1.5f);
         PlayerPrefs.SetInt("showFailTip",1);
-        GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/Pool/FailtGuideTip"),new Vector3(0,0,0),Quaternion.identity) as GameObject;
+        GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/Pool/FailtGuideTip"),new Vector3(0,0,0),Quaternion.identity);
         yield return new WaitForSeconds(2.5f);
         Destroy(tip);
     }

@@ -119,7 +119,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
     {
 
         PlayerPrefs.SetInt("healthTip", 1);
-        GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/Pool/HealthTip"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/Pool/HealthTip"), new Vector3(0, 0, 0), Quaternion.identity);
         tip.transform.parent = GUILayer;
         tip.GetComponent<RectTransform>().localPosition = Vector3.zero;
         tip.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
@@ -130,7 +130,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
     {
 
         PlayerPrefs.SetInt("blueTip", 1);
-        GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/Pool/BlueTip"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        GameObject tip = Instantiate(Resources.Load<GameObject>("Prefab/Pool/BlueTip"), new Vector3(0, 0, 0), Quaternion.identity);
         tip.transform.parent = GUILayer;
         tip.GetComponent<RectTransform>().localPosition = Vector3.zero;
         tip.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
@@ -437,7 +437,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
             if (waringTime)
             {
                 if (waringLight == null)
-                    waringLight = Instantiate(Resources.Load<GameObject>("Prefab/waringLight"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                    waringLight = Instantiate(Resources.Load<GameObject>("Prefab/waringLight"), new Vector3(0, 0, 0), Quaternion.identity);
                 waringLight.SetActive(true);
 
             }
@@ -780,14 +780,14 @@ public class GameSceneManager : Singleton<GameSceneManager>
         progress += 10;
         yield return 0;
 
-        GameObject npcDisObj = Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCDispense"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        GameObject npcDisObj = Instantiate(Resources.Load<GameObject>("Prefab/ControlPrefab/NPCDispense"), new Vector3(0, 0, 0), Quaternion.identity);
         npcDispense = npcDisObj.GetComponent<NPCDispense>();
         npcDispense.loadResource();
         progress += 10;
         yield return 0;
         if (!PlayerPrefs.HasKey("ShowGameGuide"))
         {
-            guideBg = Instantiate(Resources.Load<GameObject>("Prefab/Pool/GuideBg"), Vector3.zero, Quaternion.identity) as GameObject;
+            guideBg = Instantiate(Resources.Load<GameObject>("Prefab/Pool/GuideBg"), Vector3.zero, Quaternion.identity);
             guideBg.transform.parent = GuideLayer;
             guideBg.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             guideBg.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -816,7 +816,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
             (!PlayerPrefs.HasKey("ShowSkillGuide8") && currentLevelInfo.Id.Equals(16)) ||
             (!PlayerPrefs.HasKey("ShowSkillGuide9") && currentLevelInfo.Id.Equals(21)))
         {
-            guideBg = Instantiate(Resources.Load<GameObject>("Prefab/Pool/GuideBg"), Vector3.zero, Quaternion.identity) as GameObject;
+            guideBg = Instantiate(Resources.Load<GameObject>("Prefab/Pool/GuideBg"), Vector3.zero, Quaternion.identity);
 
             guideBg.transform.parent = GUILayer;
             guideBg.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
@@ -873,7 +873,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
         {
             PlayerPrefs.SetInt("ShowGameGuide", 1);
             guideBg.SetActive(true);
-            gameGuide = Instantiate(Resources.Load<GameObject>("Prefab/Pool/GameGuide"), Vector3.zero, Quaternion.identity) as GameObject;
+            gameGuide = Instantiate(Resources.Load<GameObject>("Prefab/Pool/GameGuide"), Vector3.zero, Quaternion.identity);
             gameGuide.transform.parent = GUILayer;
             gameGuide.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
             gameGuide.GetComponent<RectTransform>().localPosition = Vector3.zero;
@@ -908,7 +908,7 @@ public class GameSceneManager : Singleton<GameSceneManager>
                 guideBg.SetActive(true);
 
                 yield return new WaitForSeconds(0.5f);
-                gameGuide = Instantiate(Resources.Load<GameObject>("Prefab/Pool/SkillGuide"), Vector3.zero, Quaternion.identity) as GameObject;
+                gameGuide = Instantiate(Resources.Load<GameObject>("Prefab/Pool/SkillGuide"), Vector3.zero, Quaternion.identity);
                 gameGuide.transform.parent = GUILayer.transform;
                 gameGuide.GetComponent<RectTransform>().localPosition = Vector3.zero;
                 gameGuide.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
