@@ -79,7 +79,7 @@ public class RoleUpTip : MonoBehaviour {
 			}
 			else
 			{
-				needGold.color = ColorUtil._waite;
+				needGold.color = ColorUtil._white;
 			}
 			needGold.text = needmoney + "";
 			
@@ -112,7 +112,7 @@ public class RoleUpTip : MonoBehaviour {
 			addProtect.text = string.Empty;
 			addHealth.text = string.Empty;
 			needGold.text = "0";
-			needGold.color = ColorUtil._waite;
+			needGold.color = ColorUtil._white;
 			nextPart.SetActive(false);
 		}
 

@@ -22,7 +22,7 @@ public class ManualTip : MonoBehaviour
 		if(AngleInfo.Angle.Diamonds < (choice_type > 0 ? 10 : 2))
 			dimaonsCount.color = ColorUtil._red;
 		else 
-			dimaonsCount.color = ColorUtil._waite;
+			dimaonsCount.color = ColorUtil._white;
 		if(choice_type > 0)
 			dimaonsCount.text = "10";
 		else
@@ -111,7 +111,7 @@ public class ManualTip : MonoBehaviour
 				if(AngleInfo.Angle.Diamonds < 10)
 					dimaonsCount.color = ColorUtil._red;
 				else 
-					dimaonsCount.color = ColorUtil._waite;
+					dimaonsCount.color = ColorUtil._white;
 				currentDiamons.text = AngleInfo.Angle.Diamonds + "";
 				GameObject rewardTip =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity );
 				rewardTip.transform.parent = this.transform.parent;
@@ -145,7 +145,7 @@ public class ManualTip : MonoBehaviour
 				if(AngleInfo.Angle.Diamonds < 2)
 					dimaonsCount.color = ColorUtil._red;
 				else 
-					dimaonsCount.color = ColorUtil._waite;
+					dimaonsCount.color = ColorUtil._white;
 				currentDiamons.text = AngleInfo.Angle.Diamonds + "";
 				GameObject rewardTip =  UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Pool/SignReward"), Vector3.zero, Quaternion.identity );
 				rewardTip.transform.parent = this.transform.parent;
@@ -180,7 +180,7 @@ public class ManualTip : MonoBehaviour
 		if(AngleInfo.Angle.Diamonds < 2)
 			dimaonsCount.color = ColorUtil._red;
 		else 
-			dimaonsCount.color = ColorUtil._waite;
+			dimaonsCount.color = ColorUtil._white;
 		SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		choiceImg.GetComponent<RectTransform>().localPosition = new Vector3(-110,4,0);
 	}
@@ -192,7 +192,7 @@ public class ManualTip : MonoBehaviour
 		if(AngleInfo.Angle.Diamonds < 10)
 			dimaonsCount.color = ColorUtil._red;
 		else
-			dimaonsCount.color = ColorUtil._waite;
+			dimaonsCount.color = ColorUtil._white;
         SoundManager.getInstance().Play(SoundInfo.getMusicName(MusicName.按钮));
 		choiceImg.GetComponent<RectTransform>().localPosition = new Vector3(172,4,0);
 	}

@@ -33,7 +33,7 @@ public class EnterManager : MonoBehaviour
         }
         else
         {
-            fightValue.color = ColorUtil._waite;
+            fightValue.color = ColorUtil._white;
         }
         TaskInfo taskInfo = ReadConfigureInfo.ReadTaskInfo(levelInfo.Id);
         taskIcon.sprite = Resources.Load<SpriteRenderer>("Prefab/taskPrefab/" + taskInfo.IconPath).sprite;

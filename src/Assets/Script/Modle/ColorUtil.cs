@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ColorUtil {
 	public static Color _red = new Color(1f, 0f, 0f, 1f);
-	public static Color _waite = new Color(1f, 1f, 1f, 1f);
+	public static Color _white = new Color(1f, 1f, 1f, 1f);
 	public static Color _yellow = new Color(1f, 0.85f, 0f, 1f);
 	public static Color _blue_1 = new Color(0f, 0.6f, 1f, 1f);
 

@@ -23,7 +23,7 @@ public class BuyGoldTip : MonoBehaviour {
 		if (AngleInfo.Angle.Diamonds < 10) {
 			needInfo.color = ColorUtil._red;
 		} else {
-			needInfo.color = ColorUtil._waite;
+			needInfo.color = ColorUtil._white;
 		}
 		currentInfo.text = "" + AngleInfo.Angle.Diamonds;
 	}
@@ -37,7 +37,7 @@ public class BuyGoldTip : MonoBehaviour {
 			if (AngleInfo.Angle.Diamonds < 10) {
 				needInfo.color = ColorUtil._red;
 			} else {
-				needInfo.color = ColorUtil._waite;
+				needInfo.color = ColorUtil._white;
 			}
 			currentInfo.text = "" + AngleInfo.Angle.Diamonds;
 		}
@@ -55,7 +55,7 @@ public class BuyGoldTip : MonoBehaviour {
 			if (AngleInfo.Angle.Diamonds < 10) {
 				needInfo.color = ColorUtil._red;
 			} else {
-				needInfo.color = ColorUtil._waite;
+				needInfo.color = ColorUtil._white;
 			}
 			currentInfo.text = "" + AngleInfo.Angle.Diamonds;
 			GameObject item = Singleton<MapPrefabPoolManager>.Instance.spawnPool.Spawn ("GetDropDesc").gameObject;
