@@ -538,7 +538,7 @@ public class FightTests
         {
             t.GetField("health", Own).SetValue(boss, c.Item1);
             t.GetMethod("getHealthLevel", Own).Invoke(boss, null);
-            Assert.Equal(1001, t.GetField("totleHealth", Own).GetValue(boss));
+            Assert.Equal(1001, t.GetField("totalHealth", Own).GetValue(boss));
             Assert.Equal(c.Item2, string.Join(" ", (int[])t.GetField("attackTimes", Own).GetValue(boss)));
         }
     }

@@ -31,7 +31,7 @@ public class BossController : MonoBehaviour
 
     private GameObject[] effects;
 
-    private int totleHealth;
+    private int totalHealth;
 
     private BossAiInfo bossAiInfo;
 
@@ -92,7 +92,7 @@ public class BossController : MonoBehaviour
         thisNpc = npcInfo;
         atkTime = thisNpc.AtkTime;
         health = thisNpc.Health;
-        totleHealth = thisNpc.Health;
+        totalHealth = thisNpc.Health;
         initArmature(unityFactory);
 
         effects = new GameObject[2];
@@ -582,29 +582,29 @@ public class BossController : MonoBehaviour
 
     private void getHealthLevel()
     {
-        if (totleHealth % 7 != 0)
+        if (totalHealth % 7 != 0)
         {
-            if (totleHealth % 7 > 3)
+            if (totalHealth % 7 > 3)
             {
-                totleHealth = (totleHealth / 7 + 1) * 7;
+                totalHealth = (totalHealth / 7 + 1) * 7;
             }
             else
             {
-                totleHealth = (totleHealth / 7) * 7;
+                totalHealth = (totalHealth / 7) * 7;
             }
         }
 
-        if (health >= (float)(totleHealth / 7.0) * 6f)
+        if (health >= (float)(totalHealth / 7.0) * 6f)
         {
             attackTimes[0] = bossAiInfo.Step1[0];
             attackTimes[1] = bossAiInfo.Step1[1];
         }
-        else if (health >= (float)(totleHealth / 7.0) * 4f)
+        else if (health >= (float)(totalHealth / 7.0) * 4f)
         {
             attackTimes[0] = bossAiInfo.Step2[0];
             attackTimes[1] = bossAiInfo.Step2[1];
         }
-        else if (health >= (float)(totleHealth / 7.0) * 2f)
+        else if (health >= (float)(totalHealth / 7.0) * 2f)
         {
             attackTimes[0] = bossAiInfo.Step3[0];
             attackTimes[1] = bossAiInfo.Step3[1];
