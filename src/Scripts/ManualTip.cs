@@ -32,7 +32,7 @@ public class ManualTip : MonoBehaviour
 			StartCoroutine(updateManual());
 		else if (PlayerPrefs.GetInt("AngelManual") < 5)
 			StartCoroutine(updateManual());
-		else initManulInfo();
+		else initManualInfo();
 
 	}
 	//更新体力时间
@@ -46,11 +46,11 @@ public class ManualTip : MonoBehaviour
 				{
 					updateManualTime( 10*60  - MapManager.manualElapsed);
 				}
-				else initManulInfo();
+				else initManualInfo();
 			}
 			else
 			{
-				initManulInfo();
+				initManualInfo();
 			}
 			yield return new WaitForSeconds(1);
 		}
@@ -80,7 +80,7 @@ public class ManualTip : MonoBehaviour
 			else timer.text = "剩余时间 00:" + time % 60;
 		}
 	}
-	private void initManulInfo()
+	private void initManualInfo()
 	{
 		if(AngleInfo.Angle.Manual >= 5)
 		{

@@ -28,7 +28,7 @@ public class MapManager : MonoBehaviour
     private GameObject levelLayer;
     private LevelLayerManager levelMgr;
     public static bool canTouch = false;
-    public static bool updateManul = false;
+    public static bool needUpdateManual = false;
     public static bool startMove = false;
     private bool loadEnd;//场景加载是否完成
     private RaycastHit2D hit;
@@ -220,7 +220,7 @@ public class MapManager : MonoBehaviour
             else
             {
                 PlayerPrefs.SetInt("startRevivorManual", 0);
-                topMgr.initManulInfo();
+                topMgr.initManualInfo();
             }
         }
         loadProgress = 90;
@@ -480,7 +480,7 @@ public class MapManager : MonoBehaviour
                 else
                 {
                     PlayerPrefs.SetInt("startRevivorManual", 0);
-                    topMgr.initManulInfo();
+                    topMgr.initManualInfo();
                 }
             }
             else
@@ -494,7 +494,7 @@ public class MapManager : MonoBehaviour
                     PlayerPrefs.SetInt("AngelManual", PlayerPrefs.GetInt("AngelManual") + (manualElapsed / 600));
                     PlayerPrefs.SetInt("AlreadyCountTime", manualElapsed % 600);
                 }
-                topMgr.initManulInfo();
+                topMgr.initManualInfo();
                 if (PlayerPrefs.GetInt("AngelManual") < 5)
                 {
                     Debug.Log("revive");
@@ -539,9 +539,9 @@ public class MapManager : MonoBehaviour
             moveLevelScene();
         }
         dealPay();
-        if (updateManul)
+        if (needUpdateManual)
         {
-            updateManul = false;
+            needUpdateManual = false;
             StartCoroutine(updateManual());
         }
         WorldClock.Clock.AdvanceTime(Time.deltaTime);

@@ -19,7 +19,7 @@ public class MapTopInfo : MonoBehaviour
     {
         this.angleGold.text = AngleInfo.Angle.Gold + "";
         this.angleDiamonds.text = AngleInfo.Angle.Diamonds + "";
-        initManulInfo();
+        initManualInfo();
     }
 
     void Update()
@@ -32,7 +32,7 @@ public class MapTopInfo : MonoBehaviour
             BuyGoldTip.updateInfo = true;
             angleGold.text = AngleInfo.Angle.Gold + "";
             angleDiamonds.text = AngleInfo.Angle.Diamonds + "";
-            initManulInfo();
+            initManualInfo();
         }
     }
 
@@ -128,7 +128,7 @@ public class MapTopInfo : MonoBehaviour
         }
     }
 
-    public void initManulInfo()
+    public void initManualInfo()
     {
         if (AngleInfo.Angle.Manual >= 5)
         {
