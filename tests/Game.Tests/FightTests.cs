@@ -233,7 +233,7 @@ public class FightTests
         Fight(1, "AttackLevel=2000", "Sidestep=10000");
         Host.Run(new[] { "press btn_forward", "frames 10" });
         NpcController[] first = Live();
-        foreach (NpcController npc in first) npc.getHurtListner(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
+        foreach (NpcController npc in first) npc.getHurtListener(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
         Host.Run(new[] { "wait 1.5" });
         Assert.DoesNotContain(first, n => n.isActive);
         Assert.Null(GameObject.Find("GoNextWave(Clone)"));
@@ -390,7 +390,7 @@ public class FightTests
     // 天使普通攻击 1 打中怪物, 从血条读出掉的血
     private static int Hit(NpcController npc)
     {
-        npc.getHurtListner(AngleManager.angleSkillInfos[0], 0, true, npc.npcPosition.x - 1);
+        npc.getHurtListener(AngleManager.angleSkillInfos[0], 0, true, npc.npcPosition.x - 1);
         return 10000 - (int)System.Math.Round(10000 * npc.bloodTransform.localScale.x);
     }
 
@@ -432,11 +432,11 @@ public class FightTests
     {
         Fight(1, "AttackLevel=2000");
         NpcController npc = Spawn(ReadConfigureInfo.ReadNpcInfo(20008));
-        npc.getHurtListner(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
+        npc.getHurtListener(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
         Host.Run(new[] { "wait 2" });
         Assert.False(npc.isActive);
         npc.setNpcInfo(0, 10, 0, 0, 0);
-        npc.getHurtListner(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
+        npc.getHurtListener(AngleManager.angleSkillInfos[0], 1, true, npc.npcPosition.x - 1);
         Assert.True(npc.isActive);
     }
 

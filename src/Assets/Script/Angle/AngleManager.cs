@@ -956,13 +956,13 @@ public class AngleManager : MonoBehaviour {
 
         #endregion
         //天使状态
-        stateInputListner();
+        stateInputListener();
         //天使特效位置
         updateEffectsPosition();
         //动作完成监听
-        AnimationListner();
+        AnimationListener();
         //收到伤害的处理
-        getHurtListner();
+        getHurtListener();
 
         //检测血量是否危险
         if (health < AngleInfo.Angle.Health / 10)
@@ -983,7 +983,7 @@ public class AngleManager : MonoBehaviour {
     /// <summary>
     /// 接收对方伤害
     /// </summary>
-    private void getHurtListner()
+    private void getHurtListener()
     {
         if (hurtValue > 0)
         {
@@ -1557,7 +1557,7 @@ public class AngleManager : MonoBehaviour {
     /// <summary>
     /// 监听动画各种播放完状态
     /// </summary>
-    private void AnimationListner()
+    private void AnimationListener()
     {
         #region 受伤、攻击、死亡状态播放完后的状态变换
         if (currentArmature.Equals("l_attack1") && armatures[4].Animation.IsComplete ||
@@ -1852,7 +1852,7 @@ public class AngleManager : MonoBehaviour {
         #endregion
     }
 
-    private void stateInputListner()
+    private void stateInputListener()
     {
         //攻击CD中屏蔽攻击请求
         if (attackCDTime > 0f && touch_request.Equals(7))

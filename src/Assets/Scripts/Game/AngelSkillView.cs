@@ -43,7 +43,7 @@ public class AngelSkillView : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        AnimationListner();
+        AnimationListener();
         dealInput();
     }
     void dealInput()
@@ -67,7 +67,7 @@ public class AngelSkillView : MonoBehaviour
         }
     }
 
-    private void AnimationListner()
+    private void AnimationListener()
     {
         //dragonBones动画播放监听
         if (armature != null && armature.Animation.IsComplete == true)

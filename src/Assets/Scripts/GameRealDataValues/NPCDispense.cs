@@ -295,7 +295,7 @@ public class NPCDispense : MonoBehaviour {
             tempNPC = npcs[i].GetComponent<NpcController>();
             if (tempNPC.isActive)
             {
-                tempNPC.getHurtListner(skill, hitCount, AngleManager.faceRight, AngleManager.anglePosition.x);
+                tempNPC.getHurtListener(skill, hitCount, AngleManager.faceRight, AngleManager.anglePosition.x);
             }
         }
     }

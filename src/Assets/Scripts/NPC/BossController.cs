@@ -288,7 +288,7 @@ public class BossController : MonoBehaviour
         }
 
         //监听动作播完事件
-        AnimationListner();
+        AnimationListener();
 
         //监听当前距离和检测碰撞，实现和地图的交互
         npcBehaviorControl();
@@ -426,7 +426,7 @@ public class BossController : MonoBehaviour
     }
 
 
-    private void AnimationListner()
+    private void AnimationListener()
     {
 
         if (armatures[oldOne].Animation.IsComplete)

@@ -295,7 +295,7 @@ using DragonBones.Events;
 			if (Singleton<GameSceneManager>.Instance.pauseTime) {
 				return;
 			}
-			AnimationListner ();
+			AnimationListener ();
 			AngelSkillMove ();
 			moveNpcToCamera ();
 			followPosition ();
@@ -365,7 +365,7 @@ using DragonBones.Events;
 	}
 
 	//动画监听
-	void AnimationListner(){
+	void AnimationListener(){
 		if (currentArmature.Equals ("l_attack") && armatures [2].Animation.IsComplete) {
 			switchState (0);
 		} else if (currentArmature.Equals ("r_attack") && armatures [9].Animation.IsComplete) {
@@ -621,7 +621,7 @@ using DragonBones.Events;
 		}
 	}
 	//受到技能的攻击
-	public void getHurtListner(SkillInfo skill,int hitCount, bool angelFaceRight, float skillStartPos){
+	public void getHurtListener(SkillInfo skill,int hitCount, bool angelFaceRight, float skillStartPos){
 		if (angelFaceRight) {
 			if (npcPosition.x - skillStartPos >= skill.Range [0] && npcPosition.x - skillStartPos <= skill.Range [1]) {
 				beHurt (skill,hitCount);
