@@ -54,8 +54,8 @@ public class GameBgLayerManager : MonoBehaviour
 
     Transform bgTransform;
     bool onMoveTime;
-    bool moveInterupt;
-    bool skillMoveInterupt;
+    bool moveInterrupt;
+    bool skillMoveInterrupt;
     float moveStep;
     public static bool onSkillMove;
     int currentbg;
@@ -99,7 +99,7 @@ public class GameBgLayerManager : MonoBehaviour
     private IEnumerator skillTime()
     {
         moveSpeed = moveDistance / moveTime;
-        while (moveSpeed != 0 && moveDistance != 0 && !skillMoveInterupt)
+        while (moveSpeed != 0 && moveDistance != 0 && !skillMoveInterrupt)
         {
             onMoveTime = true;
             onSkillMove = true;
@@ -142,8 +142,8 @@ public class GameBgLayerManager : MonoBehaviour
             }
             yield return 0;
         }
-        skillMoveInterupt = false;
-        moveInterupt = false;
+        skillMoveInterrupt = false;
+        moveInterrupt = false;
         onMoveTime = false;
         onSkillMove = false;
     }
@@ -232,7 +232,7 @@ public class GameBgLayerManager : MonoBehaviour
     #region 角色移动
     IEnumerator walkTime()
     {
-        while (moveSpeed != 0 && !moveInterupt)//移动状态下可变更方向和形态
+        while (moveSpeed != 0 && !moveInterrupt)//移动状态下可变更方向和形态
         {
             onMoveTime = true;
             moveStep = Time.deltaTime * moveSpeed;
@@ -269,8 +269,8 @@ public class GameBgLayerManager : MonoBehaviour
             }
             yield return 0;
         }
-        moveInterupt = false;
-        skillMoveInterupt = false;
+        moveInterrupt = false;
+        skillMoveInterrupt = false;
         onMoveTime = false;
     }
 
@@ -281,18 +281,18 @@ public class GameBgLayerManager : MonoBehaviour
     {
         if (onMoveTime)// 行动状态下插入新动作
         {
-            StartCoroutine(interuptMove());
+            StartCoroutine(interruptMove());
         }
         else if (move_style == 2)//角色开始行动
         {
             move_style = 0;
-            moveInterupt = true;
+            moveInterrupt = true;
             StartCoroutine(skillTime());
         }
         else if (move_style == 1)//角色开始行动
         {
             move_style = 0;
-            skillMoveInterupt = true;
+            skillMoveInterrupt = true;
             StartCoroutine(walkTime());
         }
         else
@@ -302,21 +302,21 @@ public class GameBgLayerManager : MonoBehaviour
 
     }
     //行动状态下插入新动作
-    private IEnumerator interuptMove()
+    private IEnumerator interruptMove()
     {
         if (move_style == 2)
         {
             move_style = 0;
-            skillMoveInterupt = true;
-            moveInterupt = true;
+            skillMoveInterrupt = true;
+            moveInterrupt = true;
             yield return 1;
             StartCoroutine(skillTime());
         }
         else if (move_style == 1)
         {
             move_style = 0;
-            skillMoveInterupt = true;
-            moveInterupt = true;
+            skillMoveInterrupt = true;
+            moveInterrupt = true;
             yield return 1;
             StartCoroutine(walkTime());
         }

@@ -9,7 +9,7 @@ public class AngelSkillView : MonoBehaviour
     string[] armatureNames;
     string[] effectNames;
     GameObject effect;
-    string currentEffet;
+    string currentEffect;
     GameObject Angle;
     Armature armature;
     private int skillId = 200011;
@@ -99,11 +99,11 @@ public class AngelSkillView : MonoBehaviour
 
     void loadEffect(string name)
     {
-        if (name.Equals(currentEffet))
+        if (name.Equals(currentEffect))
         {
             return;
         }
-        currentEffet = name;
+        currentEffect = name;
         if (effect != null)
         {
             Singleton<MapPrefabPoolManager>.Instance.spawnPool.Despawn(effect.transform);
