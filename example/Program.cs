@@ -60,7 +60,7 @@ public static class Host
             foreach (string c in p.Skip(2))
             {
                 string[] w = c.Split('.', '=');
-                Component script = prefab.GetComponent(Find(w[0]));
+                Component script = prefab.GetComponent(ComponentType(w[0]));
                 if (w.Length < 3) continue;
                 FieldInfo f = script.GetType().GetField(w[1]);
                 Array all = (Array)f.GetValue(script), kept = Array.CreateInstance(all.GetType().GetElementType(), int.Parse(w[2]));
@@ -74,14 +74,14 @@ public static class Host
     {
         if (!scenes.TryGetValue(name, out string[][] roots)) throw new ArgumentException("no scene " + name);
         Root("Main Camera", "MainCamera", typeof(Camera));
-        Root("GameManager", null, Find("GameManager"), Find("GamePayImpl"));
-        if (GameObject.Find("MapPool") == null) UnityEngine.Object.DontDestroyOnLoad(Root("MapPool", null, Find("SpawnPool")));
+        Root("GameManager", null, ComponentType("GameManager"), ComponentType("GamePayImpl"));
+        if (GameObject.Find("MapPool") == null) UnityEngine.Object.DontDestroyOnLoad(Root("MapPool", null, ComponentType("SpawnPool")));
         foreach (string[] r in roots)
-            Root(r[0], r[0] == "GameGUILayer" || r[0] == "GameLayer" ? r[0] : null, r.Skip(1).Select(Find).ToArray());
+            Root(r[0], r[0] == "GameGUILayer" || r[0] == "GameLayer" ? r[0] : null, r.Skip(1).Select(ComponentType).ToArray());
         if (links.TryGetValue(name, out string[][] wires))
             foreach (string[] w in wires)
             {
-                Component owner = Named(w[0]).GetComponent(Find(w[0]));
+                Component owner = Named(w[0]).GetComponent(ComponentType(w[0]));
                 FieldInfo f = owner.GetType().GetField(w[1]);
                 GameObject target = Named(w[2]);
                 f.SetValue(owner, f.FieldType == typeof(GameObject) ? target : target.GetComponent(f.FieldType));
@@ -96,7 +96,7 @@ public static class Host
         return g;
     }
 
-    private static Type Find(string name)
+    private static Type ComponentType(string name)
     {
         Type t = typeof(GameManager).Assembly.GetTypes().FirstOrDefault(x => x.Name == name)
             ?? typeof(Camera).Assembly.GetTypes().FirstOrDefault(x => x.Name == name);
@@ -130,7 +130,7 @@ public static class Host
             case "tap": Tap(w.Length > 2 ? new Vector3(ParseFloat(w[1]), ParseFloat(w[2]), 0) : Named(w[1]).transform.position); break;
             case "drag": Drag(ParseFloat(w[1]), int.Parse(w[2])); break;
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.Frame(); break;
-            case "add": Root(w[1], null, Find(w[1])); break;
+            case "add": Root(w[1], null, ComponentType(w[1])); break;
             case "prefs": Prefs(w.Skip(1).ToArray()); break;
             case "screen": Screen(); break;
             default: throw new ArgumentException("unknown command " + w[0]);
@@ -159,7 +159,7 @@ public static class Host
             index = int.Parse(comp.Substring(comp.IndexOf('[') + 1).TrimEnd(']'));
             comp = comp.Substring(0, comp.IndexOf('['));
         }
-        UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(Find(comp));
+        UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(ComponentType(comp));
         if (found.Length <= index) throw new ArgumentException("no active " + comp);
         MethodInfo m = found[index].GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .First(x => x.Name == method && x.GetParameters().Length == args.Length);
